@@ -635,7 +635,7 @@ public class ButtonMng : MonoBehaviour
                 break;
 
             case ButtonTag.Reinforce_InReinforce://OldNewYouthOption
-                if(GameManager.gm.rf_state == REINFORCE_STATE.NOT)
+                if(GameManager.gm.rf_state == SwordReinforceState.NONE)
                 {
                     GameManager.gm.SowrdReinforceStart(false, true);
                 }
@@ -664,7 +664,7 @@ public class ButtonMng : MonoBehaviour
                 int mReward = int.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData(getFileCsvName)[rewardNum]);
 
                 GameDatabase.GetInstance().gInfoValue.SetQuestLevelAdd(questNum);
-                GameDatabase.GetInstance().gInfoValue.SetNowQuestCountReset(getQuestCounsume: questNum);
+                GameDatabase.GetInstance().gInfoValue.SetNowQuestCountReset(q_num: questNum);
                 
                 bt = ButtonTag.None;
 

@@ -488,7 +488,7 @@ public partial class GameManager : MonoBehaviour
 		label_SwordView[7].text = string.Format("{0:n0}", ConvertMoneyToString(GetAllMoney().ToString()));
 	}
 
-	public void MoneyViewRefresh(string type , bool bo)
+	public void MoneyViewRefresh(string type , bool bo = false)
 	{
 		int meraType = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0" ,6));
 

@@ -60,7 +60,7 @@ public partial class GameManager : MonoBehaviour
 			srIn.on_swordLv = num3;
 			rf_state = SwordReinforceState.RF_TRUE;
 			GameDatabase.GetInstance().DictionarySetData("userData0", 0, num3.ToString());
-			if (ia_expend1 != GAMEMANAGER_IN_APP_ACTIVE_STATE.INAPP_ACTIVE)
+			if (ia_expend1 != InAppExpendState_1.ON)
 			{
 				SwordReinforceSuccess();
 			}
@@ -91,7 +91,7 @@ public partial class GameManager : MonoBehaviour
 		{
 			POPUP_OPEN(obj_upgradeResultPop);
 		}
-		if (ia_expend1 == GAMEMANAGER_IN_APP_ACTIVE_STATE.INAPP_ACTIVE)
+		if (ia_expend1 == InAppExpendState_1.ON)
 		{
 			int num4 = GameDatabase.GetInstance().CurrentDay();
 			int @int = EncryptedPlayerPrefs.GetInt("userData21_expend_value1");
@@ -134,7 +134,7 @@ public partial class GameManager : MonoBehaviour
 			if (@float > 0f)
 			{
 				int num6 = GameDatabase.GetInstance().CurrentDay();
-				if (ia_expend2 == GAMEMANAGER_IN_APP_ACTIVE_STATE.INAPP_ACTIVE)
+				if (ia_expend2 == InAppExpendState_2.ON)
 				{
 					InAppExpendActiveEnd(2);
 					if (num6 == 5 || num6 == 6)
@@ -154,7 +154,7 @@ public partial class GameManager : MonoBehaviour
 					}
 				}
 			}
-			if (ia_expend2 == GAMEMANAGER_IN_APP_ACTIVE_STATE.INAPP_ACTIVE)
+			if (ia_expend2 == InAppExpendState_2.ON)
 			{
 				EncryptedPlayerPrefs.SetFloat("userData21_expend_value2", 0f);
 			}
@@ -166,7 +166,7 @@ public partial class GameManager : MonoBehaviour
 			upgradeResultBg.spriteName = "review_reward_bg_gray";
 			if (flag)
 			{
-				if (ia_expend2 == GAMEMANAGER_IN_APP_ACTIVE_STATE.INAPP_ACTIVE)
+				if (ia_expend2 == InAppExpendState_2.ON)
 				{
 					float num7 = EncryptedPlayerPrefs.GetFloat("userData21_expend_value2");
 					if (sDM.High1StonOff)

@@ -85,8 +85,8 @@ public partial class GameManager : MonoBehaviour
 	private void FingerInstPopUp(string fgr_instName)
 	{
 		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(GameDatabase.LoadPrefab(fgr_instName));
-		gameObject.transform.parent = this.swordUIBoxPopUpParent.transform;
-		this.PrefabCreatePRSDefalt(gameObject);
+		gameObject.transform.parent = swordUIBoxPopUpParent.transform;
+		PrefabCreatePRSDefalt(gameObject);
 		this.POPUP_OPEN(gameObject);
 	}
 
@@ -272,8 +272,8 @@ public partial class GameManager : MonoBehaviour
 			NetworkManager.Instance.mi_meter = num;
 			PlayerPrefs.SetInt("myHighMeter", num);
 		}
-		this.aFamilyDatabase.DefaultValue();
-		this.aFamilyDatabase.AbilitySetting();
+		aFamilyDatabase.DefaultValue();
+		aFamilyDatabase.AbilitySetting();
 		this.CityNotice();
 		this.StartInfo();
 		this.EquipTapNotice();
@@ -293,7 +293,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		for (int i = 0; i < this.main_eff_sword_jry_root.Length; i++)
 		{
-			this.obj_Optimization.Add(this.main_eff_sword_jry_root[i]);
+			obj_Optimization.Add(this.main_eff_sword_jry_root[i]);
 		}
 		if (this.now_MonsterObjMng.enemy_num == 20)
 		{
@@ -369,17 +369,17 @@ public partial class GameManager : MonoBehaviour
 				this.tsBuff.BuffTimeScaleDiaState(int2);
 			}
 		}
-		if (this.CityMng != null && this.CityMng.gameObject.activeSelf)
+		if (CityMng != null && CityMng.gameObject.activeSelf)
 		{
 			for (int i = 1; i <= 16; i++)
 			{
-				if (this.CityMng.city_state[i].createBool)
+				if (CityMng.city_state[i].createBool)
 				{
-					this.CityMng.city_state[i].CreateTime();
+					CityMng.city_state[i].CreateTime();
 				}
-				if (this.CityMng.city_state[i].mFreeProduce)
+				if (CityMng.city_state[i].mFreeProduce)
 				{
-					this.CityMng.city_state[i].FreeProdTime();
+					CityMng.city_state[i].FreeProdTime();
 				}
 			}
 		}
@@ -390,17 +390,17 @@ public partial class GameManager : MonoBehaviour
 		else
 		{
 			NetworkManager.Instance.m_JryRefreshTime = -100L;
-			if (this.jryPurchaseInit != null)
+			if (jryPurchaseInit != null)
 			{
-				this.jryPurchaseInit.JewelryListRefresh();
+				jryPurchaseInit.JewelryListRefresh();
 			}
 		}
 		if (NetworkManager.Instance.dayDungeonInTime > 0L)
 		{
 			NetworkManager.Instance.dayDungeonInTime -= 1L;
-			if (this.tap_dg_list.activeSelf)
+			if (tap_dg_list.activeSelf)
 			{
-				this.day_DglevelInit.TimeLabel(NetworkManager.Instance.dayDungeonInTime);
+				day_DglevelInit.TimeLabel(NetworkManager.Instance.dayDungeonInTime);
 			}
 		}
 		else if (NetworkManager.Instance.dayDungeonInTime != -100L)
@@ -437,8 +437,8 @@ public partial class GameManager : MonoBehaviour
 	private void StartInfo()
 	{
 		int num = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData1", 1));
-		this.StringBuilderRemove();
-		this.label_SwordView[11].text = this.sb.Append("Lv").Append(GameDatabase.GetInstance().DictionaryGetData("userData0", 13)).Append(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("map_name")[num + 1]).ToString();
+		StringBuilderRemove();
+		this.label_SwordView[11].text = sb.Append("Lv").Append(GameDatabase.GetInstance().DictionaryGetData("userData0", 13)).Append(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("map_name")[num + 1]).ToString();
 		this.StageMapLoad("basicgame");
 		this.tempNowFourMonster.Clear();
 		this.temp_monCnt.Clear();
@@ -490,8 +490,8 @@ public partial class GameManager : MonoBehaviour
 		int num = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData1", 0));
 		int num2 = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData1", 1));
 		int level = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData1", 2));
-		this.StringBuilderRemove();
-		string key = this.sb.Append("hp_monster_").Append(num).Append("_").Append(num2).ToString();
+		StringBuilderRemove();
+		string key = sb.Append("hp_monster_").Append(num).Append("_").Append(num2).ToString();
 		ScottGarland.BigInteger monsterHp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key, level);
 		this.now_MonsterObjMng.enemy_hp = monsterHp;
 		this.now_MonsterObjMng.defalt_hp = monsterHp;
@@ -513,8 +513,8 @@ public partial class GameManager : MonoBehaviour
 			if (this.bd_inKeyCheckpopup == null)
 			{
 				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(GameDatabase.LoadResourcesPrefab("popup_BossDungeonIn"));
-				gameObject.transform.parent = this.swordUIBoxPopUpParent.transform;
-				this.PrefabCreatePRSDefalt(gameObject);
+				gameObject.transform.parent = swordUIBoxPopUpParent.transform;
+				PrefabCreatePRSDefalt(gameObject);
 				this.bd_inKeyCheckpopup = gameObject;
 				Transform[] componentsInChildren = gameObject.GetComponentsInChildren<Transform>();
 				foreach (Transform transform in componentsInChildren)
@@ -562,9 +562,9 @@ public partial class GameManager : MonoBehaviour
 				this.bd_inBtnText.color = Color.white;
 				this.bd_inKeyNotic.text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[337];
 			}
-			this.StringBuilderRemove();
-			this.StringBuilderRemove();
-			this.bd_inKeyCnt.text = this.sb.Append("(").Append(num).Append("/").Append(num2).Append(")").ToString();
+			StringBuilderRemove();
+			StringBuilderRemove();
+			this.bd_inKeyCnt.text = sb.Append("(").Append(num).Append("/").Append(num2).Append(")").ToString();
 			this.POPUP_OPEN(this.bd_inKeyCheckpopup);
 		}
 	}
@@ -574,8 +574,8 @@ public partial class GameManager : MonoBehaviour
 		if (this.bd_reward_popup == null)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(GameDatabase.LoadResourcesPrefab("popup_BossDungeonReward"));
-			gameObject.transform.parent = this.swordUIBoxPopUpParent.transform;
-			this.PrefabCreatePRSDefalt(gameObject);
+			gameObject.transform.parent = swordUIBoxPopUpParent.transform;
+			PrefabCreatePRSDefalt(gameObject);
 			this.bd_reward_popup = gameObject;
 			Transform[] componentsInChildren = gameObject.GetComponentsInChildren<Transform>();
 			foreach (Transform transform in componentsInChildren)
@@ -614,7 +614,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		NGUITools.SetActive(this.ETC_GAMEOBJECT[12], true);
 		this.POPUP_CLOSE(this.bd_inKeyCheckpopup, 0);
-		this.gm.POPUP_CLOSE(this.tap_dg_choice, 0);
+		gm.POPUP_CLOSE(tap_dg_choice, 0);
 		if (num3 > 0)
 		{
 			GameDatabase.GetInstance().DictionarySetData("userData0", 37, (num3 - 1).ToString());

@@ -43,19 +43,19 @@ public partial class GameManager : MonoBehaviour
         this.tempNowFourMonster.Add(monsterNum);
         if (gt == "daydungeon")
         {
-            int dayDg_Type = this.day_DglevelInit.DayDg_Type;
-            int dayDg_LvNumber = this.day_DglevelInit.DayDg_LvNumber;
+            int dayDg_Type = day_DglevelInit.DayDg_Type;
+            int dayDg_LvNumber = day_DglevelInit.DayDg_LvNumber;
             for (int i = 0; i < 4; i++)
             {
                 this.now_MonsterObjList[i].defalt_hp = this.DayMonsterHp[i];
                 this.now_MonsterObjList[i].enemy_hp = this.DayMonsterHp[i];
                 this.now_MonsterObjList[i].treasure_type = -1;
-                this.now_MonsterObjList[i].mapNum = this.day_DglevelInit.DayDg_Type;
-                this.now_MonsterObjList[i].map_rotateCnt = this.day_DglevelInit.DayDg_LvNumber;
+                this.now_MonsterObjList[i].mapNum = day_DglevelInit.DayDg_Type;
+                this.now_MonsterObjList[i].map_rotateCnt = day_DglevelInit.DayDg_LvNumber;
                 this.now_MonsterObjList[i].enemy_num = i;
                 this.now_MonsterObjList[i].BossHeadCostume();
-                this.StringBuilderRemove();
-                this.now_MonsterObjList[i].EnemySprite(this.sb.Append("monster_").Append(dayDg_Type).Append("_").Append(this.day_dg_monster_num).ToString());
+                StringBuilderRemove();
+                this.now_MonsterObjList[i].EnemySprite(sb.Append("monster_").Append(dayDg_Type).Append("_").Append(this.day_dg_monster_num).ToString());
                 this.day_dg_monster_num++;
             }
         }
@@ -70,11 +70,11 @@ public partial class GameManager : MonoBehaviour
             this.uProg_bdInReward.value = (float)this.bd_killCntEnd4 * 0.2f;
             for (int j = 0; j < 4; j++)
             {
-                this.StringBuilderRemove();
-                string key = this.sb.Append("hp_monster_").Append(this.bd_StartMapRotate).Append("_").Append(this.bd_killCntEnd4).ToString();
+                StringBuilderRemove();
+                string key = sb.Append("hp_monster_").Append(this.bd_StartMapRotate).Append("_").Append(this.bd_killCntEnd4).ToString();
                 BigInteger monsterHp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key, 20);
-                this.StringBuilderRemove();
-                string key2 = this.sb.Append("hp_monster_").Append(this.bd_StartMapRotate).Append("_").Append(this.bd_killCntEnd4).ToString();
+                StringBuilderRemove();
+                string key2 = sb.Append("hp_monster_").Append(this.bd_StartMapRotate).Append("_").Append(this.bd_killCntEnd4).ToString();
                 BigInteger currentHp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key2, 20);
                 if (j == 0)
                 {
@@ -89,8 +89,8 @@ public partial class GameManager : MonoBehaviour
                 this.now_MonsterObjList[j].enemy_num = 20;
                 this.now_MonsterObjList[j].treasure_type = -1;
                 this.now_MonsterObjList[j].bHeadCostume.alpha = 0f;
-                this.StringBuilderRemove();
-                this.now_MonsterObjList[j].EnemySprite(this.sb.Append("monster_").Append(this.bd_killCntEnd4).Append("_").Append(20).ToString());
+                StringBuilderRemove();
+                this.now_MonsterObjList[j].EnemySprite(sb.Append("monster_").Append(this.bd_killCntEnd4).Append("_").Append(20).ToString());
                 posX += 75;
                 this.bd_killCntEnd4++;
                 if (this.bd_killCntEnd4 >= 5)
@@ -98,10 +98,10 @@ public partial class GameManager : MonoBehaviour
                     this.bd_killCntEnd4 = 0;
                 }
             }
-            this.StringBuilderRemove();
-            this.label_MonsterName.text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData(this.sb.Append("monster_name_map_").Append(0).ToString())[20];
-            this.StringBuilderRemove();
-            this.label_SwordView[9].text = this.sb.Append(this.bd_inMeter).Append("m").ToString();
+            StringBuilderRemove();
+            this.label_MonsterName.text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData(sb.Append("monster_name_map_").Append(0).ToString())[20];
+            StringBuilderRemove();
+            this.label_SwordView[9].text = sb.Append(this.bd_inMeter).Append("m").ToString();
             for (int k = 0; k < 4; k++)
             {
                 this.now_MonsterObjList[k].bHeadCostume.alpha = 0f;
@@ -116,8 +116,8 @@ public partial class GameManager : MonoBehaviour
                 if (count == 0)
                 {
                     newMonster = UnityEngine.Object.Instantiate<GameObject>(GameDatabase.LoadMonsterEnemy());
-                    this.StringBuilderRemove();
-                    newMonster.name = this.sb.Append("Monster_Enemy(").Append(l).Append(")").ToString();
+                    StringBuilderRemove();
+                    newMonster.name = sb.Append("Monster_Enemy(").Append(l).Append(")").ToString();
                     newMonster.transform.parent = this.gameMosterParent.transform;
                     newMonster.transform.localEulerAngles = Vector3.zero;
                     newMonster.transform.localScale = Vector3.one;
@@ -139,10 +139,10 @@ public partial class GameManager : MonoBehaviour
                             savedHpText = "1585";
                         }
                         hp = new BigInteger(savedHpText);
-                        this.StringBuilderRemove();
-                        this.label_MonsterName.text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData(this.sb.Append("monster_name_map_").Append(mapNum).ToString())[monsterNum];
-                        this.StringBuilderRemove();
-                        monsterObjectMng.EnemySprite(this.sb.Append("monster_").Append(mapNum).Append("_").Append(monsterNum).ToString());
+                        StringBuilderRemove();
+                        this.label_MonsterName.text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData(sb.Append("monster_name_map_").Append(mapNum).ToString())[monsterNum];
+                        StringBuilderRemove();
+                        monsterObjectMng.EnemySprite(sb.Append("monster_").Append(mapNum).Append("_").Append(monsterNum).ToString());
                         string treasureNumText = GameDatabase.GetInstance().DictionaryGetData("userData1", 4);
                         if (treasureNumText == string.Empty || treasureNumText == "0")
                         {
@@ -165,14 +165,14 @@ public partial class GameManager : MonoBehaviour
                             {
                                 treasureRating = this.m_FieldSaveTreasureBoxRating;
                             }
-                            this.StringBuilderRemove();
-                            monsterObjectMng.EnemySprite(this.sb.Append("TreasureBox_").Append(treasureRating).ToString());
+                            StringBuilderRemove();
+                            monsterObjectMng.EnemySprite(sb.Append("TreasureBox_").Append(treasureRating).ToString());
                             monsterObjectMng.treasure_type = treasureRating;
                         }
                         else
                         {
-                            this.StringBuilderRemove();
-                            monsterObjectMng.EnemySprite(this.sb.Append("monster_").Append(mapNum).Append("_").Append(monsterNum).ToString());
+                            StringBuilderRemove();
+                            monsterObjectMng.EnemySprite(sb.Append("monster_").Append(mapNum).Append("_").Append(monsterNum).ToString());
                             monsterObjectMng.treasure_type = -1;
                         }
                         string hpText = GameDatabase.GetInstance().DictionaryGetData("userData1", 3);
@@ -187,8 +187,8 @@ public partial class GameManager : MonoBehaviour
                         this.now_MonsterObjMng = monsterObjectMng;
                         if (this.bossCreateBackMnum == 0)
                         {
-                            this.StringBuilderRemove();
-                            string key3 = this.sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
+                            StringBuilderRemove();
+                            string key3 = sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
                             hp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key3, 20);
                             monsterCount = 20;
                             this.tempNowFourMonster[l] = 20;
@@ -203,8 +203,8 @@ public partial class GameManager : MonoBehaviour
                             this.bossCreateBackMnum++;
                         }
                         monsterObjectMng.enemy_num = monsterCount;
-                        this.StringBuilderRemove();
-                        monsterObjectMng.EnemySprite(this.sb.Append("monster_").Append(mapNum).Append("_").Append(monsterCount).ToString());
+                        StringBuilderRemove();
+                        monsterObjectMng.EnemySprite(sb.Append("monster_").Append(mapNum).Append("_").Append(monsterCount).ToString());
                         monsterCount = 0;
                     }
                     monsterObjectMng.enemy_hp = hp;
@@ -221,8 +221,8 @@ public partial class GameManager : MonoBehaviour
                         {
                             if (this.bossCreateBackMnum == 0)
                             {
-                                this.StringBuilderRemove();
-                                string key4 = this.sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
+                                StringBuilderRemove();
+                                string key4 = sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
                                 hp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key4, 20);
                                 nextMonsterNum = 20;
                                 this.tempNowFourMonster[l] = 20;
@@ -237,16 +237,16 @@ public partial class GameManager : MonoBehaviour
                                 this.bossCreateBackMnum++;
                             }
                             monsterObjectMng.enemy_num = nextMonsterNum;
-                            this.StringBuilderRemove();
-                            monsterObjectMng.EnemySprite(this.sb.Append("monster_").Append(mapNum).Append("_").Append(nextMonsterNum).ToString());
+                            StringBuilderRemove();
+                            monsterObjectMng.EnemySprite(sb.Append("monster_").Append(mapNum).Append("_").Append(nextMonsterNum).ToString());
                         }
                         else
                         {
                             if (nextMonsterNum != 0)
                             {
                                 monsterObjectMng.enemy_num = nextMonsterNum;
-                                this.StringBuilderRemove();
-                                string key5 = this.sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
+                                StringBuilderRemove();
+                                string key5 = sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
                                 hp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key5, nextMonsterNum);
                             }
                             else if (nextMonsterNum == 0)
@@ -276,17 +276,17 @@ public partial class GameManager : MonoBehaviour
                                 {
                                     boxRating = 0;
                                 }
-                                this.StringBuilderRemove();
-                                monsterObjectMng.EnemySprite(this.sb.Append("TreasureBox_").Append(boxRating).ToString());
+                                StringBuilderRemove();
+                                monsterObjectMng.EnemySprite(sb.Append("TreasureBox_").Append(boxRating).ToString());
                                 monsterObjectMng.treasure_type = boxRating;
-                                this.StringBuilderRemove();
-                                string key6 = this.sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
+                                StringBuilderRemove();
+                                string key6 = sb.Append("hp_monster_").Append(mapRotate).Append("_").Append(mapNum).ToString();
                                 hp = GameDatabase.GetInstance().gInfoValue.GetMonsterHp(key6, 19);
                             }
                             else
                             {
-                                this.StringBuilderRemove();
-                                monsterObjectMng.EnemySprite(this.sb.Append("monster_").Append(mapNum).Append("_").Append(nextMonsterNum).ToString());
+                                StringBuilderRemove();
+                                monsterObjectMng.EnemySprite(sb.Append("monster_").Append(mapNum).Append("_").Append(nextMonsterNum).ToString());
                                 monsterObjectMng.treasure_type = -1;
                             }
                         }
@@ -332,7 +332,7 @@ public partial class GameManager : MonoBehaviour
 
     public void BossDirectButtonOn()
     {
-        if (this.gType == GameManager.GameType.Base)
+        if (this.gType == GameType.Base)
         {
             int value = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData1", 1));
             this.label_boss_direct.text = "-3";
@@ -361,8 +361,8 @@ public partial class GameManager : MonoBehaviour
             this.tempBossRebTimeStr = string.Empty;
         }
         this.prog_BossTreasureHp.value = this.bossAttackTime / this.tempBossTime;
-        this.StringBuilderRemove();
-        this.label_BossTreasureTime.text = this.sb.Append(this.bossAttackTime.ToString("N1")).Append(this.tempBossRebTimeStr).ToString();
+        StringBuilderRemove();
+        this.label_BossTreasureTime.text = sb.Append(this.bossAttackTime.ToString("N1")).Append(this.tempBossRebTimeStr).ToString();
         if (this.bossAttackTime <= 0f)
         {
             NGUITools.SetActive(this.ETC_GAMEOBJECT[3], false);
@@ -372,12 +372,12 @@ public partial class GameManager : MonoBehaviour
             {
                 this.mBossUpdate = false;
                 this.animation_Player.Play("bossfailed");
-                if (this.gType == GameManager.GameType.Base)
+                if (this.gType == GameType.Base)
                 {
                     this.label_SwordView[18].text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[110].Replace("\\n", "\n");
                     this.POPUP_OPEN(this.ETC_GAMEOBJECT[5]);
                 }
-                else if (this.gType == GameManager.GameType.DayDungeon)
+                else if (this.gType == GameType.DayDungeon)
                 {
                     this.DayDungeonFail(111);
                 }
@@ -390,14 +390,14 @@ public partial class GameManager : MonoBehaviour
 
     public void ScreenAttack()
     {
-        if (this.ia_expend3 == GameManager.iapExp.notPurchased)
+        if (this.ia_expend3 == InAppExpendState_3.OFF)
         {
             this.TouchPositionEffect();
             base.Invoke("TouchClickState", UnityEngine.Time.timeScale * 0.05f);
         }
         else
         {
-            if (this.C_s == GameManager.ClickState.OFF || UnityEngine.Input.touchCount >= 5)
+            if (this.C_s == ClickState.OFF || UnityEngine.Input.touchCount >= 5)
             {
                 return;
             }
@@ -415,10 +415,10 @@ public partial class GameManager : MonoBehaviour
             }
             GameDatabase.GetInstance ().gInfoValue.myTouchCount += 1;
             this.TouchCount_google_Achievement ();
-            if (this.C_s == GameManager.ClickState.ON)
+            if (this.C_s == ClickState.ON)
             {
                 this.TouchPositionEffect();
-                this.C_s = GameManager.ClickState.OFF;
+                this.C_s = ClickState.OFF;
                 base.Invoke("TouchClickState", UnityEngine.Time.timeScale * 0.05f);
             }
         }
@@ -426,7 +426,7 @@ public partial class GameManager : MonoBehaviour
 
     void TouchClickState()
     {
-        this.C_s = GameManager.ClickState.ON;
+        this.C_s = ClickState.ON;
     }
 
     public void MonsterAttackDamage(BigInteger atk_damage, string dmg_type, bool _cri = false)
@@ -454,7 +454,7 @@ public partial class GameManager : MonoBehaviour
             }
         }
         this.SetMonsterHp(this.now_MonsterObjMng.enemy_hp, this.now_MonsterObjMng.defalt_hp);
-        BigInteger temp_returnValue = atk_damage + atk_damage * (BigInteger)(int)(CityAbility.getInstance().mCityAbility9 + this.aFamilySetDatabase.LoadSetAbility(3));
+        BigInteger temp_returnValue = atk_damage + atk_damage * (BigInteger)(int)(CityAbility.getInstance().mCityAbility9 + aFamilySetDatabase.LoadSetAbility(3));
         this.CalculationMoneySave(temp_returnValue.ToString(), 1, false, false);
     }
 
@@ -467,14 +467,14 @@ public partial class GameManager : MonoBehaviour
                 this.MainKangtaGrigiButtonImage (1);
             }
             int mapNum = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData1", 1));
-            this.StringBuilderRemove();
+            StringBuilderRemove();
             float baseTime = 20f;
             if (GameDatabase.GetInstance().rDataReturn.GetRelicsBoolCheck(1))
             {
                 float bonusTime = baseTime * GameDatabase.GetInstance().rDataReturn.rebrithValue[1];
                 this.tempBossTime = baseTime + bonusTime;
-                this.StringBuilderRemove();
-                this.tempBossRebTimeStr = this.sb.Append("(+").Append(bonusTime).Append(")").ToString();
+                StringBuilderRemove();
+                this.tempBossRebTimeStr = sb.Append("(+").Append(bonusTime).Append(")").ToString();
             }
             else
             {
@@ -488,14 +488,14 @@ public partial class GameManager : MonoBehaviour
             NGUITools.SetActive(this.object_boss_direct, false);
             this.mBossAttackStart = true;
             this.mBossUpdate = true;
-            this.StringBuilderRemove();
-            this.ETC_SPRITE[1].spriteName = this.sb.Append("monster_").Append(mapNum).Append("_20").ToString();
+            StringBuilderRemove();
+            this.ETC_SPRITE[1].spriteName = sb.Append("monster_").Append(mapNum).Append("_20").ToString();
             this.ETC_SPRITE[1].MakePixelPerfect();
-            this.StringBuilderRemove();
-            this.label_bosspopText[0].text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData(this.sb.Append("monster_name_map_").Append(mapNum).ToString())[20];
-            this.StringBuilderRemove();
-            this.label_bosspopText[1].text = this.sb.Append("HP : ").Append(this.ConvertMoneyToString(this.now_MonsterObjMng.enemy_hp.ToString())).ToString();
-            this.StringBuilderRemove();
+            StringBuilderRemove();
+            this.label_bosspopText[0].text = GameDatabase.GetInstance().gInfoValue.GetTxtFileData(sb.Append("monster_name_map_").Append(mapNum).ToString())[20];
+            StringBuilderRemove();
+            this.label_bosspopText[1].text = sb.Append("HP : ").Append(ConvertMoneyToString(this.now_MonsterObjMng.enemy_hp.ToString())).ToString();
+            StringBuilderRemove();
             int bossKillCount = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 21));
             if (bossKillCount > 200)
             {
@@ -503,13 +503,13 @@ public partial class GameManager : MonoBehaviour
             }
             int rebirthPoint = int.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("rebirth_boss_kill_Point")[bossKillCount]);
             string pointText = GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[393];
-            this.StringBuilderRemove();
-            this.label_bosspopText[2].text = this.sb.Append(pointText).Append(rebirthPoint).ToString();
-            this.StringBuilderRemove();
+            StringBuilderRemove();
+            this.label_bosspopText[2].text = sb.Append(pointText).Append(rebirthPoint).ToString();
+            StringBuilderRemove();
             int bossSeconds = 20;
             string timeText = GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[394];
-            this.StringBuilderRemove();
-            this.label_bosspopText[3].text = this.sb.Append(timeText).Append(bossSeconds).ToString();
+            StringBuilderRemove();
+            this.label_bosspopText[3].text = sb.Append(timeText).Append(bossSeconds).ToString();
             this.ETC_SPRITE[2].spriteName = "main-copy2_05";
             this.IllustType("frist_boss", true);
             base.Invoke("BossStartBool", UnityEngine.Time.timeScale * 0.3f);
@@ -540,7 +540,7 @@ public partial class GameManager : MonoBehaviour
         float skillPercent = 0f;
         float jewelryPercent = 0f;
         this.m_xInt = 0f;
-        if (this.sDM.ItemAttackPowerUpX2)
+        if (sDM.ItemAttackPowerUpX2)
         {
             skillPercent = GameDatabase.GetInstance().gInfoValue.mSkillPercent[1];
             jewelryPercent = GameDatabase.GetInstance().gInfoValue.Jewelry1_Ability();
@@ -554,7 +554,7 @@ public partial class GameManager : MonoBehaviour
                 this.m_xInt = 4f;
             }
         }
-        if (this.sDM.ItemAttackPowerUpX5)
+        if (sDM.ItemAttackPowerUpX5)
         {
             skillPercent += GameDatabase.GetInstance().gInfoValue.mSkillPercent[3];
             jewelryPercent += GameDatabase.GetInstance().gInfoValue.Jewelry1_Ability();
@@ -580,9 +580,9 @@ public partial class GameManager : MonoBehaviour
 
     public BigInteger FamilyDamageSkillForBigInteger(BigInteger def_damage, float xPrc)
     {
-        if (this.sDM.ItemAttackPowerUpX2 || this.sDM.ItemAttackPowerUpX5)
+        if (sDM.ItemAttackPowerUpX2 || sDM.ItemAttackPowerUpX5)
         {
-            object[] parts = this.IntFloat(this.gm.m_xInt * xPrc);
+            object[] parts = this.IntFloat(gm.m_xInt * xPrc);
             int intPart = (int)parts[0];
             BigInteger result = (intPart >= 1) ? (def_damage * intPart) : def_damage;
             if ((float)parts[1] > 0f)
@@ -647,9 +647,9 @@ public partial class GameManager : MonoBehaviour
     public long PowerSkillDamageUpX(long defDamage, float xSkl_prc)
     {
         long result = defDamage;
-        if (this.sDM.ItemAttackPowerUpX2 || this.sDM.ItemAttackPowerUpX5)
+        if (sDM.ItemAttackPowerUpX2 || sDM.ItemAttackPowerUpX5)
         {
-            float multiplier = (float)((int)(this.gm.m_xInt * xSkl_prc));
+            float multiplier = (float)((int)(gm.m_xInt * xSkl_prc));
             long baseDamage = defDamage;
             result = baseDamage + (long)(baseDamage * multiplier);
         }
@@ -705,7 +705,7 @@ public partial class GameManager : MonoBehaviour
         float baseBonus = 0f;
         float dayBossBonus = 0f;
         float dayMonsterBonus = 0f;
-        if (this.gType == GameManager.GameType.Base)
+        if (this.gType == GameType.Base)
         {
             if (this.now_MonsterObjMng.enemy_num == 20)
             {
@@ -721,22 +721,22 @@ public partial class GameManager : MonoBehaviour
                     }
                     return;
                 }
-                baseBonus = CostumeData.GetChoCostumeAbility(11) + this.aFamilyDatabase.ability_idx_33 + this.aFamilySetDatabase.LoadSetAbility(7);
+                baseBonus = CostumeData.GetChoCostumeAbility(11) + aFamilyDatabase.ability_idx_33 + aFamilySetDatabase.LoadSetAbility(7);
             }
             else if (this.now_MonsterObjMng.enemy_num != 20)
             {
-                baseBonus = CostumeData.GetChoCostumeAbility(3) + this.aFamilyDatabase.ability_idx_31 + this.aFamilySetDatabase.LoadSetAbility(5);
+                baseBonus = CostumeData.GetChoCostumeAbility(3) + aFamilyDatabase.ability_idx_31 + aFamilySetDatabase.LoadSetAbility(5);
             }
         }
-        else if (this.gType == GameManager.GameType.DayDungeon)
+        else if (this.gType == GameType.DayDungeon)
         {
             if (this.now_MonsterObjMng.enemy_num == 20)
             {
-                dayBossBonus = CostumeData.GetChoCostumeAbility(17) + this.aFamilyDatabase.ability_idx_34 + this.aFamilySetDatabase.LoadSetAbility(8);
+                dayBossBonus = CostumeData.GetChoCostumeAbility(17) + aFamilyDatabase.ability_idx_34 + aFamilySetDatabase.LoadSetAbility(8);
             }
             else
             {
-                dayMonsterBonus = CostumeData.GetChoCostumeAbility(24) + this.aFamilyDatabase.ability_idx_32 + this.aFamilySetDatabase.LoadSetAbility(6);
+                dayMonsterBonus = CostumeData.GetChoCostumeAbility(24) + aFamilyDatabase.ability_idx_32 + aFamilySetDatabase.LoadSetAbility(6);
             }
         }
         if (!this.animation_Player.isPlaying)
@@ -745,20 +745,20 @@ public partial class GameManager : MonoBehaviour
             this.animation_Player["P_attack1"].speed = sp;
         }
         int gd = 0;
-        if (this.gType == GameManager.GameType.DayDungeon)
+        if (this.gType == GameType.DayDungeon)
         {
             gd = 1;
         }
         this.attack_minDmg = GameDatabase.GetInstance().gInfoValue.GetSwordMinDmg(gd) + GameDatabase.GetInstance().gInfoValue.mDamagePoint;
         this.attack_maxDmg = GameDatabase.GetInstance().gInfoValue.GetSwordMaxDmg(gd) + GameDatabase.GetInstance().gInfoValue.mDamagePoint;
-        if (this.gType == GameManager.GameType.Base)
+        if (this.gType == GameType.Base)
         {
             if (baseBonus > 0f)
             {
                 this.attack_maxDmg += (long)(this.attack_maxDmg * baseBonus);
             }
         }
-        else if (this.gType == GameManager.GameType.DayDungeon)
+        else if (this.gType == GameType.DayDungeon)
         {
             if (dayBossBonus > 0f)
             {
@@ -771,9 +771,9 @@ public partial class GameManager : MonoBehaviour
         }
 
         BigInteger atkDamage = (BigInteger)((long)UnityEngine.Random.Range((float)this.attack_minDmg, (float)this.attack_maxDmg));
-        if (this.sDM.ItemAttackPowerUpX2 || this.sDM.ItemAttackPowerUpX5)
+        if (sDM.ItemAttackPowerUpX2 || sDM.ItemAttackPowerUpX5)
         {
-            atkDamage = this.BigIntBigDamage(atkDamage, this.IntFloat(this.gm.m_xInt));
+            atkDamage = this.BigIntBigDamage(atkDamage, this.IntFloat(gm.m_xInt));
         }
         float criticalRoll = UnityEngine.Random.Range(0, 100);
         bool _cri = false;
@@ -841,7 +841,7 @@ public partial class GameManager : MonoBehaviour
     {
         if (this.ETC_GAMEOBJECT[27].activeSelf)
         {
-            if (this.gType != GameManager.GameType.DayDungeon)
+            if (this.gType != GameType.DayDungeon)
             {
                 if (!this.objITween[this.day_dg_tweenNum].gameObject.activeSelf)
                 {
@@ -865,14 +865,14 @@ public partial class GameManager : MonoBehaviour
             {
                 this.damage_tween_label[this.dmg_tweenNum].depth = ((c_color == Color.white) ? 0x64 : 0x6E);
                 this.damage_tween_label[this.dmg_tweenNum].color = ((c_color == Color.white) ? Color.red : c_color);
-                this.damage_tween_label[this.dmg_tweenNum].text = this.ConvertMoneyToString(attack_damage.ToString());
+                this.damage_tween_label[this.dmg_tweenNum].text = ConvertMoneyToString(attack_damage.ToString());
                 this.attacoDamageAction[this.dmg_tweenNum].DamageTweenScale(2);
             }
             else
             {
                 this.damage_tween_label[this.dmg_tweenNum].depth = ((c_color == Color.white) ? 0x65 : 0x66);
                 this.damage_tween_label[this.dmg_tweenNum].color = ((c_color == Color.white) ? Color.white : c_color);
-                this.damage_tween_label[this.dmg_tweenNum].text = this.ConvertMoneyToString(attack_damage.ToString());
+                this.damage_tween_label[this.dmg_tweenNum].text = ConvertMoneyToString(attack_damage.ToString());
                 this.attacoDamageAction[this.dmg_tweenNum].DamageTweenScale(1);
             }
             this.dmg_tweenNum++;

@@ -712,7 +712,7 @@ public partial class GameManager : MonoBehaviour {
         {
             meter_story = Instantiate(GameDatabase.LoadResourcesPrefab(CommonData.ECC.popup_story_toon.ToString())) as GameObject;
             meter_story.transform.parent = swordUIBoxPopUpParent.transform;
-            this.PrefabCreatePRSDefalt(meter_story);
+            PrefabCreatePRSDefalt(meter_story);
         }
 
         m_storyToonMng = meter_story.GetComponent<StoryToonMng>();
@@ -733,7 +733,7 @@ public partial class GameManager : MonoBehaviour {
         {
             GameObject temp_obj = Instantiate(GameDatabase.LoadResourcesPrefab(CommonData.ECC.popup_story_choice_view.ToString())) as GameObject;
             temp_obj.transform.parent = swordUIBoxPopUpParent.transform;
-            this.PrefabCreatePRSDefalt(temp_obj);
+            PrefabCreatePRSDefalt(temp_obj);
             this.POPUP_OPEN(temp_obj);
             return;
         }
@@ -761,7 +761,7 @@ public partial class GameManager : MonoBehaviour {
             {
                 meter_story = Instantiate(GameDatabase.LoadResourcesPrefab(CommonData.ECC.popup_story_toon.ToString())) as GameObject;
                 meter_story.transform.parent = swordUIBoxPopUpParent.transform;
-                this.PrefabCreatePRSDefalt(meter_story);
+                PrefabCreatePRSDefalt(meter_story);
             }
 
             m_storyToonMng = meter_story.GetComponent<StoryToonMng>();

@@ -781,7 +781,7 @@ public static class NewJewelryDataBase
     {
         GameManager.jryInit.JewelryListRefresh();
         GameManager.Jry_Sword_Init.SwordJry_init.Refresh();
-		GameManager.Jry_Sword_Init.JewelrySelectSwordBottomInfo(GameManager.Jry_Sword_Init.SelectSwordNumber);
+		GameManager.Jry_Sword_Init.JewelrySelectSwordBottomInfo(GameManager.Jry_Sword_Init.SelectSwordNumber, 0);
         GameManager.gm.SwordJewelryMainIcon();
         GameManager.Jry_Sword_Vacate.SetData();
         GameManager.Jry_Sword_Init.SwordJewelryListRefresh();

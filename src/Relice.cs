@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class Relice
 {
+	public enum ReliceTag { PocketMonster_1 = 0, PocketMonster_3 = 2, PocketMonster_4 = 3, PocketMonster_8 = 7, PocketMonster_11 = 10, PocketMonster_17 = 16, PocketMonster_18, PocketMonster_19, PocketMonster_20, Angel_7 = 26, Angel_8 }
 	static Relice _relice;
 	
 	public Relice ()

@@ -1,0 +1,5 @@
+public enum ClickState
+{
+	OFF,
+	ON
+}

@@ -1,0 +1,5 @@
+public enum CostumeMethodType
+{
+	NoUse,
+	Use
+}

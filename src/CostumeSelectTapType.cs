@@ -1,0 +1,7 @@
+public enum CostumeSelectTapType
+{
+	Head,
+	Armor,
+	Gloves,
+	Shoes
+}

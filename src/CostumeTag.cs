@@ -1,0 +1,14 @@
+public enum CostumeTag
+{
+	None,
+	TapArrowBuySelect,
+	TapArrowMaking,
+	TapArrowAbility,
+	ChoAbilityNewReNoti,
+	ChoAbilityNewReNotiLvZero,
+	ChoCostumeSelectUse,
+	ChoAbilityLockCheck,
+	HideOn,
+	HideOff,
+	CostumeMaking
+}

@@ -1,0 +1,4 @@
+public enum DayDungeonInfo
+{
+	special = 1
+}

@@ -1,0 +1,5 @@
+public class FamilyMng
+{
+	public int f_idx;
+	public int f_level;
+}

@@ -1,0 +1,6 @@
+public enum GPGSBtnTag
+{
+	None,
+	Login,
+	LogQut
+}

@@ -1,0 +1,6 @@
+public enum GRIGI_State
+{
+	OFF,
+	ON,
+	BOM_ATTACK
+}

@@ -1,0 +1,178 @@
+using UnityEngine;
+using System.Collections.Generic;
+using ScottGarland;
+
+// 보석 탭, 제작 탭
+public partial class GameManager : MonoBehaviour
+{
+	private MakingMng making_mng;
+
+	private static GameObject PopUpCreate(string name, Transform parent)
+	{
+		GameObject obj = Instantiate(GameDatabase.LoadResourcesPrefab(name)) as GameObject;
+		obj.transform.parent = parent;
+		PrefabCreatePRSDefalt(obj);
+		NGUITools.SetActive(obj, false);
+		return obj;
+	}
+
+	public void JewelryTapCreate()
+	{
+		if (JryTap != null)
+			return;
+		JryTap = PopUpCreate("tap_jewelry_list", swordUiBoxPnt.transform);
+		foreach (Transform t in JryTap.GetComponentsInChildren<Transform>(true))
+		{
+			if (t.name == "ScrollView-Panel_jewelry") jryInit = t.GetComponent<JewelryInit>();
+			if (t.name == "ScrollView-Panel_combination") jryCombInit = t.GetComponent<JewelryCombinationInit>();
+			if (t.name == "ScrollView-Panel_purchase") jryPurchaseInit = t.GetComponent<JewelryPurchaseInit>();
+		}
+	}
+
+	public void JewelryTapOpen()
+	{
+		JewelryTapCreate();
+		POPUP_TapList_OPEN(JryTap);
+		JewelryTap(0);
+	}
+
+	// 0: 보석 목록, 1: 조합, 2: 구매
+	public void JewelryTap(int n)
+	{
+		JewelryTapCreate();
+		NGUITools.SetActive(jryInit.gameObject, n == 0);
+		NGUITools.SetActive(jryCombInit.gameObject, n == 1);
+		NGUITools.SetActive(jryPurchaseInit.gameObject, n == 2);
+		if (n == 0)
+			jryInit.JewelryListRefresh();
+		else if (n == 2)
+			jryPurchaseInit.Refresh();
+	}
+
+	// state 0: 검 장착 팝업 열기, 1: 닫기
+	public void JewelryTapMng(int state, int type)
+	{
+		if (state == 0)
+			POPUP_OPEN(Jry_Sword_Wearing);
+		else
+			POPUP_CLOSE(Jry_Sword_Wearing, 0);
+	}
+
+	public void JewelrySelect(int jIdx, int jLevel, int jCount)
+	{
+		JewelryTapCreate();
+		jryInit.SelectIdx = jIdx;
+		jryInit.SelectLv = jLevel;
+		jryInit.SelectCnt = jCount;
+		jryInit.SelectJewelryInfo();
+	}
+
+	public void JewelryCombSelect(int jIdx, int jLevel, int jCount)
+	{
+		JewelryTapCreate();
+		jryCombInit.SelectIdx = jIdx;
+		jryCombInit.SelectLv = jLevel;
+		jryCombInit.SelectCnt = jCount;
+		jryCombInit.SelectJewelryInfo();
+	}
+
+	// 고른 보석을 끼울 검 목록 준비
+	public void JewelrySelectWearing()
+	{
+		int sword = Jry_Sword_Init.SelectSwordNumber;
+		if (sword == 0)
+			sword = GameDatabase.GetInstance().SsSwordLvAtlasLv(int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 0)));
+		Jry_Sword_Init.SelectSwordNumber = sword;
+		Jry_Sword_Init.JewelrySelectSwordBottomInfo(sword, 0);
+		Jry_Sword_Init.SwordJewelryListRefresh();
+	}
+
+	// 보석 상자 결과: {idx, lv, cnt}
+	public void JewelryBoxOpen(Dictionary<int, int[]> list)
+	{
+		if (obj_JryBoxOpenResult == null)
+			obj_JryBoxOpenResult = PopUpCreate("popup_jewelry_box_result", swordUIBoxPopUpParent.transform);
+		UILabel[] labels = obj_JryBoxOpenResult.GetComponentsInChildren<UILabel>(true);
+		UISprite[] sprites = obj_JryBoxOpenResult.GetComponentsInChildren<UISprite>(true);
+		int i = 0;
+		foreach (int[] j in list.Values)
+		{
+			if (i < sprites.Length)
+				sprites[i].spriteName = sb.Clear().Append("jewelry_").Append(j[0]).Append("_").Append(j[1]).ToString();
+			if (i < labels.Length)
+				labels[i].text = sb.Clear().Append("x").Append(j[2]).ToString();
+			i++;
+		}
+		if (jryInit != null)
+			jryInit.JewelryListRefresh();
+		POPUP_OPEN(obj_JryBoxOpenResult);
+	}
+
+	// 인벤토리 확장 팝업
+	public void JewelryTapOpenExpendStart(GameObject obj)
+	{
+		if (obj_Jewelry_Extend == null)
+			obj_Jewelry_Extend = PopUpCreate("popup_jewelry_inven_extend", swordUIBoxPopUpParent.transform);
+		if (obj != null && obj != obj_Jewelry_Extend)
+			POPUP_CLOSE(obj, 0);
+		POPUP_OPEN(obj_Jewelry_Extend);
+	}
+
+	public void MakingTap()
+	{
+		POPUP_TapList_CLOSE(null);
+		POPUP_TapList_OPEN(making_list);
+		making_popup.m_init.MakingListStart();
+		MakingListPanel(making_popup.lastTap);
+	}
+
+	public void MakingListPanel(int n)
+	{
+		making_popup.lastTap = n;
+		for (int i = 0; i < making_popup.panel_making.Length; i++)
+		{
+			bool on = i == n;
+			NGUITools.SetActive(making_popup.panel_making[i].gameObject, on);
+			making_popup.panel_making_BtnSpr[i].color = on ? Color.white : Color.black;
+			making_popup.panel_makinr_label[i].color = on ? Color.white : Color.black;
+			making_popup.panel_makinr_label[i].effectColor = on ? Color.black : Color.white;
+		}
+	}
+
+	// 제작 시작: 골드(mk_price)와 스톤(mk_price_ston) 소모 후 진행 팝업(MakingMng)
+	public void MakingResultStart(int idx)
+	{
+		GameInfoValue giv = GameDatabase.GetInstance().gInfoValue;
+		BigInteger price = ConvertBigIntegerMoney(giv.GetTxtFileData("mk_price")[idx]);
+		int ston = int.Parse(giv.GetTxtFileData("mk_price_ston")[idx]);
+		if (GetAllMoney() < price || int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 4)) < ston)
+			return;
+		CalculationMoneySave(price.ToString(), -1);
+		giv.PSD_Counsume(0, ston, 0, 0);
+		MakingProgressOpen(idx);
+	}
+
+	// 고급 제작: 고급 스톤 1개 소모
+	public void MakingSpecialResultStart(int idx)
+	{
+		if (GameDatabase.GetInstance().gInfoValue.HighStonAll() < 1)
+			return;
+		GameDatabase.GetInstance().gInfoValue.PSD_Counsume(0, 0, 0, 1);
+		MakingProgressOpen(idx);
+	}
+
+	private void MakingProgressOpen(int idx)
+	{
+		if (making_mng == null)
+			making_mng = PopUpCreate("popup_making_progress", swordUIBoxPopUpParent.transform).GetComponent<MakingMng>();
+		making_mng.makingNumber = idx;
+		making_mng.mResult = MakingResult.None;
+		POPUP_OPEN(making_mng.gameObject);
+	}
+
+	public void MakingResultCreate()
+	{
+		if (making_RsltInfo == null)
+			making_RsltInfo = PopUpCreate("popup_making_result", swordUIBoxPopUpParent.transform).GetComponent<MakingResultInfo>();
+	}
+}

@@ -1,0 +1,5 @@
+public enum ILLUST_REWARD_BTN
+{
+	None,
+	Reward
+}

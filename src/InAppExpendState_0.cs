@@ -1,0 +1,4 @@
+public enum InAppExpendState_0
+{
+	OFF = 1
+}

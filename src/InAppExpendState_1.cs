@@ -1,0 +1,5 @@
+public enum InAppExpendState_1
+{
+	ON,
+	OFF
+}

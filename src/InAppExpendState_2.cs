@@ -1,0 +1,5 @@
+public enum InAppExpendState_2
+{
+	ON,
+	OFF
+}

@@ -1,0 +1,5 @@
+public enum InAppExpendState_3
+{
+	ON,
+	OFF
+}

@@ -1,0 +1,4 @@
+public enum IntroState
+{
+	NewJewelryListSender = 8
+}

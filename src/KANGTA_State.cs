@@ -1,0 +1,6 @@
+public enum KANGTA_State
+{
+	OFF,
+	ON,
+	BOM_ATTACK
+}

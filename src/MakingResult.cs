@@ -1,0 +1,5 @@
+public enum MakingResult
+{
+	None,
+	Result_SUCCESS
+}

@@ -1,0 +1,5 @@
+public enum MoveState
+{
+	STOP,
+	MOVE
+}

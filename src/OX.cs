@@ -1,0 +1,5 @@
+public enum OX
+{
+	No,
+	Ok
+}

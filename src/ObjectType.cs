@@ -1,0 +1,11 @@
+public enum ObjectType
+{
+	PetList,
+	IngamePet,
+	ChrtList,
+	IngameChrt,
+	TchList,
+	InGameTch,
+	InGameCost,
+	CostList
+}

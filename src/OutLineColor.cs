@@ -1,0 +1,5 @@
+public enum OutLineColor
+{
+	None,
+	Red
+}

@@ -1,0 +1,9 @@
+public enum RebirthButtonTag
+{
+	None,
+	MaxLevel,
+	RebirthLevelUp,
+	RebirthSell,
+	EvolutionLevelUpNoti,
+	EvolutionLevelUp
+}

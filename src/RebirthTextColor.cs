@@ -1,0 +1,7 @@
+public enum RebirthTextColor
+{
+	Original,
+	NotHave,
+	Sell,
+	LevelUp
+}

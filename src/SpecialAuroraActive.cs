@@ -1,0 +1,8 @@
+public enum SpecialAuroraActive
+{
+	NONE,
+	ACTIVE1,
+	ACTIVE2,
+	ACTIVE3,
+	ACTIVE4
+}

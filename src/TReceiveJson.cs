@@ -1,0 +1,3 @@
+using Boomlagoon.JSON;
+
+public delegate void TReceiveJson(JSONObject obj);

@@ -1,0 +1,23 @@
+// Stand-in for namespaces the game only imports (`using X;`) and never uses: each gets one dummy type so that it exists.
+namespace ChartboostSDK { internal class ImportedOnly { } }
+namespace CodeStage.AntiCheat.ObscuredTypes { internal class ImportedOnly { } }
+namespace CodeStage.AntiCheat.Storage { internal class ImportedOnly { } }
+namespace Com.Priraro.GooglePerfab { internal class ImportedOnly { } }
+namespace DamageSpace { internal class ImportedOnly { } }
+namespace DarkTonic.MasterAudio { internal class ImportedOnly { } }
+namespace DragonBones { internal class ImportedOnly { } }
+namespace Facebook.MiniJSON { internal class ImportedOnly { } }
+namespace General.Extenstions { internal class ImportedOnly { } }
+namespace GeneralTools.ExtensionMethod { internal class ImportedOnly { } }
+namespace GooglePlayGames { internal class ImportedOnly { } }
+namespace GooglePlayGames.BasicApi { internal class ImportedOnly { } }
+namespace I2.Loc { internal class ImportedOnly { } }
+namespace INFO { internal class ImportedOnly { } }
+namespace LitJson { internal class ImportedOnly { } }
+namespace MiniJSON { internal class ImportedOnly { } }
+namespace NGUIExtension { internal class ImportedOnly { } }
+namespace NSharedTypeDatabase { internal class ImportedOnly { } }
+namespace P31.Http { internal class ImportedOnly { } }
+namespace P31RestKit { internal class ImportedOnly { } }
+namespace Quavenia.AttributeSystem { internal class ImportedOnly { } }
+namespace ScottGarlandEx { internal class ImportedOnly { } }

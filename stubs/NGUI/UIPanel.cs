@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UIPanel (blank scene): keeps its alpha.
+public class UIPanel : UIRect
+{
+}
