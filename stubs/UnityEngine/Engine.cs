@@ -22,7 +22,7 @@ namespace UnityEngine
 		static readonly HashSet<Type> filling = new HashSet<Type>();
 		internal static string activeScene = "", pendingScene;
 		internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
-		internal static int ArraySize = 40, MaxDepth = 3;
+		internal static int ArraySize = 40, DeepArraySize = 4, MaxDepth = 3;
 
 		public static int ExceptionCount;
 		public static Exception LastException;
@@ -67,8 +67,14 @@ namespace UnityEngine
 		{
 			Time.Advance(dt);
 			var live = new List<MonoBehaviour>();
-			foreach (var g in AllObjects().ToList())
-				if (g.activeInHierarchy) foreach (var c in g.comps) if (c is MonoBehaviour m && m.enabled && m.awoken) live.Add(m);
+			var stack = new Stack<GameObject>(roots);
+			while (stack.Count > 0)
+			{
+				var g = stack.Pop();
+				if (g.destroyed || !g.selfActive || g.template) continue;
+				foreach (var c in g.comps) if (c is MonoBehaviour m && m.enabled && m.awoken) live.Add(m);
+				foreach (var ch in g.transform.children) stack.Push(ch.gameObject);
+			}
 			foreach (var m in live) if (!m.started && Live(m)) { m.started = true; Call(m, "Start"); }
 			foreach (var m in live) if (m.started && Live(m)) Call(m, "FixedUpdate");
 			foreach (var m in live) if (m.started && Live(m)) Call(m, "Update");
@@ -268,7 +274,7 @@ namespace UnityEngine
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
 					{
 						var a = (Array)f.GetValue(c);
-						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), ArraySize); f.SetValue(c, a); }
+						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); }
 						for (int i = 0; i < a.Length; i++)
 							if (!(Object)a.GetValue(i)) a.SetValue(Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false), i);
 					}

@@ -1,7 +1,9 @@
-// Starts the game for a test the way host/ does, on a fresh data folder and a new player.
+// Starts the game for a test the way host/ does: a fresh data folder, a new player, the game's statics as at launch.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -15,6 +17,32 @@ public static class Play
 		Environment.SetEnvironmentVariable ("GAME_DATA_PATH", dir);
 		Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", player + Guid.NewGuid ().ToString ("N").Substring (0, 8));
 		Engine.Reset ();
+		ResetStatics (typeof (GameManager).Assembly);
 		GameHost.Start ();
+		if (SceneManager.GetActiveScene ().name == "Intro")
+			GameHost.Command ("click IntroRollClose"); // the attendance book of the day's first login
+		Engine.Run (1f);
 	}
+
+	// a new process would start with the game's static fields as their initialisers set them
+	static void ResetStatics (Assembly game)
+	{
+		foreach (Type t in game.GetTypes ()) {
+			if (t.ContainsGenericParameters) continue;
+			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
+			t.TypeInitializer?.Invoke (null, null);
+		}
+	}
+
+	public static string Do (params string[] commands)
+	{
+		string output = "";
+		foreach (string c in commands) output += GameHost.Command (c);
+		return output;
+	}
+
+	public static GameDatabase Db { get { return GameDatabase.GetInstance (); } }
+
+	public static string UserData (int slot, int index) { return Db.DictionaryGetData ("userData" + slot, index); }
 }
