@@ -23,7 +23,10 @@ public static class GameHost
 		if (Environment.GetEnvironmentVariable ("GAME_AUTO_SIGNUP") == null)
 			Environment.SetEnvironmentVariable ("GAME_AUTO_SIGNUP", "1");
 		Engine.RegisterScene ("Intro", () => new GameObject ("GPGSMng").AddComponent<GPGSMng> ());
-		Engine.RegisterScene ("Game", () => new GameObject ("GameManager").AddComponent<GameManager> ());
+		Engine.RegisterScene ("Game", () => {
+			new GameObject ("Sword-box").transform.SetParent (new GameObject ("UI Root").transform, false); // the UI panel sits under the scene's UI root
+			new GameObject ("GameManager").AddComponent<GameManager> ();
+		});
 		SceneManager.LoadScene ("Intro");
 		// the Intro scene signs in and runs the login chain, then loads "Game"
 		for (int i = 0; i < 1200 && SceneManager.GetActiveScene ().name != "Game"; i++)
@@ -37,12 +40,13 @@ public static class GameHost
 		string[] w = line.Trim ().Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return "";
 		switch (w [0]) {
-		case "click": return w.Length < 2 ? "usage: click <Tag|object> [etcNumber]" : Click (w [1], w.Length > 2 ? w [2] : null);
+		case "click": return w.Length < 2 ? "usage: click <Tag|object> [etcNumber] [field=value ...]" : Click (w [1], w.Skip (2).FirstOrDefault (a => !a.Contains ('=')), w.Skip (2).Where (a => a.Contains ('=')).ToArray ());
 		case "send":
-			if (w.Length < 3) return "usage: send <object> <method>";
+			if (w.Length < 3) return "usage: send <object> <method> [int argument]";
 			GameObject o = FindActive (w [1]);
 			if (o == null) return "no object " + w [1];
-			o.SendMessage (w [2]);
+			if (w.Length > 3) o.SendMessage (w [2], int.Parse (w [3])); // an event delegate with its inspector argument, e.g. a tab's number
+			else o.SendMessage (w [2]);
 			Engine.Step (0.05f);
 			return "";
 		case "wait":
@@ -56,11 +60,14 @@ public static class GameHost
 
 	static GameObject FindActive (string name)
 	{
+		int slash = name.IndexOf ('/'); // "EquipmentInfo_2/equipBtn": a child of an active object, e.g. a list row's button
+		if (slash > 0) return Engine.AllObjects ().Where (g => g.name == name.Substring (0, slash) && g.activeInHierarchy)
+			.Select (g => g.transform.Find (name.Substring (slash + 1))).FirstOrDefault (t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
 		return Engine.AllObjects ().FirstOrDefault (g => g.name == name && g.activeInHierarchy);
 	}
 
 	// a button of the game's own kind for the tag (ButtonMng for a ButtonTag, CityButtonMng for a CityButtonTag, ...), else an active object
-	static string Click (string what, string etc)
+	static string Click (string what, string etc, string[] fields)
 	{
 		Assembly game = typeof (GameManager).Assembly;
 		string enumName = null, value = what;
@@ -76,11 +83,26 @@ public static class GameHost
 			button.GetFields ().First (f => f.FieldType == tagType).SetValue (c, Enum.Parse (tagType, value));
 			FieldInfo n = button.GetField ("etcNumber");
 			if (etc != null && n != null) n.SetValue (c, int.Parse (etc));
+			foreach (string kv in fields) { // what the scene's button holds besides etcNumber, e.g. etcString=com.mobs.x
+				FieldInfo f = button.GetField (kv.Substring (0, Math.Max (0, kv.IndexOf ('='))));
+				if (f == null) { UnityEngine.Object.Destroy (target); return "no field " + kv; }
+				string v = kv.Substring (kv.IndexOf ('=') + 1); // a GameObject field by an active object's name, e.g. getObject=tap_sword_upgrade_result(Clone)
+				f.SetValue (c, f.FieldType == typeof (GameObject) ? FindActive (v) : Convert.ChangeType (v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+			}
 		} else {
-			target = FindActive (what);
+			target = FindActive (what) ?? (etc != null ? FindActive (what + " " + etc) : null); // "click Jry_Purch_Info 2": an array's element
 			if (target == null) return "no tag or active object " + what;
+			foreach (string kv in fields) { // the inspector's value on a scene's button, e.g. click okBtn rebirthB=EvolutionLevelUp
+				string name = kv.Substring (0, kv.IndexOf ('=')), v = kv.Substring (kv.IndexOf ('=') + 1);
+				MonoBehaviour m = target.GetComponents<MonoBehaviour> ().FirstOrDefault (x => x.GetType ().GetField (name) != null);
+				if (m == null) return "no field " + kv;
+				FieldInfo f = m.GetType ().GetField (name);
+				f.SetValue (m, f.FieldType.IsEnum ? Enum.Parse (f.FieldType, v) : Convert.ChangeType (v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+			}
 		}
 		bool hasClick = target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+		if (hasClick && target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
+			for (int p = 0; p < 2; p++) target.SendMessage ("OnPress"); // a tap on a button with both: press, release, then click
 		target.SendMessage (hasClick ? "OnClick" : "OnPress");
 		Engine.Step (0.05f);
 		if (tagType != null) UnityEngine.Object.Destroy (target);

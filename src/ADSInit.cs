@@ -30,6 +30,7 @@ public class ADSInit : MonoBehaviour
 	static void PurchaseFailed(string error)
 	{
 		Singleton<GPGSMng>.GetInstance.uADMng.ShowAdView = false;
+		GameManager.gm.NotiTextPopUp(349, null, ButtonTag.PopUpCloseNoAction); // 구매 불가능..
 	}
 
 	void OnEnable()

@@ -71,7 +71,7 @@ public class EquipmentInfoButton : MonoBehaviour
                 nowEquipLevel = int.Parse(GameDatabase.GetInstance().DictionaryGetData(dataName, EquipNum));
             }
 
-            if (((ScottGarland.BigInteger)minusMoney) > myMoney && nowEquipLevel >= 100)
+            if (((ScottGarland.BigInteger)minusMoney) > myMoney || nowEquipLevel >= 100)
             {
                 yield break;
             }

@@ -143,7 +143,7 @@ public class GPGSMng : Singleton<GPGSMng>
 		}
 	}
 
-	// 인트로 로딩 표시
+	// 인트로 로딩 표시, 게임 씬에서는 1초마다 GameManager.Func (버프/티켓 남은 시간)
 	public IEnumerator Func()
 	{
 		int dot = 0;
@@ -152,6 +152,12 @@ public class GPGSMng : Singleton<GPGSMng>
 			label_loadingDot.text = new string('.', dot % 4);
 			dot++;
 			yield return new WaitForSeconds(0.5f);
+		}
+		while (true)
+		{
+			yield return new WaitForSecondsRealtime(1f);
+			if (GameManager.gm != null)
+				GameManager.gm.Func();
 		}
 	}
 

@@ -639,9 +639,9 @@ public partial class GameManager : MonoBehaviour
 
     private void LongTimeRewardCheck()
     {
-        if (PlayerPrefs.GetString("LongTimeReward") != string.Empty)
+        if (EncryptedPlayerPrefs.GetString("LongTimeReward") != string.Empty)
         {
-            long saveLongTime = long.Parse(PlayerPrefs.GetString("LongTimeReward"));
+            long saveLongTime = long.Parse(EncryptedPlayerPrefs.GetString("LongTimeReward"));
 
             long nowTime = Singleton<GPGSMng>.GetInstance.uADMng.DateTimeToUnixTimestamp(DateTime.Now);
 

@@ -27,6 +27,8 @@ public partial class GameManager : MonoBehaviour
 			if (t.name == "ScrollView-Panel_combination") jryCombInit = t.GetComponent<JewelryCombinationInit>();
 			if (t.name == "ScrollView-Panel_purchase") jryPurchaseInit = t.GetComponent<JewelryPurchaseInit>();
 		}
+		// 프리팹의 초기값: 선택 없음
+		jryInit.SelectIdx = jryInit.SelectLv = jryCombInit.SelectIdx = jryCombInit.SelectLv = -1;
 	}
 
 	public void JewelryTapOpen()
@@ -90,6 +92,10 @@ public partial class GameManager : MonoBehaviour
 	// 보석 상자 결과: {idx, lv, cnt}
 	public void JewelryBoxOpen(Dictionary<int, int[]> list)
 	{
+		// 상자 1개 소모 (DiaBoxOpen 과 같이)
+		NetworkManager.Instance.mi_jry_box -= 1;
+		NetworkManager.Instance.UserInfoSender();
+		making_popup.mm_init.MakingListStart();
 		if (obj_JryBoxOpenResult == null)
 			obj_JryBoxOpenResult = PopUpCreate("popup_jewelry_box_result", swordUIBoxPopUpParent.transform);
 		UILabel[] labels = obj_JryBoxOpenResult.GetComponentsInChildren<UILabel>(true);

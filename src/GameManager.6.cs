@@ -680,6 +680,8 @@ public partial class GameManager : MonoBehaviour
 				if (now_MonsterObjMng != null) {
 						if (now_MonsterObjMng.enemy_hp >= 0) {
 								TouchAttack (1.5f, 0);
+						} else {
+								MonsterClear ();
 						}
 				}
 		}

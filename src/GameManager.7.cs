@@ -390,7 +390,7 @@ public partial class GameManager : MonoBehaviour
 
     public void ScreenAttack()
     {
-        if (this.ia_expend3 == InAppExpendState_3.OFF)
+        if (this.ia_expend3 == InAppExpendState_3.ON)
         {
             this.TouchPositionEffect();
             base.Invoke("TouchClickState", UnityEngine.Time.timeScale * 0.05f);

@@ -5,11 +5,11 @@ public enum GameType
 	Base = BasicGame,
 	Normal = BasicGame,
 	StartRoom = BasicGame,
+	MapStory = BasicGame,
 	DayDungeon,
 	BossDungeon,
 	SwordDungeon,
 	DefaultDungeon,
-	MapStory,
 	GamePause,
 	GameTypeChangeWait
 }

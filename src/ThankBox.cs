@@ -22,7 +22,7 @@ public class ThankBox : MonoBehaviour
 
 	int Remain()
 	{
-		int now = (int)(DateTime.Now - DateTime.Parse("1970-01-01 09:00:00")).TotalSeconds;
+		int now = (int)GPGSMng.GetInstance.uADMng.DateTimeToUnixTimestamp(DateTime.Now);
 		return giftTime - now;
 	}
 
@@ -39,7 +39,8 @@ public class ThankBox : MonoBehaviour
 
 	void OnClick()
 	{
-		if (Remain() > 0 || !NetworkManager.Instance.InternetReachability())
+		// 받을 시간은 서버가 판단한다
+		if (!NetworkManager.Instance.InternetReachability())
 			return;
 		GameManager.gm.CallThankBox();
 	}

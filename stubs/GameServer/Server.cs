@@ -115,8 +115,9 @@ namespace GameServer
 			return d;
 		}
 
-		static long Epoch() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-		static DateTime Kst() => DateTime.UtcNow.AddHours(9);
+		// the server's clock runs on with the game's simulated clock (a `wait` passes server time too)
+		static long Epoch() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)UnityEngine.Time.realtimeSinceStartup;
+		static DateTime Kst() => DateTime.UtcNow.AddSeconds((long)UnityEngine.Time.realtimeSinceStartup).AddHours(9);
 		static string Date(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss");
 		static string F(Dictionary<string, string> q, string k) => q.TryGetValue(k, out string v) ? v : "";
 
@@ -196,6 +197,10 @@ namespace GameServer
 					{
 						string t = p.member["mi_time_gift_time"];
 						if (t != "0000-00-00 00:00:00" && DateTime.Parse(t) > Kst()) return R(-1);
+						// the gift whose time has come goes to the mailbox: 1 potions, 2 stones, 3 diamonds
+						if (t != "0000-00-00 00:00:00")
+							p.mail.Add(new Dictionary<string, string> { ["r_idx"] = (++p.mailIdx).ToString(), ["r_recieve"] = "0", ["r_type"] = new[] { "dia", "p", "s" }[p.Num("mi_time_gift") % 3],
+								["r_num"] = p.Num("mi_time_gift") == 3 ? "10" : "100", ["r_name"] = "time gift", ["r_insert_date"] = Date(Kst()) });
 						int gift = rnd.Next(1, 4);
 						string next = Date(Kst().AddHours(1));
 						p.member["mi_time_gift"] = gift.ToString();

@@ -8,6 +8,7 @@ namespace UnityEngine
 	{
 		internal GameObject go;
 		internal bool awoken;
+		internal System.Collections.Generic.List<Component> blanks;
 
 		public GameObject gameObject => go;
 		public Transform transform => go?.transform;

@@ -22,7 +22,7 @@ namespace UnityEngine
 		static readonly HashSet<Type> filling = new HashSet<Type>();
 		internal static string activeScene = "", pendingScene;
 		internal static readonly List<AsyncOperation> pendingOps = new List<AsyncOperation>();
-		internal static int ArraySize = 40, DeepArraySize = 4, MaxDepth = 3;
+		internal static int ArraySize = 40, DeepArraySize = 5, MaxDepth = 3, ValueArraySize = 261;
 
 		public static int ExceptionCount;
 		public static Exception LastException;
@@ -118,6 +118,7 @@ namespace UnityEngine
 			ExceptionCount++;
 			LastException = e;
 			Console.Error.WriteLine("[exception] " + e);
+			if (Environment.GetEnvironmentVariable("ENGINE_TRACE") != null) Console.Error.WriteLine("[trace]" + Environment.StackTrace); // TEMPDEBUG
 		}
 
 		internal static MethodInfo FindMethod(Type t, string name, int argc)
@@ -192,7 +193,8 @@ namespace UnityEngine
 		// ---- components, activation, blank on demand
 		internal static bool CanMake(Type t) => typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters;
 
-		internal static Component AddComponent(GameObject g, Type t, int depth)
+		// a blank made for an owner's field wakes after its owner, as Unity wakes a loaded hierarchy parent first
+		internal static Component AddComponent(GameObject g, Type t, int depth, Component owner = null)
 		{
 			if (g == null || g.destroyed || !CanMake(t)) return null;
 			if (t == typeof(Transform)) return g.transform;
@@ -201,8 +203,10 @@ namespace UnityEngine
 			catch (Exception e) { Report(e); return null; }
 			c.go = g;
 			g.comps.Add(c);
+			Resources.Children(g, t.Name);
 			Fill(c, depth);
-			if (g.activeInHierarchy) Wake(c);
+			if (owner != null) (owner.blanks ??= new List<Component>()).Add(c);
+			else if (g.activeInHierarchy) Wake(c);
 			return c;
 		}
 
@@ -212,6 +216,9 @@ namespace UnityEngine
 			c.awoken = true;
 			Call(c, "Awake");
 			if (c is Behaviour b && b.enabled && !c.destroyed && c.go.activeInHierarchy) Call(c, "OnEnable");
+			var blanks = c.blanks;
+			c.blanks = null;
+			if (blanks != null) foreach (var x in blanks) if (x.go.activeInHierarchy) Wake(x);
 		}
 
 		internal static void RefreshActive(GameObject g)
@@ -256,15 +263,47 @@ namespace UnityEngine
 
 		static bool Fillable(Type t) => t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters);
 
+		// plain values and art as the scene's inspector holds them: strings "", blank assets, arrays with blank elements, lists empty
+		static bool Asset(Type t) => typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) && !t.IsAbstract;
+		static object BlankValue(Type t, string name)
+		{
+			if (t == typeof(string)) return "";
+			if (!Asset(t)) return null;
+			var o = (Object)Activator.CreateInstance(t, true);
+			o.name = name;
+			return o;
+		}
+
+		static void FillValues(Component c, int depth)
+		{
+			foreach (var f in Fields(c.GetType()))
+			{
+				Type ft = f.FieldType;
+				string set = Serialized(f) ? Resources.Listed(c.GetType().Name)?.FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
+				if (set != null) { f.SetValue(c, Convert.ChangeType(set.Substring(f.Name.Length + 1), ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
+				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
+				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
+				{
+					var a = Array.CreateInstance(ft.GetElementType(), depth == 0 ? ValueArraySize : DeepArraySize); // e.g. GameManager.vector3_Sword[sword lv ≤ 260]
+					for (int i = 0; i < a.Length; i++) a.SetValue(BlankValue(ft.GetElementType(), f.Name + " " + i), i);
+					f.SetValue(c, a);
+				}
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+			}
+		}
+
 		static void Fill(Component c, int depth)
 		{
 			Type ct = c.GetType();
+			FillValues(c, depth);
 			if (depth >= MaxDepth || !filling.Add(ct)) return;
 			try
 			{
+				var listed = Resources.Listed(ct.Name);
 				foreach (var f in Fields(ct))
 				{
-					if (!Serialized(f)) continue;
+					if (!Serialized(f) || (listed != null && listed.Contains("-" + f.Name))) continue;
 					Type ft = f.FieldType;
 					if (Fillable(ft) && !(Object)f.GetValue(c))
 					{
@@ -287,15 +326,18 @@ namespace UnityEngine
 		{
 			if (t != typeof(GameObject) && t != typeof(Transform))
 			{
+				// a button a field holds is its own (a list row's buttons are the row's), never one shared from elsewhere
+				bool button = t.GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null || t.GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
+				if (reuse && !button && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly)
+					foreach (var g in AllObjects()) foreach (var x in g.comps) if (t.IsInstanceOfType(x) && !x.destroyed) return x; // also the manager being filled
 				if (filling.Contains(t)) return null;
-				if (reuse && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly)
-					foreach (var g in AllObjects()) foreach (var x in g.comps) if (t.IsInstanceOfType(x) && !x.destroyed) return x;
 			}
-			var child = new GameObject(name);
-			child.transform.SetParent(owner.transform, false);
+			// the owner's type listed in prefabs.txt: its listed child of that name is the field's object
+			var child = Resources.Listed(owner.GetType().Name) == null ? null : InChildren(owner.go, typeof(Transform), true).Select(x => x.gameObject).FirstOrDefault(x => x.name == name);
+			if (child == null) { child = new GameObject(name); child.transform.SetParent(owner.transform, false); }
 			if (t == typeof(GameObject)) return child;
 			if (t == typeof(Transform)) return child.transform;
-			return AddComponent(child, t, depth + 1);
+			return AddComponent(child, t, depth + 1, owner);
 		}
 
 		// ---- destroy

@@ -97,11 +97,21 @@ namespace UnityEngine
 			var root = new GameObject(Path.GetFileName(path)) { template = true };
 			Engine.roots.Remove(root);
 			Engine.RefreshActive(root);
-			var p = Prefab(path);
-			if (p == null) return root;
+			Children(root, path);
+			return root;
+		}
+
+		internal static List<string> Listed(string key) => Prefab(key)?.children;
+
+		// the children prefabs.txt lists under a prefab's path, or under a component's type name for the object that holds it in a scene
+		internal static void Children(GameObject root, string key)
+		{
+			var p = Prefab(key);
+			if (p == null) return;
 			if (p.Value.events.Count > 0) root.events = p.Value.events;
 			foreach (var child in p.Value.children)
 			{
+				if (child.StartsWith("-") || child.Contains('=')) continue;
 				Transform t = root.transform;
 				foreach (var part in child.Split('/'))
 				{
@@ -110,7 +120,6 @@ namespace UnityEngine
 					t = next;
 				}
 			}
-			return root;
 		}
 
 		public static void UnloadUnusedAssets() { }

@@ -16,6 +16,12 @@ public static class Play
 		Directory.CreateDirectory (dir);
 		Environment.SetEnvironmentVariable ("GAME_DATA_PATH", dir);
 		Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", player + Guid.NewGuid ().ToString ("N").Substring (0, 8));
+		Restart ();
+	}
+
+	// starts the game again on the same player and data folder, as a new launch of the app
+	public static void Restart ()
+	{
 		Engine.Reset ();
 		ResetStatics (typeof (GameManager).Assembly);
 		GameHost.Start ();
@@ -31,7 +37,13 @@ public static class Play
 			if (t.ContainsGenericParameters) continue;
 			foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-			t.TypeInitializer?.Invoke (null, null);
+			if (t.TypeInitializer == null) continue;
+			// ConstructorInfo.Invoke runs a type initializer only once: call it again through IL
+			var cctor = new System.Reflection.Emit.DynamicMethod ("cctor", null, null, t, true);
+			var il = cctor.GetILGenerator ();
+			il.Emit (System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+			il.Emit (System.Reflection.Emit.OpCodes.Ret);
+			cctor.Invoke (null, null);
 		}
 	}
 
