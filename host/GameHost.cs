@@ -52,6 +52,11 @@ public static class GameHost
 		case "wait":
 			Engine.Run (float.Parse (w.Length > 1 ? w [1] : "1", System.Globalization.CultureInfo.InvariantCulture));
 			return "";
+		case "type": // text typed into an input field (its label)
+			GameObject input = w.Length < 3 ? null : FindActive (w [1]);
+			if (input == null) return "usage: type <active object> <text>";
+			input.GetComponent<UILabel> ().text = string.Join (" ", w.Skip (2));
+			return "";
 		case "show": return Show ();
 		case "quit": return "";
 		}

@@ -10,5 +10,10 @@ public enum CostumeTag
 	ChoAbilityLockCheck,
 	HideOn,
 	HideOff,
-	CostumeMaking
+	CostumeMaking,
+	CostumeSelectTap,
+	CostumeWear,
+	CostumeRelease,
+	CostumeBuy,
+	CostumeBuyOk
 }

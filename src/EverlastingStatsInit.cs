@@ -53,9 +53,11 @@ public class EverlastingStatsInit : MonoBehaviour
 			}
 
 			string table = i == 5 ? "everlasting_up_point5" : (i == 8 ? "s_exp_stat8_p" : "everlasting_up_point");
-			btn_up[i].equipB = EquipButtonTag.InventoryEverlastingUp;
-			btn_up[i].etcNumber = i;
-			label_price[i].text = string.Format("{0:n0}", long.Parse(giv.GetTxtFileData(table)[lv]));
+			long price = long.Parse(giv.GetTxtFileData(table)[lv]);
+			bool enough = (i == 5 ? giv.PotionAll() : giv.DecoAll()) >= price;	// 5번은 물약, 나머지는 장식
+			btn_up[i].equipB = enough ? EquipButtonTag.InventoryEverlastingUp : EquipButtonTag.None;
+			btn_up[i].etcNumber = enough ? i : -1;
+			label_price[i].text = string.Format("{0:n0}", price);
 		}
 		label_deco.text = string.Format("{0:n0}", giv.DecoAll());
 	}

@@ -73,10 +73,10 @@ public partial class GameManager : MonoBehaviour
 		NGUITools.SetActive(ETC_GAMEOBJECT[21], true);
 		NGUITools.SetActive(ETC_GAMEOBJECT[22], false);
 		StageMapLoad("daydungeon");
-		for (int i = 0; i < now_MonsterObjList.Count; i++)
-			Destroy(now_MonsterObjList[i].gameObject);
-		now_MonsterObjList.Clear();
+		tempNowFourMonster.Clear();
+		temp_monCnt.Clear();
 		MonsterEnemyInit("daydungeon");
+		GameDatabase.GetInstance().gInfoValue.DayDungeonMonsterAbility(day_DglevelInit.DayDg_Type, day_DglevelInit.DayDg_LvNumber);
 		mBossUpdate = false;
 		mBossAttackStart = false;
 		gType = GameType.DayDungeon;

@@ -327,6 +327,7 @@ public partial class GameManager : MonoBehaviour
 
 	private void ServerRefreshTime()
 	{
+		NetworkManager.Instance.mSvTime += 1L;
 		if (NetworkManager.Instance.m_mounth_VideoItem)
 		{
 			if (NetworkManager.Instance.m_mounthVideo_LastDayTime > 0L)

@@ -148,6 +148,9 @@ public partial class GameManager : MonoBehaviour
 				mkResultHigh = maklist [i].gameObject;
 			}
 
+			if (maklist[i].name == "ScrollView-MakingShop")
+				mkshopInit = maklist [i].GetComponent<MakingShopInit> ();
+
 		}
 
 		making_list = temp;

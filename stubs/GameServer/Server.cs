@@ -50,6 +50,20 @@ namespace GameServer
 
 		public string Url { get; private set; }
 
+		// what the operators put in: a coupon serial with the gift ("r_type|r_num") of the mail it sends, and a mail to a player (by id)
+		public void AddCoupon(string serial, string gift) { lock (gate) coupons[serial] = gift; }
+
+		public bool SendMail(string playerId, string type, string num, string name = "admin")
+		{
+			lock (gate)
+			{
+				if (!players.TryGetValue(playerId, out Player p)) return false;
+				p.mail.Add(new Dictionary<string, string> { ["r_idx"] = (++p.mailIdx).ToString(), ["r_recieve"] = "0", ["r_type"] = type, ["r_num"] = num,
+					["r_name"] = name, ["r_insert_date"] = Date(Kst()) });
+				return true;
+			}
+		}
+
 		public static Server Start(int port)
 		{
 			if (port == 0)
@@ -60,6 +74,9 @@ namespace GameServer
 				probe.Stop();
 			}
 			var s = new Server { Url = "http://127.0.0.1:" + port + "/" };
+			// GAME_SERVER_COUPONS="SERIAL=r_type|r_num;...": coupons the operators issued
+			foreach (string c in (Environment.GetEnvironmentVariable("GAME_SERVER_COUPONS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+				if (c.Contains('=')) s.coupons[c.Substring(0, c.IndexOf('='))] = c.Substring(c.IndexOf('=') + 1);
 			s.listener.Prefixes.Add(s.Url);
 			s.listener.Start();
 			new Thread(s.Loop) { IsBackground = true, Name = "GameServer" }.Start();
@@ -308,7 +325,14 @@ namespace GameServer
 				if (name.Length < 2 || name.Length > 8) return R(-83);
 				if (players.Values.Any(o => o.name == name && o != p)) return R(-82);
 				if (intro != "" && !players.Values.Any(o => o.name == intro)) return R(-84);
-				if (p == null) players[mid] = p = new Player(mid, name, ++lastIdx, Epoch());
+				if (p == null)
+				{
+					players[mid] = p = new Player(mid, name, ++lastIdx, Epoch());
+					// GAME_SERVER_MAIL="r_type|r_num;...": mail the operators send to every new player
+					foreach (string m in (Environment.GetEnvironmentVariable("GAME_SERVER_MAIL") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+						p.mail.Add(new Dictionary<string, string> { ["r_idx"] = (++p.mailIdx).ToString(), ["r_recieve"] = "0", ["r_type"] = m.Split('|')[0],
+							["r_num"] = m.Split('|').Last(), ["r_name"] = "admin", ["r_insert_date"] = Date(Kst()) });
+				}
 				p.name = name;
 				p.introducer = intro;
 			}

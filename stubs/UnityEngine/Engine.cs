@@ -34,7 +34,7 @@ namespace UnityEngine
 		{
 			PlayerPrefs.Flush();
 			foreach (var g in AllObjects().ToList()) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-			roots.Clear(); invokes.Clear(); coroutines.Clear(); timed.Clear(); toDestroy.Clear(); pendingOps.Clear(); filling.Clear();
+			roots.Clear(); updaters.Clear(); invokes.Clear(); coroutines.Clear(); timed.Clear(); toDestroy.Clear(); pendingOps.Clear(); filling.Clear();
 			pendingScene = null; activeScene = "";
 			Resources.Clear(); PlayerPrefs.Forget(); Social.Forget();
 			Time.Reset();
@@ -66,15 +66,8 @@ namespace UnityEngine
 		public static void Step(float dt)
 		{
 			Time.Advance(dt);
-			var live = new List<MonoBehaviour>();
-			var stack = new Stack<GameObject>(roots);
-			while (stack.Count > 0)
-			{
-				var g = stack.Pop();
-				if (g.destroyed || !g.selfActive || g.template) continue;
-				foreach (var c in g.comps) if (c is MonoBehaviour m && m.enabled && m.awoken) live.Add(m);
-				foreach (var ch in g.transform.children) stack.Push(ch.gameObject);
-			}
+			updaters.RemoveAll(m => m.destroyed);
+			var live = updaters.Where(Live).ToList();
 			foreach (var m in live) if (!m.started && Live(m)) { m.started = true; Call(m, "Start"); }
 			foreach (var m in live) if (m.started && Live(m)) Call(m, "FixedUpdate");
 			foreach (var m in live) if (m.started && Live(m)) Call(m, "Update");
@@ -84,6 +77,10 @@ namespace UnityEngine
 			foreach (var m in live) if (m.started && Live(m)) Call(m, "LateUpdate");
 			EndOfFrame();
 		}
+
+		// the awoken behaviours that have a Start or an update, in the order they woke (blank ones without them cost no frame time)
+		static readonly List<MonoBehaviour> updaters = new List<MonoBehaviour>();
+		static bool Updates(Type t) => new[] { "Start", "FixedUpdate", "Update", "LateUpdate" }.Any(n => FindMethod(t, n, 0) != null);
 
 		static bool Live(MonoBehaviour m) => !m.destroyed && m.enabled && m.go != null && m.go.activeInHierarchy;
 
@@ -214,6 +211,7 @@ namespace UnityEngine
 		{
 			if (c.awoken || c.destroyed) return;
 			c.awoken = true;
+			if (c is MonoBehaviour mb && Updates(c.GetType())) updaters.Add(mb);
 			Call(c, "Awake");
 			if (c is Behaviour b && b.enabled && !c.destroyed && c.go.activeInHierarchy) Call(c, "OnEnable");
 			var blanks = c.blanks;
@@ -317,6 +315,8 @@ namespace UnityEngine
 						for (int i = 0; i < a.Length; i++)
 							if (!(Object)a.GetValue(i)) a.SetValue(Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false), i);
 					}
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]) && listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string n && f.GetValue(c) is System.Collections.IList l && l.Count == 0)
+						for (int i = 0; i < int.Parse(n.Substring(f.Name.Length + 1)); i++) l.Add(Blank(c, ft.GetGenericArguments()[0], f.Name + " " + i, depth, false)); // a scene's list of rows, e.g. CostumeTapInfo: cost_object_info*58
 				}
 			}
 			finally { filling.Remove(ct); }

@@ -111,14 +111,16 @@ namespace UnityEngine
 			if (p.Value.events.Count > 0) root.events = p.Value.events;
 			foreach (var child in p.Value.children)
 			{
-				if (child.StartsWith("-") || child.Contains('=')) continue;
+				if (child.StartsWith("-") || child.Contains('=') || child.Contains('*')) continue;
 				Transform t = root.transform;
-				foreach (var part in child.Split('/'))
+				string[] typed = child.Split('#'); // `name#Type`: the child holds that component (found by GetComponentsInChildren)
+				foreach (var part in typed[0].Split('/'))
 				{
 					var next = t.Find(part);
 					if (next == null) { next = new GameObject(part).transform; next.SetParent(t, false); }
 					t = next;
 				}
+				if (typed.Length > 1) t.gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typed[1])).First(x => x != null));
 			}
 		}
 

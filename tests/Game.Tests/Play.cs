@@ -16,6 +16,7 @@ public static class Play
 		Directory.CreateDirectory (dir);
 		Environment.SetEnvironmentVariable ("GAME_DATA_PATH", dir);
 		Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", player + Guid.NewGuid ().ToString ("N").Substring (0, 8));
+		Environment.SetEnvironmentVariable ("GAME_PLAYER_NICK", "Hero" + Guid.NewGuid ().ToString ("N").Substring (0, 4)); // the server refuses a nickname taken by an earlier game
 		Restart ();
 	}
 
@@ -25,8 +26,8 @@ public static class Play
 		Engine.Reset ();
 		ResetStatics (typeof (GameManager).Assembly);
 		GameHost.Start ();
-		if (SceneManager.GetActiveScene ().name == "Intro")
-			GameHost.Command ("click IntroRollClose"); // the attendance book of the day's first login
+		if (SceneManager.GetActiveScene ().name == "Intro" && !GPGSMng.GetInstance.popup_signUp.activeSelf)
+			GameHost.Command ("click IntroRollClose"); // the attendance book of the day's first login (not a refused sign-up)
 		Engine.Run (1f);
 	}
 
