@@ -108,8 +108,10 @@ public static class GameHost
 		bool hasClick = target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
 		if (hasClick && target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
 			for (int p = 0; p < 2; p++) target.SendMessage ("OnPress"); // a tap on a button with both: press, release, then click
+		string scene = SceneManager.GetActiveScene ().name;
 		target.SendMessage (hasClick ? "OnClick" : "OnPress");
 		Engine.Step (0.05f);
+		if (scene != SceneManager.GetActiveScene ().name) Engine.Step (0.05f); // a scene it loads runs its Start before the first frame shows
 		if (tagType != null) UnityEngine.Object.Destroy (target);
 		return "";
 	}

@@ -39,6 +39,16 @@ public class CostumeButton : MonoBehaviour
 			info.cbt.ChoCostumeNewAbilityAcquisitionPop(etcNumber);
 			break;
 
+		// 재주조 시작 (etcNumber: 잠금 개수, ChoCostumeNewAbilityAcquisitionPop 이 넣는다)
+		case CostumeTag.ChoAbilityNewStart:
+			info.cbt.ChoCostumeNewAbilityAcquisitionStart(etcNumber);
+			break;
+
+		// 레벨업 어빌리티 다시 뽑기 (다이아 50)
+		case CostumeTag.ChoAbilityLvUpRandomRe:
+			info.cbt.ChoCostumeLvUpRandomRe();
+			break;
+
 		case CostumeTag.ChoAbilityNewReNotiLvZero:
 			info.cbt.ChoAbilityNoLevelNoti(etcNumber);
 			break;

@@ -15,5 +15,7 @@ public enum CostumeTag
 	CostumeWear,
 	CostumeRelease,
 	CostumeBuy,
-	CostumeBuyOk
+	CostumeBuyOk,
+	ChoAbilityNewStart,
+	ChoAbilityLvUpRandomRe
 }

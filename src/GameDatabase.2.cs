@@ -43,6 +43,8 @@ public partial class GameDatabase
 	// ---- 피버 몬스터 ----
 	public bool FiverMonsterRandom()
 	{
+		if (EncryptedPlayerPrefs.GetInt("FiverOnOff") == 1) // 옵션에서 피버 끔 (OptionTap.FiverOnOffMode)
+			return false;
 		return UnityEngine.Random.Range(0, 100) < 5;
 	}
 
@@ -258,6 +260,13 @@ public partial class GameDatabase
 			long n;
 			if (!long.TryParse(DictionaryGetData("userData13", i), out n) || n < 0)
 				DictionarySetData("userData13", i, "0");
+			// 오라 재료 칸(userData12)에 보유 개수 반영
+			if (i < makingItem.GetLength(0))
+			{
+				string[] arr = MakingStringChangeArray(LoadMakingDicData(makingItem[i, 0]));
+				arr[makingItem[i, 1]] = DictionaryGetData("userData13", i);
+				SaveMakingDataArr(arr, makingItem[i, 0]);
+			}
 		}
 	}
 }

@@ -145,16 +145,32 @@ public partial class GameManager : MonoBehaviour
 		}
 	}
 
-	// 제작 시작: 골드(mk_price)와 스톤(mk_price_ston) 소모 후 진행 팝업(MakingMng)
+	// 제작 시작: 골드(mk_price)와 스톤(mk_price_ston), 도안과 재료(mk_<idx> 칸별 개수) 소모, mk_percent 확률로 오라 +1, 진행 팝업(MakingMng)
 	public void MakingResultStart(int idx)
 	{
-		GameInfoValue giv = GameDatabase.GetInstance().gInfoValue;
+		GameDatabase gdb = GameDatabase.GetInstance();
+		GameInfoValue giv = gdb.gInfoValue;
 		BigInteger price = ConvertBigIntegerMoney(giv.GetTxtFileData("mk_price")[idx]);
 		int ston = int.Parse(giv.GetTxtFileData("mk_price_ston")[idx]);
-		if (GetAllMoney() < price || int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 4)) < ston)
+		string[] mk = giv.GetTxtFileData("mk_" + idx);
+		string[] arr = gdb.MakingStringChangeArray(gdb.LoadMakingDicData(idx));
+		bool enough = true;
+		for (int i = 1; i < mk.Length; i++)
+			enough &= int.Parse(arr[i]) >= int.Parse(mk[i]);
+		if (!enough || GetAllMoney() < price || int.Parse(gdb.DictionaryGetData("userData0", 4)) < ston)
 			return;
 		CalculationMoneySave(price.ToString(), -1);
 		giv.PSD_Counsume(0, ston, 0, 0);
+		for (int i = 1; i < mk.Length; i++)
+		{
+			arr[i] = (int.Parse(arr[i]) - int.Parse(mk[i])).ToString();
+			making_InDt.MinusMakingItemNumber(idx, int.Parse(mk[i]), i);
+		}
+		float percent = float.Parse(giv.GetTxtFileData("mk_percent")[idx]) + gdb.rDataReturn.RebirthMakingPlusPercent(int.Parse(giv.GetTxtFileData("mk_rt")[idx]));
+		if (UnityEngine.Random.Range(0f, 100f) < percent)
+			arr[0] = (int.Parse(arr[0]) + 1).ToString();
+		making_InDt.MakingSuccessItemIn(arr, idx);
+		making_InDt.MakingSuccessIn2();
 		MakingProgressOpen(idx);
 	}
 

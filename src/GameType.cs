@@ -6,10 +6,10 @@ public enum GameType
 	Normal = BasicGame,
 	StartRoom = BasicGame,
 	MapStory = BasicGame,
+	SwordDungeon = BasicGame,
+	DefaultDungeon = BasicGame,
 	DayDungeon,
 	BossDungeon,
-	SwordDungeon,
-	DefaultDungeon,
 	GamePause,
 	GameTypeChangeWait
 }

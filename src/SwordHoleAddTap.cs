@@ -27,7 +27,7 @@ public class SwordHoleAddTap : MonoBehaviour
 	public UILabel lab_info111;
 	public UILabel lab_cnt111;
 
-	[SerializeField] private UILabel[] lab_mk_lack = new UILabel[6];
+	[SerializeField] private UILabel[] lab_mk_lack;
 
 	public int [] SlotItemNumber = new int[6];
 	[SerializeField] private UISprite [] spr_item;

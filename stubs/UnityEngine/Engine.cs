@@ -115,7 +115,6 @@ namespace UnityEngine
 			ExceptionCount++;
 			LastException = e;
 			Console.Error.WriteLine("[exception] " + e);
-			if (Environment.GetEnvironmentVariable("ENGINE_TRACE") != null) Console.Error.WriteLine("[trace]" + Environment.StackTrace); // TEMPDEBUG
 		}
 
 		internal static MethodInfo FindMethod(Type t, string name, int argc)
@@ -311,7 +310,7 @@ namespace UnityEngine
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
 					{
 						var a = (Array)f.GetValue(c);
-						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); }
+						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string m ? int.Parse(m.Substring(f.Name.Length + 1)) : depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); } // a scene's count, e.g. SwordHoleAddTap: lab_mk_lack*6
 						for (int i = 0; i < a.Length; i++)
 							if (!(Object)a.GetValue(i)) a.SetValue(Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false), i);
 					}

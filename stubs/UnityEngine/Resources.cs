@@ -116,8 +116,8 @@ namespace UnityEngine
 				string[] typed = child.Split('#'); // `name#Type`: the child holds that component (found by GetComponentsInChildren)
 				foreach (var part in typed[0].Split('/'))
 				{
-					var next = t.Find(part);
-					if (next == null) { next = new GameObject(part).transform; next.SetParent(t, false); }
+					var next = t.Find(part.TrimStart('!'));
+					if (next == null) { next = new GameObject(part.TrimStart('!')).transform; next.SetParent(t, false); if (part.StartsWith("!")) next.gameObject.SetActive(false); } // `!name`: closed in the scene
 					t = next;
 				}
 				if (typed.Length > 1) t.gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typed[1])).First(x => x != null));
