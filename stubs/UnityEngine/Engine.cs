@@ -277,7 +277,8 @@ namespace UnityEngine
 			{
 				Type ft = f.FieldType;
 				string set = Serialized(f) ? Resources.Listed(c.GetType().Name)?.FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
-				if (set != null) { f.SetValue(c, Convert.ChangeType(set.Substring(f.Name.Length + 1), ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
+				if (set != null) { f.SetValue(c, Convert.ChangeType(set.Substring(set.IndexOf('=') + 1), ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
@@ -334,6 +335,7 @@ namespace UnityEngine
 			// the owner's type listed in prefabs.txt: its listed child of that name is the field's object
 			var child = Resources.Listed(owner.GetType().Name) == null ? null : InChildren(owner.go, typeof(Transform), true).Select(x => x.gameObject).FirstOrDefault(x => x.name == name);
 			if (child == null) { child = new GameObject(name); child.transform.SetParent(owner.transform, false); }
+			if (Resources.Listed(owner.GetType().Name)?.Contains("!" + name) == true) child.SetActive(false); // `!name`: a popup the scene keeps closed
 			if (t == typeof(GameObject)) return child;
 			if (t == typeof(Transform)) return child.transform;
 			return AddComponent(child, t, depth + 1, owner);

@@ -1,0 +1,138 @@
+// Shop, in-app purchases, consumables, finger buffs, diamond packs, speed buff and video ads (jobs L1-L5, M1)
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	static void Set (int index, int value) { Play.Db.DictionarySetData ("userData0", index, value.ToString ()); }
+	static int Get (int slot, int index) { return int.Parse (Play.UserData (slot, index)); }
+
+	[Fact]
+	public void RealMoneyPurchaseIsRefusedUnpaidAndGrantsItsGoodsOncePaid ()
+	{
+		Play.NewGame ("shopL1");
+		int ex = Engine.ExceptionCount;
+		Play.Do ("click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2");
+		Assert.Contains ("notic_text: 구매 불가능..", GameHost.Show ());
+		Assert.Equal (0, Get (0, 44));
+		Prime31.GoogleIAB.PayNextPurchase ();
+		Play.Do ("click Button-ok", "click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2");
+		Assert.Equal (110, Get (0, 44));
+		Assert.Contains ("label_SwordView 16: x110", GameHost.Show ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AForgedOrReplayedReceiptGrantsNothing ()
+	{
+		Play.NewGame ("shopForge");
+		Prime31.GoogleIAB.PayNextPurchase ();
+		Play.Do ("click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2");
+		Assert.Equal (110, Get (0, 44));
+		string token = Prime31.GoogleIABEventListener.purToken, sign = Prime31.GoogleIABEventListener.purSnt;
+		// the billing answers unpaid, then a receipt is forged, or the paid one sent again
+		Play.Do ("click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2");
+		Prime31.GoogleIABEventListener.purchaseSucceeded ("forged", sign);
+		Play.Do ("wait 2");
+		Prime31.GoogleIABEventListener.purchaseSucceeded (token, sign);
+		Play.Do ("wait 2");
+		Assert.Equal (110, Get (0, 44));
+	}
+
+	[Fact]
+	public void ConsumablesAreBoughtWithDiamondsOrStonesAndUsed ()
+	{
+		Play.NewGame ("shopL2");
+		int ex = Engine.ExceptionCount;
+		Play.Do ("click InAppExpendTapOpen 1", "click InAppExpendablesBuy 0 etcNumber2=3 etcString=com.mobs.sword_10bombs_5", "click Button-ok", "wait 1");
+		Assert.Equal (0, Get (21, 1)); // no diamonds: nothing bought
+		Set (44, 100);
+		Play.Do ("click Button-ok", "wait 1");
+		Assert.Equal (60, Get (0, 44));
+		Assert.Equal (5, Get (21, 1));
+		Assert.Contains ("Label_name: 폭탄 x5", GameHost.Show ());
+		Set (4, 100);
+		Play.Do ("click InAppExpendablesBuy 0 etcNumber2=2 etcString=com.mobs.sword_mechanicfinger_1", "click Button-ok", "wait 1");
+		Assert.Equal (80, Get (0, 4));
+		Assert.Equal (1, Get (21, 3));
+		Play.Do ("click InAppExpendUse 3", "wait 3");
+		Assert.Equal (0, Get (21, 3));
+		Assert.Equal (InAppExpendState_3.ON, GameManager.gm.ia_expend3);
+		Assert.InRange (EncryptedPlayerPrefs.GetInt ("userData21_expend_value3_t"), 3590, 3600); // an hour, running unless the game is paused
+		Assert.Contains ("Label_expend3_time: ", GameHost.Show ());
+		Assert.DoesNotContain ("Label_expend3_time: 00:00", GameHost.Show ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void FingerBuffsAreBoughtWithPotionsOrDiamondsAndFreeOnce ()
+	{
+		Play.NewGame ("shopL3");
+		int ex = Engine.ExceptionCount;
+		Set (3, 20000);
+		Play.Do ("click FingerPotionBuy 0", "wait 1");
+		Assert.Equal (15001, Get (0, 3));
+		Assert.Equal (1, Get (0, 15));
+		Assert.True (Play.Db.gInfoValue.MagicFinger);
+		Play.Do ("click FreeMindFinger", "wait 1");
+		Assert.True (Play.Db.gInfoValue.MindFinger);
+		Play.Do ("click MindFingerDiaBuy etcString=mind1day");
+		Assert.Contains ("notic_text: text 73", GameHost.Show ()); // not enough diamonds
+		Set (44, 100);
+		Play.Do ("click MindFingerDiaBuy etcString=mind1day", "wait 2");
+		Assert.Equal (50, Get (0, 44));
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void HundredDiamondsBuyARebirthRatedPack ()
+	{
+		Play.NewGame ("shopL4");
+		int ex = Engine.ExceptionCount;
+		Play.Do ("click DiaUsePshs_buy_noti 1 etcNumber2=1 etcString=potions etcString2=rebirth_rt_buy_potion");
+		Assert.Contains ("notic_text: text 73", GameHost.Show ());
+		Set (44, 250);
+		Play.Do ("click DiaUsePshs_buy_noti 1 etcNumber2=1 etcString=potions etcString2=rebirth_rt_buy_potion");
+		Assert.Contains ("notic_text: text 481 100 potions 1", GameHost.Show ());
+		Play.Do ("click Button-ok", "wait 1");
+		Assert.Equal (150, Get (0, 44));
+		Assert.Equal (InAppData.GetInstance ().RebirthRatingPotionCount (1), Get (0, 3));
+		Assert.True (Get (0, 3) > 0);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void DiamondSpeedBuffRunsItsTimerAndBlocksTheVideoOne ()
+	{
+		Play.NewGame ("shopL5");
+		int ex = Engine.ExceptionCount;
+		Set (44, 9);
+		Play.Do ("click ADS 9");
+		Assert.Contains ("notic_text: text 73", GameHost.Show ());
+		Set (44, 30);
+		Play.Do ("click ADS 9", "click Button-ok", "wait 3");
+		Assert.Equal (20, Get (0, 44));
+		Assert.Equal (1.2f, Time.timeScale);
+		Assert.Contains ("lab_dia: 00:14:57", GameHost.Show ());
+		Play.Do ("click ADS 8", "wait 1");
+		Assert.Contains ("notic_text: text 222", GameHost.Show ());
+		Assert.Equal (0, EncryptedPlayerPrefs.GetInt ("TIME_SCALE_VIDEO"));
+		Play.Do ("click TimeScaleBuff_Dia");
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void VideoAdsPayTheirRewards ()
+	{
+		Play.NewGame ("shopM1");
+		int ex = Engine.ExceptionCount;
+		Play.Do ("click Main_AdsTapOpen", "click ADS 8", "wait 2");
+		Assert.Equal (1.1f, Time.timeScale);
+		Assert.Contains ("lab_video: 00:14:5", GameHost.Show ());
+		Play.Do ("click ADS 7", "wait 2");
+		Assert.True (Play.Db.gInfoValue.AngelFinger);
+		Assert.True (EncryptedPlayerPrefs.GetInt ("buff_angel_time") > 0);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+}
