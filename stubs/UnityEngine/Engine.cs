@@ -326,16 +326,15 @@ namespace UnityEngine
 		{
 			if (t != typeof(GameObject) && t != typeof(Transform))
 			{
-				// a button a field holds is its own (a list row's buttons are the row's), never one shared from elsewhere
-				bool button = t.GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null || t.GetMethod("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null;
-				if (reuse && !button && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly)
+				// a list row's objects are the row's own, and so are those of a type the owner holds in several fields (its buttons)
+				bool own = owner.GetType().BaseType.Name == "cUIScrollListBase" || Fields(owner.GetType()).Count(f => f.FieldType == t && Serialized(f)) > 1;
+				if (reuse && !own && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly)
 					foreach (var g in AllObjects()) foreach (var x in g.comps) if (t.IsInstanceOfType(x) && !x.destroyed) return x; // also the manager being filled
 				if (filling.Contains(t)) return null;
 			}
 			// the owner's type listed in prefabs.txt: its listed child of that name is the field's object
 			var child = Resources.Listed(owner.GetType().Name) == null ? null : InChildren(owner.go, typeof(Transform), true).Select(x => x.gameObject).FirstOrDefault(x => x.name == name);
 			if (child == null) { child = new GameObject(name); child.transform.SetParent(owner.transform, false); }
-			if (Resources.Listed(owner.GetType().Name)?.Contains("!" + name) == true) child.SetActive(false); // `!name`: a popup the scene keeps closed
 			if (t == typeof(GameObject)) return child;
 			if (t == typeof(Transform)) return child.transform;
 			return AddComponent(child, t, depth + 1, owner);
