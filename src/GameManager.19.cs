@@ -174,13 +174,35 @@ public partial class GameManager : MonoBehaviour
 		MakingProgressOpen(idx);
 	}
 
-	// 고급 제작: 고급 스톤 1개 소모
+	// 특수 오라 제작: csv_aurora 다음 레벨 줄의 골드, 스톤(basic/high), 날의 던전 재료 소모, upgrade_prc 확률로 획득(AuroraSpInsert)/레벨업(AuroraSpUpdate), 결과 팝업
 	public void MakingSpecialResultStart(int idx)
 	{
-		if (GameDatabase.GetInstance().gInfoValue.HighStonAll() < 1)
+		GameInfoValue giv = GameDatabase.GetInstance().gInfoValue;
+		Boomlagoon.JSON.JSONObject data = SpecialAurora.GetSpecialAUrora(idx);
+		int level = data == null ? 1 : int.Parse(data["a_level"].Str) + 1;
+		CsvRowAurora.Csv_Aurora row = CsvRowAurora.GetRowLevelAurora(idx, level);
+		BigInteger price = CsvRowAurora.GetUpgradeGold(row.upgrade_gold);
+		bool high = row.ston_type != "basic";
+		int[] mat = { row.mat1_idx, row.mat1_count, row.mat2_idx, row.mat2_count, row.mat3_idx, row.mat3_count, row.mat4_idx, row.mat4_count, row.mat5_idx, row.mat5_count };
+		bool enough = GetAllMoney() >= price && (high ? giv.HighStonAll() : giv.StonAll()) >= row.upgrade_ston;
+		for (int i = 0; i < mat.Length; i += 2)
+			enough &= mat[i] == -1 || int.Parse(giv.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[mat[i]].Obj["i_cnt"].Str) >= mat[i + 1];
+		if (!enough)
 			return;
-		GameDatabase.GetInstance().gInfoValue.PSD_Counsume(0, 0, 0, 1);
-		MakingProgressOpen(idx);
+		CalculationMoneySave(price.ToString(), -1);
+		giv.PSD_Counsume(0, high ? 0 : row.upgrade_ston, 0, high ? row.upgrade_ston : 0);
+		for (int i = 0; i < mat.Length; i += 2)
+			if (mat[i] != -1)
+				giv.DayDungeonItemDrop(mat[i], -mat[i + 1]);
+		bool ok = UnityEngine.Random.Range(0f, 100f) < row.upgrade_prc;
+		if (ok && data == null)
+			NetworkManager.Instance.AuroraSpecialInsert(idx, level);
+		else if (ok)
+			NetworkManager.Instance.AuroraSpecialUpdate(idx, level);
+		MakingResultCreate();
+		making_RsltInfo.ResultData(idx, level, ok, "special");
+		POPUP_OPEN(making_RsltInfo.gameObject);
+		making_popup.m_init.making_sm.MakingImteList();
 	}
 
 	private void MakingProgressOpen(int idx)

@@ -1,0 +1,234 @@
+// Jobs N1-N3, O1-O2, P1-P2 (Google Play, ranking, sharing; options, help, story; sign-up, save, log-out) and Q1-Q3, R1-R3 (collections, timers).
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SocialCollectionsTests
+{
+	static int Errors { get { return Engine.ExceptionCount; } }
+
+	// a tap on a button inside a list row or popup (names repeat from row to row)
+	static void Tap (string parent, string child)
+	{
+		GameObject p = Engine.AllObjects ().First (g => g.name == parent && g.activeInHierarchy);
+		p.GetComponentsInChildren<Transform> ().First (t => t.name == child).SendMessage ("OnClick");
+		Engine.Run (1f);
+	}
+
+	[Fact]
+	public void IllustrationBookListsOwnedCardAndPaysItsRewardOnce ()
+	{
+		Play.NewGame ("illust");
+		int e = Errors;
+		Play.Do ("send GameManager AttackSpeedUp", "wait 1"); // the first speed-up gives card 2
+		Assert.Equal ("1", Play.UserData (5, 1));
+		Play.Do ("click OptionTapCard", "wait 1");
+		Assert.Contains ("label_illustCnt: 보유:1/1)", GameHost.Show ());
+		long relic = long.Parse (Play.UserData (0, 1));
+		Tap ("IllustrationInfo_0", "ill_Btn"); // the first row's reward button
+		Assert.Equal (relic + 20, long.Parse (Play.UserData (0, 1)));
+		Assert.Equal ("1", Play.UserData (15, 1));
+		Tap ("IllustrationInfo_0", "ill_Btn");
+		Assert.Equal (relic + 20, long.Parse (Play.UserData (0, 1)));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void OptionsChangeTheirKeptSettings ()
+	{
+		Play.NewGame ("options");
+		int e = Errors;
+		Play.Do ("click Main_OptionTapOpen", "wait 1");
+		int sound = PlayerPrefs.GetInt ("option_sound"), skill = GameDatabase.GetInstance ().gInfoValue.Option_AutoSkill;
+		Play.Do ("click OptionTapSound", "click OptionAutoSkill", "click OptionDamageText", "click BurnIn", "click FiverOnOff", "wait 1");
+		Assert.NotEqual (sound, PlayerPrefs.GetInt ("option_sound"));
+		Assert.NotEqual (skill, GameDatabase.GetInstance ().gInfoValue.Option_AutoSkill);
+		Assert.Equal (1, EncryptedPlayerPrefs.GetInt ("DamateTxt_Auto_On_Off"));
+		Assert.Contains ("lab_burnIn: OFF", GameHost.Show ());
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void GooglePlayLeaderboardsAndAchievementsReportThroughSocial ()
+	{
+		Play.NewGame ("gpgs");
+		int e = Errors;
+		Play.Do ("click GPGPAch", "click GPGSRank", "wait 2");
+		Assert.Contains ("ShowAchievementsUI", Social.Reported);
+		Assert.Contains ("ShowLeaderboardUI", Social.Reported);
+		Assert.Contains (Social.Reported, r => r.StartsWith ("score "));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void OfflineGoldIsOfferedAfterAnAbsenceAndPaid ()
+	{
+		Play.NewGame ("offline");
+		Play.Do ("click LogOut", "wait 3"); // quits: the game keeps the time it left
+		Assert.True (Engine.QuitRequested);
+		long left = long.Parse (EncryptedPlayerPrefs.GetString ("LongTimeReward"));
+		EncryptedPlayerPrefs.SetString ("LongTimeReward", (left - 3 * 3600).ToString ()); // back three hours later: the same span on the device's clock
+		Play.Restart ();
+		int e = Errors;
+		Assert.Contains ("Label_long_time_reward1", GameHost.Show ());
+		GameObject pop = Engine.AllObjects ().First (g => g.name == "popup_longtimereward(Clone)");
+		string gold = Play.UserData (0, 5);
+		pop.GetComponent<ButtonMng> ().bt = ButtonTag.longtimereward; // the popup's own button
+		Play.Do ("click popup_longtimereward(Clone)", "wait 1");
+		Assert.NotEqual (gold, Play.UserData (0, 5));
+		Assert.Equal ("", EncryptedPlayerPrefs.GetString ("LongTimeReward"));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void TimeGiftBoxPaysWhenItsTimeHasComeAndNotBefore ()
+	{
+		Play.NewGame ("thankbox");
+		int e = Errors;
+		string box = "object_ThankBox(Clone)";
+		int due = NetworkManager.Instance.mi_time_gift_time;
+		Play.Do ("click " + box, "wait 2"); // before its time: the server keeps it
+		Assert.Equal (due, NetworkManager.Instance.mi_time_gift_time);
+		Engine.Run (3601f, 30f); // an hour later
+		Play.Do ("click " + box, "wait 2", "click MailTapOpen", "wait 2");
+		Assert.True (NetworkManager.Instance.mi_time_gift_time > due); // the next gift is set
+		Assert.Contains ("time gift", GameHost.Show ());
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void CafeRewardIsPaidOnlyTheFirstTime ()
+	{
+		Play.NewGame ("cafe");
+		int e = Errors;
+		int potions = int.Parse (Play.UserData (0, 3));
+		Play.Do ("click CafePotion", "wait 1");
+		Assert.Contains ("x200", GameHost.Show ());
+		Assert.Equal ("1", Play.UserData (0, 24));
+		Assert.Equal (potions + 200, int.Parse (Play.UserData (0, 3)));
+		Play.Do ("click CafePotion", "wait 1");
+		Assert.Equal (potions + 200, int.Parse (Play.UserData (0, 3)));
+		Assert.Equal ("http://cafe.naver.com/examplecafe", Application.LastOpenedURL);
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void TodayShareOpensTheDiamondBoxOnceADay ()
+	{
+		Play.NewGame ("share");
+		int e = Errors;
+		int dia = int.Parse (Play.UserData (0, 44));
+		string box = "popup_diabox_choice(Clone)";
+		Play.Do ("click ToDayRewardShare", "wait 2", "click " + box, "wait 1", "click " + box, "wait 1"); // open the box, then close it
+		Assert.Equal (GPGSMng.storeUrl, Application.LastOpenedURL);
+		Assert.True (int.Parse (Play.UserData (0, 44)) > dia);
+		dia = int.Parse (Play.UserData (0, 44));
+		Play.Do ("click ToDayRewardShare", "wait 2");
+		Assert.Equal ("no tag or active object " + box, Play.Do ("click " + box));
+		Assert.Equal (dia, int.Parse (Play.UserData (0, 44)));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void HelpTalkListAndTutorialOpen ()
+	{
+		Play.NewGame ("talk");
+		int e = Errors;
+		Play.Do ("click OptionTaphelp", "wait 1");
+		Assert.True (Engine.AllObjects ().Any (g => g.name == "popup_help(Clone)" && g.activeInHierarchy));
+		Play.Do ("click HelpTapClose", "click OptionTapTalk", "wait 1");
+		Assert.Contains ("label_talk: 1.힘내자!", GameHost.Show ());
+		Play.Do ("click OptionTutorial", "wait 1");
+		Assert.True (Engine.AllObjects ().Any (g => g.name == "popup_tutorial(Clone)" && g.activeInHierarchy && g.GetComponent<Tutorial> () != null));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void WeekBlessingBoughtAndPaidSpeedsTheGameUp ()
+	{
+		Play.NewGame ("week");
+		int e = Errors;
+		Play.Do ("click InAppExpendablesBuy 10 etcString=com.mobs.sword_weekblessing", "wait 2", "click Button-ok");
+		Assert.False (NetworkManager.Instance.m_week_Speed20Item); // unpaid
+		Prime31.GoogleIAB.PayNextPurchase ();
+		Play.Do ("click InAppExpendablesBuy 10 etcString=com.mobs.sword_weekblessing", "wait 3");
+		Assert.True (NetworkManager.Instance.m_week_Speed20Item);
+		Assert.Equal (1.2f, Time.timeScale);
+		Assert.True (NetworkManager.Instance.m_weekSpeed20_LastDayTime > 6 * 86400);
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void ABossKillWinsACollectionPiece ()
+	{
+		Play.NewGame ("bosspiece");
+		Play.Do ("click FirstUserReward1", "wait 1");
+		int e = Errors;
+		GameManager gm = GameManager.gm;
+		for (int i = 0; i < 300 && MonsterClass.jry_mnsBosClc.Length == 0; i++) { // plays on, closing what pops up
+			Play.Do ("wait 1", "click IllustTapClose");
+			if (GameManager.popupLIST.Contains (gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
+			foreach (GameObject p in GameManager.popupLIST.ToArray ()) gm.POPUP_CLOSE (p);
+		}
+		Assert.Equal ("1", MonsterClass.jry_mnsBosClc [0].Obj ["map_num0"].Str); // the first map's first boss
+		Play.Do ("click BossCollectionOpen", "wait 1");
+		Assert.Contains ("nowHaveStars: text 473 1 ", GameHost.Show ());
+		Assert.Equal (MonsterClass.BossCollectionCount (), Engine.AllObjects ().Count (g => g.name.StartsWith ("BossCollectionInfo_") && g.activeInHierarchy));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void ATooShortNicknameIsRefusedWithTheGamesNotice ()
+	{
+		Play.NewGame ("nick");
+		Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", "nick" + Guid.NewGuid ().ToString ("N").Substring (0, 8)); // a new player on this device
+		Environment.SetEnvironmentVariable ("GAME_PLAYER_NICK", "A");
+		Play.Restart ();
+		Assert.Equal ("Intro", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
+		Assert.Contains (GameDatabase.GetInstance ().IntroTextLoad (20), GameHost.Show ());
+	}
+
+	[Fact]
+	public void ManualSaveAutosaveAndLogOutQuits ()
+	{
+		Play.NewGame ("save");
+		int e = Errors;
+		EncryptedPlayerPrefs.SetString ("userAllData", "");
+		Play.Do ("click OptionTapSave", "wait 3");
+		Assert.Contains ("\"userData0\"", EncryptedPlayerPrefs.GetString ("userAllData"));
+		EncryptedPlayerPrefs.SetString ("userAllData", "");
+		Engine.Run (61f, 1f); // the minute's autosave
+		Assert.Contains ("\"userData0\"", EncryptedPlayerPrefs.GetString ("userAllData"));
+		Play.Do ("click LogOut", "wait 3");
+		Assert.True (Engine.QuitRequested);
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void RankingListsThePlayerByMeters ()
+	{
+		Play.NewGame ("rank");
+		int e = Errors;
+		Play.Do (Enumerable.Repeat ("send GameManager ScreenAttack", 60).Concat (new[] { "wait 2", "click TotalRankOpen", "wait 3" }).ToArray ());
+		string shown = GameHost.Show ();
+		Assert.Matches ("label_my_rank: [1-9]", shown);
+		Assert.Contains ("label_my_meter: " + RankTotalClass.MyRankMeter + "m", shown);
+		Assert.True (RankTotalClass.MyRankMeter > 0);
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void PlayerSheetShowsTheComputedDamageDpsAndCostumeAbilities ()
+	{
+		Play.NewGame ("sheet");
+		int e = Errors;
+		Assert.DoesNotContain ("dpsLabel_0", GameHost.Show ());
+		Play.Do ("click Main_PlayerDetaiLTapOpen", "wait 1");
+		string shown = GameHost.Show ();
+		Assert.Contains ("dpsLabel_0: " + AttackDps.Dps0_AllAttackDamage (), shown);
+		Assert.Contains ("damage_view1:", shown);
+		Assert.Contains ("cost_ReinAbilityHp:", shown);
+		Assert.Equal (e, Errors);
+	}
+}
