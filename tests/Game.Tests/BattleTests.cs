@@ -1,0 +1,183 @@
+// A. Field battle: tap, auto attack and pets, skills, kill and next monster, boss, reward box, field treasure, fever.
+using System;
+using System.Linq;
+using ScottGarland;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	static GameManager Gm { get { return GameManager.gm; } }
+	static BigInteger Hp { get { return Gm.now_MonsterObjMng.enemy_hp; } }
+
+	// a new player on the field, the first-day gift taken
+	static int Start (string name)
+	{
+		Play.NewGame (name);
+		UnityEngine.Random.InitState (7);
+		Play.Do ("click FirstUserReward1", "wait 1");
+		return Engine.ExceptionCount;
+	}
+
+	static bool Open (GameObject popup) { return GameManager.popupLIST.Contains (popup); }
+
+	// what the player taps to get back to the field: a card's close, the boss popups' buttons, each other popup's close button
+	static void CloseAll (bool boss = true)
+	{
+		Play.Do ("click IllustTapClose");
+		if (boss && Open (Gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
+		if (boss && Open (Gm.ETC_GAMEOBJECT [5])) Play.Do ("click bossattacktime_fail");
+		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");
+		foreach (GameObject p in GameManager.popupLIST.ToArray ())
+			if (boss || (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5])) Gm.POPUP_CLOSE (p);
+	}
+
+	// plays on (closing what pops up) until cond holds, at most the given game seconds
+	static bool PlayUntil (Func<bool> cond, int seconds, bool boss = true)
+	{
+		for (int i = 0; i < seconds && !cond (); i++) {
+			Play.Do ("wait 1");
+			if (!cond ()) CloseAll (boss);
+		}
+		return cond ();
+	}
+
+	[Fact]
+	public void ATapLowersTheMonstersHpAndAddsGold ()
+	{
+		int ex = Start ("tap");
+		BigInteger hp = Hp, gold = new BigInteger (Play.UserData (0, 5));
+		long taps = long.Parse (Play.UserData (11, 0));
+		Play.Do ("send GameManager ScreenAttack");
+		Assert.True (Hp < hp);
+		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
+		Assert.Equal (taps + 1, long.Parse (Play.UserData (11, 0)));
+		Assert.Contains ("label_MonsterHp: ", GameHost.Show ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AutoAttackKillsWithoutTapsAndACapturedPetAttacks ()
+	{
+		int ex = Start ("auto");
+		BigInteger gold = new BigInteger (Play.UserData (0, 5));
+		Assert.True (PlayUntil (() => int.Parse (Play.UserData (0, 7)) > 0, 30)); // a killed monster goes into the pocket
+		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
+		Assert.True (PlayUntil (() => ("" + Gm.pocketAttackSpr [0].spriteName).StartsWith ("monster_"), 10)); // the pet is thrown at the monster
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AKillBringsTheNextMonsterAndCountsIt ()
+	{
+		int ex = Start ("kill");
+		MonsterObjectMng first = Gm.now_MonsterObjMng;
+		int kills = int.Parse (Play.UserData (0, 20));
+		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng != first, 10));
+		Assert.True (int.Parse (Play.UserData (0, 20)) > kills);
+		Assert.Equal (Gm.now_MonsterObjMng.enemy_num.ToString (), Play.UserData (1, 2));
+		Assert.True (Hp > 0);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheBossIsBeatenInTimeAndTheRewardBoxPays ()
+	{
+		int ex = Start ("boss");
+		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20 && Gm.mBossAttackStart, 200));
+		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [4]), 15, false));
+		int mapLv = int.Parse (Play.UserData (0, 13));
+		Play.Do ("click bossattacktime_success");
+		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [4]); // the popup its button closes
+		Assert.Equal (mapLv + 1, int.Parse (Play.UserData (0, 13)));
+		Assert.True (Open (GameManager.bosskill_reward.gameObject));
+		Play.Do ("click BK_Tag.X2", "wait 1"); // a video for a x2 box
+		Assert.True (Open (GameManager.bosskill_VidoeReward));
+		BigInteger gold = new BigInteger (Play.UserData (0, 5));
+		int potions = int.Parse (Play.UserData (0, 3));
+		Play.Do ("click BossKillVideoRewardBox 2");
+		Assert.Equal (potions + 2 * 1, int.Parse (Play.UserData (0, 3))); // boss_kill_reward_potion[0] x2
+		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
+		Assert.False (Open (GameManager.bosskill_reward.gameObject));
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheBossTimerRunsOutTheFightIsLostAndTheBossCanBeChallengedAgain ()
+	{
+		int ex = Start ("bossfail");
+		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20, 200));
+		Gm.now_MonsterObjMng.enemy_hp = new BigInteger ("100000000000"); // a boss too strong for this sword
+		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [5]), 40, false)); // the failure popup
+		int mapLv = int.Parse (Play.UserData (0, 13));
+		Play.Do ("click bossattacktime_fail");
+		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [5]); // the popup its button closes
+		Assert.Equal (mapLv, int.Parse (Play.UserData (0, 13)));
+		Assert.False (Gm.mBossAttackStart || Gm.mBossUpdate);
+		Assert.NotEqual (20, Gm.now_MonsterObjMng.enemy_num); // back to the map's first monsters
+		int potions = int.Parse (Play.UserData (0, 3));
+		Play.Do ("click bossDirectChallenge"); // straight back to the boss for 3 potions
+		Assert.Equal (potions - 3, int.Parse (Play.UserData (0, 3)));
+		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20, 10));
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AFieldTreasureBoxIsHitAndPays ()
+	{
+		int ex = Start ("treasure");
+		Func<GameObject> box = () => Engine.AllObjects ().First (g => g.name == "object_RandomTreasureField(Clone)");
+		Assert.True (PlayUntil (() => box ().activeSelf, 620));
+		int potions = int.Parse (Play.UserData (0, 3)), stones = int.Parse (Play.UserData (0, 4));
+		Play.Do ("send object_RandomTreasureField(Clone) TreasureHit");
+		if (GameManager.popupLIST.Count > 0) Play.Do ("click TreasureKillReward0"); // a rated box: its free reward
+		Assert.False (box ().activeSelf);
+		Assert.True (int.Parse (Play.UserData (0, 3)) > potions);
+		Assert.True (int.Parse (Play.UserData (0, 4)) > stones);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AFeverMonsterKillMakesReinforcingFreeUntilClosed ()
+	{
+		int ex = Start ("fever");
+		Assert.True (PlayUntil (() => Play.Db.NowFiver, 400));
+		Play.Do ("wait 3");
+		int lv = int.Parse (Play.UserData (0, 0)), potions = int.Parse (Play.UserData (0, 3));
+		Play.Do ("click Reinforce_InReinforce", "wait 3");
+		Assert.NotEqual (lv, int.Parse (Play.UserData (0, 0)));
+		Assert.Equal (potions, int.Parse (Play.UserData (0, 3)));
+		Play.Do ("click SwordReinforceClose", "click FiverClose");
+		Assert.False (Play.Db.NowFiver);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheFeverOptionOffKeepsFeverMonstersAway ()
+	{
+		Start ("feveroff");
+		Play.Do ("click FiverOnOff");
+		for (int i = 0; i < 200; i++) Assert.False (Play.Db.FiverMonsterRandom ());
+		Play.Do ("click FiverOnOff");
+		bool any = false;
+		for (int i = 0; i < 400; i++) any |= Play.Db.FiverMonsterRandom ();
+		Assert.True (any);
+	}
+
+	[Fact]
+	public void SkillOneNeedsSwordLevel10ThenStartsItsCooldown ()
+	{
+		int ex = Start ("skill");
+		Play.Do ("send GameManager SkillOneClick");
+		Assert.Equal (KANGTA_State.OFF, Gm.K_s); // sword lv 1: refused
+		Assert.True (Gm.timeSkillOne <= 0f);
+		Play.Db.DictionarySetData ("userData0", 0, "10"); // a player whose sword reached lv 10
+		Gm.ViewInfoRefresh ();
+		Assert.True (PlayUntil (() => Hp > 0 && !Gm.MapMove, 10));
+		Play.Do ("send GameManager SkillOneClick");
+		Assert.Equal (KANGTA_State.ON, Gm.K_s);
+		Assert.True (Gm.timeSkillOne > 0f);
+		Assert.NotEqual ("", Gm.label_skillOne.text); // the skill's damage shown
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+}
