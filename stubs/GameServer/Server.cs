@@ -132,9 +132,11 @@ namespace GameServer
 			return d;
 		}
 
-		// the server's clock runs on with the game's simulated clock (a `wait` passes server time too)
-		static long Epoch() => DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (long)UnityEngine.Time.realtimeSinceStartup;
-		static DateTime Kst() => DateTime.UtcNow.AddSeconds((long)UnityEngine.Time.realtimeSinceStartup).AddHours(9);
+		// the server's clock runs on the game's simulated clock from the server's start (a `wait` passes server time too)
+		static readonly DateTime started = DateTime.UtcNow;
+		static long Epoch() => new DateTimeOffset(Now()).ToUnixTimeSeconds();
+		static DateTime Now() => started.AddSeconds((long)UnityEngine.Time.realtimeSinceStartup);
+		static DateTime Kst() => Now().AddHours(9);
 		static string Date(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss");
 		static string F(Dictionary<string, string> q, string k) => q.TryGetValue(k, out string v) ? v : "";
 
