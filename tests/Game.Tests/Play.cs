@@ -10,13 +10,16 @@ using Xunit;
 
 public static class Play
 {
+	static int games;
+
 	public static void NewGame (string player)
 	{
 		string dir = Path.Combine (Path.GetTempPath (), "swordgame-tests", player + "-" + Guid.NewGuid ().ToString ("N"));
 		Directory.CreateDirectory (dir);
 		Environment.SetEnvironmentVariable ("GAME_DATA_PATH", dir);
 		Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", player + Guid.NewGuid ().ToString ("N").Substring (0, 8));
-		Environment.SetEnvironmentVariable ("GAME_PLAYER_NICK", "Hero" + Guid.NewGuid ().ToString ("N").Substring (0, 4)); // the server refuses a nickname taken by an earlier game
+		Environment.SetEnvironmentVariable ("GAME_PLAYER_NICK", "Hero" + ++games); // the server refuses a nickname taken by an earlier game
+		UnityEngine.Random.InitState (1); // the same monsters, drops and rolls on every run, whatever ran before
 		Restart ();
 	}
 
