@@ -27,6 +27,8 @@ public class SwordReinforceIn : MonoBehaviour
 		GameManager.StringBuilderRemove();
 		lab_swordLv.text = GameManager.sb.Append("Lv").Append(lv).ToString();
 		on_swordLv = 0;
+		if (GameManager.gm.rf_state != SwordReinforceState.NONE)
+			GameManager.gm.ViewInfoRefresh(); // 강화 결과: 메인 화면의 검 레벨/강화 가격
 		ReinforcePotion();
 		ReinforceSton();
 	}
