@@ -271,6 +271,7 @@ public class EquipmentInit : MonoBehaviour {
             }             
         }
 
+        GameManager.gm.CalculationMoneySave(temp_allUpPrice.ToString(), -1, false, false);
         //펫 한번에
         for (int p = 4; p < 6; p++)
         {
@@ -327,7 +328,6 @@ public class EquipmentInit : MonoBehaviour {
         GameManager.gm.pEquipment.SetEquipmentWear("armor");
         GameManager.gm.pEquipment.SetEquipmentWear("gloves");
         GameManager.gm.pEquipment.SetEquipmentWear("shoes");
-        GameManager.gm.CalculationMoneySave(temp_allUpPrice.ToString(), -1, false, false);
         GameManager.gm.MoneyLabelRefresh();
 
         yield return new WaitForSeconds(0.01f);
