@@ -41,6 +41,8 @@ public partial class GameManager : MonoBehaviour
 	// 장비 탭을 닫을 때 바뀐 스킬 레벨만 서버에 보낸다
 	public void SKillDataUpdate(List<int> old)
 	{
+		if (old.Count == 0) // 첫 방문: OnEnable 이 Start 보다 먼저라 이전 값이 없다
+			NetworkManager.Instance.SkillUpdateSender();
 		for (int i = 0; i < old.Count; i++)
 		{
 			if (GameDatabase.GetInstance().DictionaryGetData("userData4", i) != old[i].ToString())
