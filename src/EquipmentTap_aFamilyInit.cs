@@ -386,6 +386,7 @@ public class EquipmentTap_aFamilyInit : MonoBehaviour
 		GameDatabase.GetInstance().gInfoValue.SettingFamilyDamage();
 		GameManager.aFmy_chrt_mng.FieldFamilySetting();
 
+		GameManager.gm.POPUP_CLOSE(GameManager.OBJ_Notic, 0); // 소환 확인 알림
 		GameManager.gm.POPUP_OPEN(raffleResult.gameObject);
 		raffleResult.SetData(result);
 		SetInitData();
