@@ -125,7 +125,7 @@ public static class FamilyClass
 		for(int i = 0; i < f_field_slot.Count; i++) {
 			int key = slot_fKey [i];
 			int[] rArray = f_field_slot [key];
-			if (rArray [1] != 0) {
+			if (rArray [0] != 0) {
 				temp_list.Add (rArray);
 			}
 		}
