@@ -70,6 +70,17 @@ public class ReinforceEquipTests
 	}
 
 	[Fact]
+	public void TheMainScreenShowsTheNewSwordLevelAndPriceAfterAReinforce ()
+	{
+		int ex = Begin ("rf5", 1, 1000000);
+		Play.Do ("click Main_Reinforce"); // level 1: a sure success
+		string show = GameHost.Show ();
+		Assert.Contains ("label_SwordView 0: Lv2,", show);
+		Assert.Contains ("label_SwordView 4: " + Giv.SwordReinforcePrice (2) + "\n", show);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void PotionStoneAndHighStoneAidsRaiseTheChanceAndAreUsedUp ()
 	{
 		int ex = Begin ("rf3", 86, 1000000000000);
@@ -150,6 +161,34 @@ public class ReinforceEquipTests
 	}
 
 	[Fact]
+	public void AllUpPaysTheEquipmentOnceAndThePetOnlyFromWhatIsLeft ()
+	{
+		int ex = Begin ("eq6", 3, 0);
+		long equip = 4 * Enumerable.Range (1, 3).Sum (lv => long.Parse (Giv.GetTxtFileData ("swordUpPrice") [lv])); // each part from 0 to the sword's 3
+		Set (0, 5, equip + 100); // 100 left: less than the pet's or the click damage's next level
+		string pet = Play.UserData (0, 9);
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryEquip", "click EquipmentAllUp", "wait 0.1");
+		Assert.Equal (3, U (4, 3));
+		Assert.Equal (pet, Play.UserData (0, 9));
+		Assert.InRange (U (0, 5), 100, 1100); // plus what the auto attack earned meanwhile
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AStatBookRaisedOnTheFirstSkillTabVisitReachesTheServer ()
+	{
+		int ex = Begin ("eq7", 50, 0);
+		Set (0, 4, 10000);
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipBtn", "click equipClose_popup", "wait 1");
+		Assert.Equal (2, U (4, 4));
+		Assert.Equal (ex, Engine.ExceptionCount);
+		// the same player on a new device: the levels come from the server
+		System.Environment.SetEnvironmentVariable ("GAME_DATA_PATH", System.IO.Directory.CreateTempSubdirectory ("swordgame-tests-eq7").FullName);
+		Play.Restart ();
+		Assert.Equal (2, U (4, 4));
+	}
+
+	[Fact]
 	public void EverlastingStatsRiseForDecoOrPotionsAndNotWithout ()
 	{
 		int ex = Begin ("eq3", 50, 0);
@@ -206,6 +245,25 @@ public class ReinforceEquipTests
 		Set (0, 44, 0); // no diamonds: refused
 		Play.Do ("click FamilyRaffle2", "wait 1");
 		Assert.Equal (12, FamilyCount ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void AFamilyDrawClosesItsNoticeAndChargesOnceAndMemberZeroPlacedAloneCounts ()
+	{
+		int ex = Begin ("eq8", 50, 0);
+		Set (0, 4, 10000);
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryFamily");
+		int price = FamilyClass.Raffle1_prc () [1], draws = 0;
+		while (draws < 20 && !Family ().Any (o => o ["f_idx"].Str == "0")) {
+			Play.Do ("click FamilyRaffle_ps_Noti", "click FamilyRaffle1 getObject=popup_notice(Clone)", "wait 1");
+			draws++;
+			Assert.DoesNotContain ("notic_text:", GameHost.Show ());
+		}
+		Assert.Equal (10000 - draws * price, U (0, 4));
+		int zero = System.Array.FindIndex (Family (), o => o ["f_idx"].Str == "0");
+		Play.Do ("click FamilyFieldSetGet " + zero, "wait 1");
+		Assert.Contains (GameHost.Show ().Split ('\n'), l => l.StartsWith ("label_allDamage: ") && l != "label_allDamage: 0");
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 }
