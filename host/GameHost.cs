@@ -11,6 +11,18 @@ public static class GameHost
 {
 	public static GameServer.Server server;
 
+	// what the scene wires by name (event delegates, animation/clip events, the tap on the monster), which nothing in src calls: all `send` may reach
+	static readonly string[] Wired = {
+		"ScreenAttack",
+		"SkillOneClick",
+		"SkillTwooClick",
+		"ItemAttackSpdUp",
+		"JewelryTap",
+		"TreasureHit",
+		"button_special",
+		"PotionItemBuy",
+	};
+
 	// starts the server stand-in, registers the two scenes and loads "Intro"
 	public static void Start ()
 	{
@@ -37,15 +49,18 @@ public static class GameHost
 	// one line of input; returns what it prints
 	public static string Command (string line)
 	{
-		string[] w = line.Trim ().Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] w = Words (line);
 		if (w.Length == 0) return "";
 		switch (w [0]) {
 		case "click": return w.Length < 2 ? "usage: click <Tag|object> [etcNumber] [field=value ...]" : Click (w [1], w.Skip (2).FirstOrDefault (a => !a.Contains ('=')), w.Skip (2).Where (a => a.Contains ('=')).ToArray ());
 		case "send":
-			if (w.Length < 3) return "usage: send <object> <method> [int argument]";
+			if (w.Length < 3) return "usage: send <object> <method> [argument]";
+			if (!Wired.Contains (w [2])) return "send: " + w [2] + " is not wired by the scene";
 			GameObject o = FindActive (w [1]);
 			if (o == null) return "no object " + w [1];
-			if (w.Length > 3) o.SendMessage (w [2], int.Parse (w [3])); // an event delegate with its inspector argument, e.g. a tab's number
+			int arg;
+			if (w.Length > 3 && int.TryParse (w [3], out arg)) o.SendMessage (w [2], arg); // an event delegate with its inspector argument, e.g. a tab's number
+			else if (w.Length > 3) o.SendMessage (w [2], w [3]); // or a string, e.g. a product id
 			else o.SendMessage (w [2]);
 			Engine.Step (0.05f);
 			return "";
@@ -61,6 +76,20 @@ public static class GameHost
 		case "quit": return "";
 		}
 		return "unknown command " + w [0];
+	}
+
+	// the words of a line; a word in double quotes may hold spaces: "ETC_GAMEOBJECT 4", getObject="ETC_GAMEOBJECT 4"
+	static string[] Words (string line)
+	{
+		var words = new System.Collections.Generic.List<string> ();
+		var word = new StringBuilder ();
+		bool quoted = false, any = false;
+		foreach (char ch in line.Trim () + " ") {
+			if (ch == '"') { quoted = !quoted; any = true; }
+			else if (ch == ' ' && !quoted) { if (any) words.Add (word.ToString ()); word.Clear (); any = false; }
+			else { word.Append (ch); any = true; }
+		}
+		return words.ToArray ();
 	}
 
 	static GameObject FindActive (string name)

@@ -69,8 +69,14 @@ public class ShopTests
 	{
 		Play.NewGame ("shopL3");
 		int ex = Engine.ExceptionCount;
+		Set (3, 4998);
+		Play.Do ("send GameManager PotionItemBuy com.mobs.sword_magicfinger1", "wait 1");
+		Assert.Contains ("notic_text: text 103", GameHost.Show ()); // not enough potions
+		Play.Do ("click Button-ok", "wait 1");
+		Assert.Equal (4998, Get (0, 3));
+		Assert.False (Play.Db.gInfoValue.MagicFinger);
 		Set (3, 20000);
-		Play.Do ("click FingerPotionBuy 0", "wait 1");
+		Play.Do ("send GameManager PotionItemBuy com.mobs.sword_magicfinger1", "wait 1", "click Button-ok", "wait 1");
 		Assert.Equal (15001, Get (0, 3));
 		Assert.Equal (1, Get (0, 15));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);

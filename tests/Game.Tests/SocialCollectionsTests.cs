@@ -21,7 +21,7 @@ public class SocialCollectionsTests
 	{
 		Play.NewGame ("illust");
 		int e = Errors;
-		Play.Do ("send GameManager AttackSpeedUp", "wait 1"); // the first speed-up gives card 2
+		Play.Do ("click FirstUserReward1", "send GameManager ItemAttackSpdUp", "wait 1"); // the first speed-up (its button, a potion from the first-day gift) gives card 2
 		Assert.Equal ("1", Play.UserData (5, 1));
 		Play.Do ("click OptionTapCard", "wait 1");
 		Assert.Contains ("label_illustCnt: 보유:1/1)", GameHost.Show ());

@@ -35,4 +35,17 @@ public class StartTests
 		Assert.NotEqual (gold, Label (shown, "label_SwordView 7")); // the auto attack kills monsters for gold
 		Assert.NotEqual ("label_MonsterName: 슬라임 1", Label (shown, "label_MonsterName"));
 	}
+
+	[Fact]
+	public void TheHostNamesObjectsWithASpaceAndSendsOnlyWhatTheSceneWires ()
+	{
+		Play.NewGame ("host");
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click SkillEvolutionUp 0");
+		Assert.Equal ("", Play.Do ("click \"SkillEvo_POPUP 0\"")); // the evolution popup is open
+		Play.Do ("click TapCloseButton \"getObject=SkillEvo_POPUP 0\"");
+		Assert.Equal ("no tag or active object SkillEvo_POPUP 0", Play.Do ("click \"SkillEvo_POPUP 0\""));
+		string dia = Play.UserData (0, 44);
+		Assert.Equal ("send: FirstDiamond200 is not wired by the scene", Play.Do ("send GameManager FirstDiamond200"));
+		Assert.Equal (dia, Play.UserData (0, 44));
+	}
 }
