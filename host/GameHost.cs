@@ -41,8 +41,15 @@ public static class GameHost
 		});
 		SceneManager.LoadScene ("Intro");
 		// the Intro scene signs in and runs the login chain, then loads "Game"
-		for (int i = 0; i < 1200 && SceneManager.GetActiveScene ().name != "Game"; i++)
+		bool signedUp = Environment.GetEnvironmentVariable ("GAME_AUTO_SIGNUP") != "1";
+		for (int i = 0; i < 1200 && SceneManager.GetActiveScene ().name != "Game"; i++) {
 			Engine.Step (0.05f);
+			if (!signedUp && FindActive ("popup_signUp") != null) { // a new player: the sign-up form, filled in and sent as the player would
+				signedUp = true;
+				Command ("type label_signUserNick " + (Environment.GetEnvironmentVariable ("GAME_PLAYER_NICK") ?? "Hero"));
+				Command ("click btn_signUp");
+			}
+		}
 		Engine.Run (1f);
 	}
 

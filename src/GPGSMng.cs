@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using System;
 using System.Collections;
 
 // 인트로 씬 매니저 : 구글 로그인, 로그인 체인 시작, 인트로 텍스트/팝업, 광고/공유/업적
@@ -24,7 +23,6 @@ public class GPGSMng : Singleton<GPGSMng>
 	public UILabel label_signRecomNick;
 
 	private static GPGSMng first;
-	private bool autoSignUpDone;
 	private bool restartCopy;
 
 	void Awake()
@@ -124,11 +122,6 @@ public class GPGSMng : Singleton<GPGSMng>
 	public void SignUpPopUp()
 	{
 		NGUITools.SetActive(popup_signUp, true);
-		if (string.IsNullOrEmpty(label_signUserNick.text))
-		{
-			string nick = Environment.GetEnvironmentVariable("GAME_PLAYER_NICK");
-			label_signUserNick.text = string.IsNullOrEmpty(nick) ? "Hero" : nick;
-		}
 		if (label_signRecomNick.text == null)
 		{
 			label_signRecomNick.text = string.Empty;
@@ -136,11 +129,6 @@ public class GPGSMng : Singleton<GPGSMng>
 		btn_signUp.bt = ButtonTag.IntroSignup;
 		btn_signUp.getObject = popup_signUp;
 		btn_signUp.GetComponent<BoxCollider>().enabled = true;
-		if (Environment.GetEnvironmentVariable("GAME_AUTO_SIGNUP") == "1" && !autoSignUpDone)
-		{
-			autoSignUpDone = true;
-			btn_signUp.SendMessage("OnClick");
-		}
 	}
 
 	// 인트로 로딩 표시, 게임 씬에서는 1초마다 GameManager.Func (버프/티켓 남은 시간)

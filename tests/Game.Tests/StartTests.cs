@@ -17,7 +17,7 @@ public class StartTests
 		Assert.Equal ("Game", SceneManager.GetActiveScene ().name);
 		Assert.Null (Engine.LastException);
 		string shown = GameHost.Show ();
-		Assert.Contains ("label_khc_name: Hero", shown);
+		Assert.Contains ("label_khc_name: " + System.Environment.GetEnvironmentVariable ("GAME_PLAYER_NICK") + "\n", shown); // the host typed it into the sign-up form
 		Assert.Equal ("label_SwordView 0: Lv1,1강 검", Label (shown, "label_SwordView 0")); // the sword
 		Assert.NotNull (Label (shown, "label_SwordView 7")); // gold
 		Assert.Equal ("label_MonsterName: 슬라임 1", Label (shown, "label_MonsterName"));
