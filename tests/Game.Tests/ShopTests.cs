@@ -119,7 +119,7 @@ public class ShopTests
 		Play.Do ("click ADS 9", "click Button-ok", "wait 3");
 		Assert.Equal (20, Get (0, 44));
 		Assert.Equal (1.2f, Time.timeScale);
-		Assert.Contains ("lab_dia: 00:14:57", GameHost.Show ());
+		Assert.Matches ("lab_dia: 00:14:5[78]\n", GameHost.Show ()); // the 1 s tick runs on its own phase: one falling on the wait's last step may come just after it
 		Play.Do ("click ADS 8", "wait 1");
 		Assert.Contains ("notic_text: text 222", GameHost.Show ());
 		Assert.Equal (0, EncryptedPlayerPrefs.GetInt ("TIME_SCALE_VIDEO"));
