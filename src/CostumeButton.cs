@@ -70,6 +70,7 @@ public class CostumeButton : MonoBehaviour
 			string hide = costumTag == CostumeTag.HideOn ? "1" : "0";
 			GameDatabase.GetInstance().DictionarySetData("userData0", 31 + info.nowSelectTap, hide);
 			NetworkManager.Instance.UserInfoSender();
+			GameManager.gm.pEquipment.SetEquipmentWear(wearName[info.nowSelectTap]);
 			info.SelectInfo();
 			break;
 
@@ -90,6 +91,7 @@ public class CostumeButton : MonoBehaviour
 			int last = int.Parse(GameDatabase.GetInstance().DictionaryGetData(cName, 0));
 			bool wear = costumTag == CostumeTag.CostumeWear;
 			GameDatabase.GetInstance().DictionarySetData(cName, 0, wear ? info.nowSelectNumber.ToString() : "0");
+			GameDatabase.GetInstance().DictionarySetData("userData0", 31 + info.nowSelectTap, wear ? "1" : "0");
 			GameManager.gm.pEquipment.SetEquipmentWear(wearName[info.nowSelectTap]);
 			GameManager.gm.ViewInfoRefresh();
 			if (wear)
@@ -114,6 +116,7 @@ public class CostumeButton : MonoBehaviour
 			info.CostumeBuyInfoRef(int.Parse(GameDatabase.GetInstance().DictionaryGetData(cd, 0)), info.nowSelectTap + 1, info.nowSelectNumber);
 			GameDatabase.GetInstance().DictionarySetData(cd, info.nowSelectNumber, "1");
 			GameDatabase.GetInstance().DictionarySetData(cd, 0, info.nowSelectNumber.ToString());
+			GameDatabase.GetInstance().DictionarySetData("userData0", 31 + info.nowSelectTap, "1");
 			GameManager.gm.pEquipment.SetEquipmentWear(wearName[info.nowSelectTap]);
 			GameManager.gm.POPUP_CLOSE(info.costumeBuyPopUp, 0);
 			info.SelectInfo();

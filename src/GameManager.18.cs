@@ -60,6 +60,10 @@ public partial class GameManager : MonoBehaviour
 			case "fmytk":
 				if (d[1] == "b") nm.mi_fmy_ticket_b += n; else nm.mi_fmy_ticket_p += n;
 				break;
+			case "cost": // cost_<종류 0~3>_<이름 번호>: 코스튬 번호는 이름 번호 + 1
+				GameDatabase.GetInstance().DictionarySetData("userData" + (17 + int.Parse(d[1])), int.Parse(d[2]) + 1, "1");
+				nm.CostumeInsertSender(int.Parse(d[1]) + 1, int.Parse(d[2]) + 1, (int)CostumeMethodType.NoUse);
+				break;
 			case "jry":
 				NewJewelryDataBase.MailGetSendJewelry(new List<int[]> { new int[] { int.Parse(d[1]), int.Parse(d[2]), n } });
 				break;

@@ -118,7 +118,11 @@ public partial class GameManager : MonoBehaviour
 	public void JewelryTapOpenExpendStart(GameObject obj)
 	{
 		if (obj_Jewelry_Extend == null)
+		{
 			obj_Jewelry_Extend = PopUpCreate("popup_jewelry_inven_extend", swordUIBoxPopUpParent.transform);
+			inven_expend_ok = obj_Jewelry_Extend.GetComponentInChildren<JewelryButtonMng>(true);
+			inven_expend_ok.jb_tag = JewelryButtonTag.InvenExpend;
+		}
 		if (obj != null && obj != obj_Jewelry_Extend)
 			POPUP_CLOSE(obj, 0);
 		POPUP_OPEN(obj_Jewelry_Extend);

@@ -92,6 +92,34 @@ public class JewelryButtonMng : MonoBehaviour
 		case JewelryButtonTag.SlotAllOpen:
 			GameManager.Sword_HoleAdd.HoleMax();
 			break;
+
+		// 보석 구매: 다이아가 모자라면 안내 73
+		case JewelryButtonTag.JewelryPurchase:
+			if (!NetworkManager.Instance.InternetReachability())
+				return;
+			if (GameDatabase.GetInstance().gInfoValue.DiamondAll() < int.Parse(GameDatabase.GetInstance().gInfoValue.JewelryBuyCount(GameManager.jryPurchaseInit.SelectLv)))
+			{
+				GameManager.gm.NotiTextPopUp(73, null, ButtonTag.DiamondBuyTapMove, false, false);
+				return;
+			}
+			NewJewelryDataBase.JewelryBuyFinsh();
+			break;
+
+		// 가방 확장 (inven_expend 다이아, 한 번에 7칸)
+		case JewelryButtonTag.InvenExpend:
+			if (!NetworkManager.Instance.InternetReachability())
+				return;
+			int expend = int.Parse(GameDatabase.DecodeString(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("inven_expend")[NetworkManager.Instance.jry_invenLv]));
+			if (GameDatabase.GetInstance().gInfoValue.DiamondAll() < expend)
+			{
+				GameManager.gm.NotiTextPopUp(73, null, ButtonTag.DiamondBuyTapMove, false, false);
+				return;
+			}
+			NetworkManager.Instance.jry_invenLv++;
+			GameDatabase.GetInstance().gInfoValue.PSD_Counsume(0, 0, expend); // 서버 저장 (mi_sword_item_slot)
+			GameManager.gm.POPUP_CLOSE(GameManager.obj_Jewelry_Extend, 0);
+			GameManager.jryInit.JewelryListRefresh();
+			break;
 		}
 	}
 

@@ -12,5 +12,7 @@ public enum JewelryButtonTag
 	SlotAllOpen,
 	SwordJewelryVacate,
 	SwordJewelryVacateSelectSlot,
-	SwordJewelryWearing
+	SwordJewelryWearing,
+	JewelryPurchase,
+	InvenExpend
 }

@@ -164,6 +164,20 @@ public class DungeonCityQuestMailTests
 	}
 
 	[Fact]
+	public void ACostumeMailGrantsTheCostume ()
+	{
+		int ex = Start ("mailcost");
+		Assert.True (GameHost.server.SendMail (Environment.GetEnvironmentVariable ("GAME_PLAYER_ID"), "cost_1_4", "1")); // armor 5
+		Assert.Contains ("옷 코스튬 5x1", Play.Do ("click MailTapOpen", "wait 1", "show"));
+		Play.Do ("click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 1");
+		Assert.Equal ("1", Play.UserData (18, 5));
+		NetworkManager.Instance.CostumeListSender (); // what the server stored
+		Play.Do ("wait 1");
+		Assert.NotNull (CostumeData.ChoData (2, 5));
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void ValidCouponPaysThroughTheMailAndAWrongOneIsRefused ()
 	{
 		int ex = Start ("coupon");

@@ -226,6 +226,38 @@ public class RebirthCostumeTests
 	}
 
 	[Fact]
+	public void AWornCostumeShowsOnTheCharacterAndHides ()
+	{
+		CostumeRoom ();
+		UISprite hat = GameManager.gm.pEquipment.equip_hat [0];
+		Assert.Equal ("No", hat.spriteName); // the first visit's head 30 is put away
+		Play.Do ("click cost_object_info 0", "wait 1", "click cost_wear_Button costumTag=CostumeWear", "wait 1");
+		Assert.Equal ("cost_head_29", hat.spriteName);
+		Play.Do ("click cost_hide_Button", "wait 1");
+		Assert.Equal ("No", hat.spriteName);
+		Play.Do ("click cost_hide_Button", "wait 1");
+		Assert.Equal ("cost_head_29", hat.spriteName);
+		Play.Do ("click cost_release_Button costumTag=CostumeRelease", "wait 1");
+		Assert.Equal ("No", hat.spriteName);
+	}
+
+	[Fact]
+	public void ACostumeReachesLevelTen ()
+	{
+		CostumeRoom ();
+		GameManager.gm.CalculationMoneySave ("100000000000000000000");
+		for (int i = 0; i < 26; i++) Set (13, i, 5000000);
+		CostumeData.ChoData (1, 30) ["c_tolerance"] = "9";
+		Play.Do ("click cost_object_info 0", "wait 1", "click TapArrowMaking", "wait 1");
+		int ex = Engine.ExceptionCount;
+		string shown = "";
+		for (int t = 0; t < 40 && Costume (1, 30, "c_tolerance") != "10"; t++) shown = Play.Do ("click cbt_cb", "wait 1", "show");
+		Assert.Equal ("10", Costume (1, 30, "c_tolerance"));
+		Assert.Contains ("level: LEVEL 10", shown);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void ACostumeIsRefusedWithoutItsPrice ()
 	{
 		CostumeRoom ();
