@@ -1010,7 +1010,7 @@ public class ButtonMng : MonoBehaviour
                 break;
 
             case ButtonTag.FriendPotion:
-                if(EncryptedPlayerPrefs.GetString("share") == string.Empty)//처음인지 아닌경우
+                if(PlayerPrefs.GetString("share") == string.Empty)//처음인지 아닌경우
                 {
                     GameManager.gm.FriendLink();
                 }else

@@ -95,7 +95,7 @@ public partial class GameDatabase
 
 	public void IntroSignFail(int num)
 	{
-		IntroNotic(num, null, false, ButtonTag.None, ButtonTag.None);
+		IntroNotic(num, null, false, ButtonTag.None, ButtonTag.Reinforce_InExpress); // 확인: 알림만 닫는다
 	}
 
 	// 계정 정지

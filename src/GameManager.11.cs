@@ -612,7 +612,7 @@ public partial class GameManager : MonoBehaviour {
             if (tapOpen)
             {
                 ViewInfoRefresh();
-                int limtCnt = UnityEngine.PlayerPrefs.GetInt("illustMaxGetCnt" + number);
+                int limtCnt = EncryptedPlayerPrefs.GetInt("illustMaxGetCnt" + number);
                 if (maxIllust >= limtCnt)
                 {
                     POPUP_OPEN(illsu_tap.gameObject);

@@ -21,7 +21,7 @@ public partial class GameManager : MonoBehaviour {
         switch(selfType)
         {
         case "start":
-            switch(PlayerPrefs.GetInt("DamateTxt_Auto_On_Off"))
+            switch(EncryptedPlayerPrefs.GetInt("DamateTxt_Auto_On_Off"))
             {
             case 0:
             case 1 :
@@ -47,8 +47,8 @@ public partial class GameManager : MonoBehaviour {
             }
             break;
         case "fps20low":
-            if(PlayerPrefs.GetInt("DamateTxt_Auto_On_Off") == 0 ||
-                PlayerPrefs.GetInt("DamateTxt_Auto_On_Off") == 2)
+            if(EncryptedPlayerPrefs.GetInt("DamateTxt_Auto_On_Off") == 0 ||
+                EncryptedPlayerPrefs.GetInt("DamateTxt_Auto_On_Off") == 2)
             {
                 NGUITools.SetActive(ETC_GAMEOBJECT[25], false);
                 NGUITools.SetActive(ETC_GAMEOBJECT[27], false);

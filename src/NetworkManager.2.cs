@@ -523,6 +523,13 @@ public partial class NetworkManager : MonoBehaviour {
     {
         DateTime _dt1 = DateTime.Parse("1970-01-01 09:00:00");
         DateTime _tmMagicFinger = _dt1.AddSeconds(double.Parse(utime.ToString()));
+        DateTime _magicTo, _mindTo; // 서버의 기간 핑거 종료 시각 (없으면 0000-00-00)
+        DateTime.TryParse(obj["memberData"].Obj["mi_magic_finger_to"].Str, out _magicTo);
+        DateTime.TryParse(obj["memberData"].Obj["mi_mind_finger_to"].Str, out _mindTo);
+        m_period_magicTotalSecond = (long)(_magicTo - _tmMagicFinger).TotalSeconds;
+        m_period_magicfinger = m_period_magicTotalSecond > 0;
+        m_period_mindTotalSecond = (long)(_mindTo - _tmMagicFinger).TotalSeconds;
+        m_period_mindfinger = m_period_mindTotalSecond > 0;
 
         if (SceneManager.GetActiveScene().name == "Intro")
         {

@@ -7,12 +7,12 @@ public class TapUnLockNotice : MonoBehaviour
 
 	GameObject[] taps;
 
-	void OnEnable()
+	void Update() // 열린 뒤에 정해지는 번호도 보여준다
 	{
 		if (taps == null)
 		{
 			taps = new GameObject[5];
-			foreach (Transform t in GetComponentsInChildren<Transform>())
+			foreach (Transform t in GetComponentsInChildren<Transform>(true))
 			{
 				for (int i = 0; i < taps.Length; i++)
 				{

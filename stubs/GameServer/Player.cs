@@ -37,6 +37,7 @@ namespace GameServer
 			member["mi_heart_gap"] = "10800";
 			member["mi_heart_time"] = epoch.ToString();
 			member["mi_update_date"] = member["mi_time_gift_time"] = member["mi_week_receive_to"] = member["mi_week_receive_m_to"] = "0000-00-00 00:00:00";
+			member["mi_magic_finger_to"] = member["mi_mind_finger_to"] = "0000-00-00 00:00:00"; // period fingers' end (FingerPay)
 		}
 
 		public Dictionary<string, Dictionary<string, string>> Table(string key)

@@ -196,7 +196,15 @@ namespace GameServer
 						a["combo"] = p.combo;
 						return a;
 					}
-				case "member/FingerPay": return R(1);
+				case "member/FingerPay":
+					{
+						// a period finger (type magic / mind) runs `hour` hours from now, or on from the end of the one running
+						string key = "mi_" + F(q, "type") + "_finger_to";
+						if (!p.member.ContainsKey(key) || !int.TryParse(F(q, "hour"), out int hour) || hour <= 0) return R(-1);
+						DateTime from = DateTime.TryParse(p.member[key], out DateTime end) && end > Kst() ? end : Kst();
+						p.member[key] = Date(from.AddHours(hour));
+						return R(1);
+					}
 				case "member/FamilyPick":
 					{
 						long wait = p.Num("mi_pick_family") + 10800 - Epoch();

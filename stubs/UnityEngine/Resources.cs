@@ -111,7 +111,7 @@ namespace UnityEngine
 			if (p.Value.events.Count > 0) root.events = p.Value.events;
 			foreach (var child in p.Value.children)
 			{
-				if (child.StartsWith("-") || child.Contains('=') || child.Contains('*')) continue;
+				if (child.StartsWith("-") || child.Split('#')[0].Contains('=') || child.Contains('*')) continue;
 				Transform t = root.transform;
 				string[] typed = child.Split('#'); // `name#Type`: the child holds that component (found by GetComponentsInChildren)
 				foreach (var part in typed[0].Split('/', StringSplitOptions.RemoveEmptyEntries)) // `#Type` alone: on the root
@@ -120,7 +120,14 @@ namespace UnityEngine
 					if (next == null) { next = new GameObject(part.TrimStart('!')).transform; next.SetParent(t, false); if (part.StartsWith("!")) next.gameObject.SetActive(false); } // `!name`: closed in the scene
 					t = next;
 				}
-				if (typed.Length > 1) t.gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typed[1])).First(x => x != null));
+				if (typed.Length < 2) continue;
+				string[] spec = typed[1].Split(' ', StringSplitOptions.RemoveEmptyEntries); // `name#Type field=value`: what that object's inspector holds
+				var comp = t.gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(spec[0])).First(x => x != null));
+				foreach (var kv in spec.Skip(1).Select(x => x.Split('=')))
+				{
+					var f = comp.GetType().GetField(kv[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+					f.SetValue(comp, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
+				}
 			}
 		}
 

@@ -85,6 +85,24 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void APeriodFingerBoughtWithDiamondsRunsForItsTimeThenEnds ()
+	{
+		Play.NewGame ("shopL3period");
+		int ex = Engine.ExceptionCount;
+		Set (44, 100);
+		Play.Do ("click MagicFingerDiaBuy etcString=magic1hour", "wait 2");
+		Assert.Equal (90, Get (0, 44));
+		Assert.True (Play.Db.gInfoValue.MagicFinger);
+		Assert.Contains ("delayTime: 00:59:5", GameHost.Show ()); // the finger button counts its hour down
+		Engine.Run (3000f, 1f); // a frame a second: the button's clock ticks every other frame
+		Assert.True (Play.Db.gInfoValue.MagicFinger);
+		Engine.Run (4400f, 1f);
+		Assert.False (Play.Db.gInfoValue.MagicFinger);
+		Assert.DoesNotContain ("delayTime", GameHost.Show ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void HundredDiamondsBuyARebirthRatedPack ()
 	{
 		Play.NewGame ("shopL4");

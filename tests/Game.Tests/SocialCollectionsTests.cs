@@ -179,7 +179,7 @@ public class SocialCollectionsTests
 	}
 
 	[Fact]
-	public void ATooShortNicknameIsRefusedWithTheGamesNotice ()
+	public void ATooShortNicknameIsRefusedWithANoticeThatClosesAndAGoodOneSignsUp ()
 	{
 		Play.NewGame ("nick");
 		Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", "nick" + Guid.NewGuid ().ToString ("N").Substring (0, 8)); // a new player on this device
@@ -187,6 +187,10 @@ public class SocialCollectionsTests
 		Play.Restart ();
 		Assert.Equal ("Intro", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		Assert.Contains (GameDatabase.GetInstance ().IntroTextLoad (20), GameHost.Show ());
+		Play.Do ("click Button_ok"); // the notice closes, the form takes a good nickname
+		Assert.DoesNotContain (GameDatabase.GetInstance ().IntroTextLoad (20), GameHost.Show ());
+		Play.Do ("type label_signUserNick Nick" + Guid.NewGuid ().ToString ("N").Substring (0, 4), "click btn_signUp", "wait 3");
+		Assert.Contains ("label_combo: 1", GameHost.Show ()); // signed up: the day's attendance book
 	}
 
 	[Fact]
@@ -229,6 +233,87 @@ public class SocialCollectionsTests
 		Assert.Contains ("dpsLabel_0: " + AttackDps.Dps0_AllAttackDamage (), shown);
 		Assert.Contains ("damage_view1:", shown);
 		Assert.Contains ("cost_ReinAbilityHp:", shown);
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void DamageTextTurnsOffAndOnAgain ()
+	{
+		Play.NewGame ("damagetext");
+		int e = Errors;
+		Play.Do ("click Main_OptionTapOpen", "click OptionDamageText", "click OptionDamageText", "send GameManager ScreenAttack", "wait 0.1"); // auto, then off
+		Assert.Contains ("lab_damageText: OFF", GameHost.Show ());
+		Assert.DoesNotContain ("damage_tween_label", GameHost.Show ());
+		Play.Do ("click OptionDamageText", "send GameManager ScreenAttack", "wait 0.1");
+		Assert.Contains ("damage_tween_label 0: ", GameHost.Show ());
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void FriendShareRewardsTheFirstShareAndTheSecondTapSharesTheLinkAgain ()
+	{
+		Play.NewGame ("friendshare");
+		int e = Errors;
+		int potions = int.Parse (Play.UserData (0, 3));
+		Play.Do ("click FriendPotion");
+		System.Threading.Thread.Sleep (5100); // back from the share app: the game counts the device's clock
+		Play.Do ("wait 1");
+		Assert.Equal (potions + 200, int.Parse (Play.UserData (0, 3)));
+		Application.OpenURL (null);
+		Play.Do ("click FriendPotion", "wait 1");
+		Assert.Equal (GPGSMng.storeUrl, Application.LastOpenedURL);
+		Assert.Equal (potions + 200, int.Parse (Play.UserData (0, 3)));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void ACardAtItsCapDoesNotPopUpAgainAfterARebirth ()
+	{
+		Play.NewGame ("illustcap");
+		int e = Errors;
+		GameObject card = GameManager.gm.illsu_tap.gameObject;
+		Play.Do ("send GameManager AttackSpeedUp", "wait 1"); // card 2 (at most one)
+		Assert.True (card.activeInHierarchy);
+		Play.Db.DictionarySetData ("userData0", 0, "20"); // rebirth needs sword Lv 30 - 10
+		Play.Do ("click popup_illustration_GetTap(Clone)", "click RecoveryConfirmPopUp", "wait 1", "click JuvenComnfirmNoti");
+		for (int t = 0; t < 3 && Play.UserData (0, 22) == "0"; t++) { // refused while the field moves to the next map
+			for (int w = 0; w < 100 && (GameManager.gm.MapMove || GameManager.gm.updateActionPause); w++) Play.Do ("wait 0.1");
+			Play.Do ("click JuvenComnfirm", "wait 3");
+		}
+		Play.Do ("click popup_illustration_GetTap(Clone)", "send GameManager AttackSpeedUp", "wait 1"); // the rebirth's own card, then card 2 again
+		Assert.Equal ("1", Play.UserData (0, 22));
+		Assert.False (card.activeInHierarchy);
+		Assert.Equal ("1", Play.UserData (5, 1));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void TabUnlockNoticeShowsTheTabItNames ()
+	{
+		Play.NewGame ("unlocktab");
+		int e = Errors;
+		Play.Do ("click FirstUserReward1", "wait 1");
+		for (int i = 0; i < 60 && NetworkManager.Instance.mi_meter < 10; i++) // the first unlock is at 10 m
+			Play.Do ("send GameManager ScreenAttack", "send GameManager ScreenAttack", "send GameManager ScreenAttack", "wait 0.5");
+		Play.Do ("wait 1");
+		Assert.Equal ("", Play.Do ("click tap0")); // shown, and only that one
+		Assert.Equal ("no tag or active object tap1", Play.Do ("click tap1"));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void AStoryPlaysToItsLastPageAndCloses ()
+	{
+		Play.NewGame ("story");
+		PlayerPrefs.SetInt ("myHighMeter", 1000); // a player who has been to 1000 m has seen its stories
+		Play.Restart ();
+		int e = Errors;
+		Play.Do ("click MeterStoryOpen", "wait 1", "click StotyChoiceView 200", "wait 1");
+		for (int page = 1; page < 7; page++)
+			Play.Do ("click popup_story_toon(Clone)");
+		Assert.Contains ("label_story: 이야기 1-6", GameHost.Show ());
+		Assert.Equal ("", Play.Do ("click popup_story_toon(Clone)"));
+		Assert.Equal ("no tag or active object popup_story_toon(Clone)", Play.Do ("click popup_story_toon(Clone)"));
 		Assert.Equal (e, Errors);
 	}
 }
