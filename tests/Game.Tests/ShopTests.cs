@@ -69,8 +69,14 @@ public class ShopTests
 	{
 		Play.NewGame ("shopL3");
 		int ex = Engine.ExceptionCount;
+		Set (3, 4998);
+		Play.Do ("send GameManager PotionItemBuy com.mobs.sword_magicfinger1", "wait 1");
+		Assert.Contains ("notic_text: text 103", GameHost.Show ()); // not enough potions
+		Play.Do ("click Button-ok", "wait 1");
+		Assert.Equal (4998, Get (0, 3));
+		Assert.False (Play.Db.gInfoValue.MagicFinger);
 		Set (3, 20000);
-		Play.Do ("click FingerPotionBuy 0", "wait 1");
+		Play.Do ("send GameManager PotionItemBuy com.mobs.sword_magicfinger1", "wait 1", "click Button-ok", "wait 1");
 		Assert.Equal (15001, Get (0, 3));
 		Assert.Equal (1, Get (0, 15));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
@@ -131,7 +137,7 @@ public class ShopTests
 		Play.Do ("click ADS 9", "click Button-ok", "wait 3");
 		Assert.Equal (20, Get (0, 44));
 		Assert.Equal (1.2f, Time.timeScale);
-		Assert.Contains ("lab_dia: 00:14:57", GameHost.Show ());
+		Assert.Matches ("lab_dia: 00:14:5[78]\n", GameHost.Show ()); // the 1 s tick runs on its own phase: one falling on the wait's last step may come just after it
 		Play.Do ("click ADS 8", "wait 1");
 		Assert.Contains ("notic_text: text 222", GameHost.Show ());
 		Assert.Equal (0, EncryptedPlayerPrefs.GetInt ("TIME_SCALE_VIDEO"));

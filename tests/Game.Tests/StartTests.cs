@@ -17,7 +17,7 @@ public class StartTests
 		Assert.Equal ("Game", SceneManager.GetActiveScene ().name);
 		Assert.Null (Engine.LastException);
 		string shown = GameHost.Show ();
-		Assert.Contains ("label_khc_name: Hero", shown);
+		Assert.Contains ("label_khc_name: " + System.Environment.GetEnvironmentVariable ("GAME_PLAYER_NICK") + "\n", shown); // the host typed it into the sign-up form
 		Assert.Equal ("label_SwordView 0: Lv1,1강 검", Label (shown, "label_SwordView 0")); // the sword
 		Assert.NotNull (Label (shown, "label_SwordView 7")); // gold
 		Assert.Equal ("label_MonsterName: 슬라임 1", Label (shown, "label_MonsterName"));
@@ -34,5 +34,18 @@ public class StartTests
 		Assert.Equal (0, Engine.ExceptionCount);
 		Assert.NotEqual (gold, Label (shown, "label_SwordView 7")); // the auto attack kills monsters for gold
 		Assert.NotEqual ("label_MonsterName: 슬라임 1", Label (shown, "label_MonsterName"));
+	}
+
+	[Fact]
+	public void TheHostNamesObjectsWithASpaceAndSendsOnlyWhatTheSceneWires ()
+	{
+		Play.NewGame ("host");
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click SkillEvolutionUp 0");
+		Assert.Equal ("", Play.Do ("click \"SkillEvo_POPUP 0\"")); // the evolution popup is open
+		Play.Do ("click TapCloseButton \"getObject=SkillEvo_POPUP 0\"");
+		Assert.Equal ("no tag or active object SkillEvo_POPUP 0", Play.Do ("click \"SkillEvo_POPUP 0\""));
+		string dia = Play.UserData (0, 44);
+		Assert.Equal ("send: FirstDiamond200 is not wired by the scene", Play.Do ("send GameManager FirstDiamond200"));
+		Assert.Equal (dia, Play.UserData (0, 44));
 	}
 }
