@@ -272,7 +272,7 @@ public class SocialCollectionsTests
 		Play.NewGame ("illustcap");
 		int e = Errors;
 		GameObject card = GameManager.gm.illsu_tap.gameObject;
-		Play.Do ("send GameManager AttackSpeedUp", "wait 1"); // card 2 (at most one)
+		Play.Do ("click FirstUserReward1", "send GameManager ItemAttackSpdUp", "wait 1"); // the first speed-up gives card 2 (one at most)
 		Assert.True (card.activeInHierarchy);
 		Play.Db.DictionarySetData ("userData0", 0, "20"); // rebirth needs sword Lv 30 - 10
 		Play.Do ("click popup_illustration_GetTap(Clone)", "click RecoveryConfirmPopUp", "wait 1", "click JuvenComnfirmNoti");
@@ -280,7 +280,7 @@ public class SocialCollectionsTests
 			for (int w = 0; w < 100 && (GameManager.gm.MapMove || GameManager.gm.updateActionPause); w++) Play.Do ("wait 0.1");
 			Play.Do ("click JuvenComnfirm", "wait 3");
 		}
-		Play.Do ("click popup_illustration_GetTap(Clone)", "send GameManager AttackSpeedUp", "wait 1"); // the rebirth's own card, then card 2 again
+		Play.Do ("click popup_illustration_GetTap(Clone)", "send GameManager ItemAttackSpdUp", "wait 1"); // the rebirth's own card, then card 2 again
 		Assert.Equal ("1", Play.UserData (0, 22));
 		Assert.False (card.activeInHierarchy);
 		Assert.Equal ("1", Play.UserData (5, 1));
