@@ -326,8 +326,9 @@ namespace UnityEngine
 		{
 			if (t != typeof(GameObject) && t != typeof(Transform))
 			{
-				// a list row's objects are the row's own, and so are those of a type the owner holds in several fields (its buttons)
-				bool own = owner.GetType().BaseType.Name == "cUIScrollListBase" || Fields(owner.GetType()).Count(f => f.FieldType == t && Serialized(f)) > 1;
+				// a list row's objects are the row's own, and so are those of a type the owner holds in several fields, and its buttons (OnClick/OnPress)
+				bool own = owner.GetType().BaseType.Name == "cUIScrollListBase" || Fields(owner.GetType()).Count(f => f.FieldType == t && Serialized(f)) > 1
+					|| t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(m => m.Name == "OnClick" || m.Name == "OnPress");
 				if (reuse && !own && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly)
 					foreach (var g in AllObjects()) foreach (var x in g.comps) if (t.IsInstanceOfType(x) && !x.destroyed) return x; // also the manager being filled
 				if (filling.Contains(t)) return null;
