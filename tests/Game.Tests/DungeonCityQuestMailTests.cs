@@ -84,11 +84,11 @@ public class DungeonCityQuestMailTests
 		Play.Do ("click CityIdx 0 city_idx=2", "click btn_createList 4", "click btn_create", "wait 1");
 		Assert.Contains ("label_name: Lv1, ", GameHost.Show ());
 		Assert.Equal (potion - 1000, Giv.PotionAll ());
-		Play.Do ("click CityIdx 0 city_idx=2", "click CityInstantCreateTap", "click CityInstantCreate", "wait 2");
+		Play.Do ("click CityIdx 0 city_idx=2", "click CityInstantCreateTap", "click btn_instant", "wait 2");
 		Play.Do ("click CityIdx 0 city_idx=2", "click btn_upgrade", "wait 1");
 		Assert.Contains ("label_name: Lv2, ", GameHost.Show ());
 		Assert.Equal (potion - 3000, Giv.PotionAll ());
-		Play.Do ("click CityIdx 0 city_idx=2", "click CityInstantCreateTap", "click CityInstantCreate", "wait 2");
+		Play.Do ("click CityIdx 0 city_idx=2", "click CityInstantCreateTap", "click btn_instant", "wait 2");
 		Play.Do ("click CityIdx 0 city_idx=2", "click btn_destruction", "click CityBuildingDestruction", "wait 2");
 		Assert.DoesNotContain ("label_name: Lv", GameHost.Show ());
 		Assert.Null (CityAbility.getInstance ().CityBuildingExistence (5));
@@ -102,7 +102,7 @@ public class DungeonCityQuestMailTests
 		Giv.PSD_Save (0, 0, 10, 0, true, true);
 		Play.Do ("click CityTapOpen", "wait 1", "click CityIdx 0 city_idx=1", "click btn_createList 4", "click btn_create", "wait 1");
 		Giv.PSD_Counsume (Giv.PotionAll (), 0, 0, 0, true);
-		Play.Do ("click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click CityInstantCreate", "wait 2", "click CityIdx 0 city_idx=1", "click btn_upgrade", "wait 1");
+		Play.Do ("click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click btn_instant", "wait 2", "click CityIdx 0 city_idx=1", "click btn_upgrade", "wait 1");
 		string shown = GameHost.Show ();
 		Assert.Contains ("label_name: Lv1, ", shown);
 		Assert.Contains (Giv.GetTxtFileData ("etc_string") [103], shown);
@@ -114,7 +114,7 @@ public class DungeonCityQuestMailTests
 		int ex = Start ("cityfree");
 		Giv.PSD_Save (0, 0, 10, 0, true, true);
 		Play.Do ("click CityTapOpen", "wait 1", "click CityIdx 0 city_idx=1", "click btn_createList 4", "click btn_create", "wait 1",
-			"click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click CityInstantCreate", "wait 2");
+			"click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click btn_instant", "wait 2");
 		Assert.Contains ("label_time: 00:00:5", GameHost.Show ());
 		Engine.Run (61f, 0.5f);
 		Play.Do ("click CityFreeItemGet 0 city_idx=1", "wait 1");

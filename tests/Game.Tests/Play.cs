@@ -30,7 +30,7 @@ public static class Play
 		ResetStatics (typeof (GameManager).Assembly);
 		GameHost.Start ();
 		if (SceneManager.GetActiveScene ().name == "Intro" && !GPGSMng.GetInstance.popup_signUp.activeSelf)
-			GameHost.Command ("click IntroRollClose"); // the attendance book of the day's first login (not a refused sign-up)
+			GameHost.Command ("click btn_close"); // the attendance book of the day's first login: its close button (not a refused sign-up)
 		Engine.Run (1f);
 	}
 

@@ -73,8 +73,8 @@ public class RebirthCostumeTests
 	{
 		RelicTab ("10");
 		int ex = Engine.ExceptionCount;
-		Play.Do ("click Rebirth_RndExtract", "wait 1"); // the first relic is free (rebirth_all_cnt)
-		string shown = Play.Do ("click Rebirth_RndExtract", "wait 1", "show");
+		Play.Do ("click rbt_Bmng", "wait 1"); // the first relic is free (rebirth_all_cnt)
+		string shown = Play.Do ("click rbt_Bmng", "wait 1", "show");
 		Assert.Equal (2, Owned ());
 		Assert.Equal ("8", Play.UserData (0, 1));
 		Assert.Contains ("Label_Reb_mainTxt: 유물 ", shown);
@@ -86,7 +86,7 @@ public class RebirthCostumeTests
 	public void ARelicLevelsUpEvolvesAndSellsForItsPrice ()
 	{
 		RelicTab ("500");
-		Play.Do ("click Rebirth_RndExtract", "wait 1");
+		Play.Do ("click rbt_Bmng", "wait 1");
 		int k = System.Array.IndexOf (Relics ().Split (','), "1");
 		int ex = Engine.ExceptionCount;
 		string shown = Play.Do ("click rIb", "wait 1", "show"); // the first row: the owned relic
@@ -118,8 +118,8 @@ public class RebirthCostumeTests
 	public void RelicsAreRefusedWithoutTheirPrice ()
 	{
 		RelicTab ("1");
-		Play.Do ("click Rebirth_RndExtract", "wait 1");
-		Play.Do ("click Rebirth_RndExtract", "wait 1"); // the second costs 2
+		Play.Do ("click rbt_Bmng", "wait 1");
+		Play.Do ("click rbt_Bmng", "wait 1"); // the second costs 2
 		Assert.Equal (1, Owned ());
 		int k = System.Array.IndexOf (Relics ().Split (','), "1");
 		Play.Do ("click rIb", "wait 1"); // level up costs 20 points
@@ -131,7 +131,7 @@ public class RebirthCostumeTests
 		Assert.Equal ("10", Play.UserData (3, k));
 		Assert.Equal ("1000", Play.UserData (0, 1));
 		Set (0, 1, 0);
-		Play.Do ("click Rebirth_RndExtract", "wait 1"); // no points at all
+		Play.Do ("click rbt_Bmng", "wait 1"); // no points at all
 		Assert.Equal (1, Owned ());
 	}
 
