@@ -303,9 +303,11 @@ namespace UnityEngine
 				{
 					if (!Serialized(f) || (listed != null && listed.Contains("-" + f.Name))) continue;
 					Type ft = f.FieldType;
+					bool hide = listed?.Contains("!" + f.Name + "*") == true; // `!field*`: its objects start inactive
 					if (Fillable(ft) && !(Object)f.GetValue(c))
 					{
 						var v = Blank(c, ft, f.Name, depth, true);
+						if (hide) (v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
 						if (v != null) f.SetValue(c, v);
 					}
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
@@ -313,7 +315,12 @@ namespace UnityEngine
 						var a = (Array)f.GetValue(c);
 						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string m ? int.Parse(m.Substring(f.Name.Length + 1)) : depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); } // a scene's count, e.g. SwordHoleAddTap: lab_mk_lack*6
 						for (int i = 0; i < a.Length; i++)
-							if (!(Object)a.GetValue(i)) a.SetValue(Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false), i);
+							if (!(Object)a.GetValue(i))
+							{
+								var v = Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false);
+								a.SetValue(v, i);
+								if (hide) (v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
+							}
 					}
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]) && listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string n && f.GetValue(c) is System.Collections.IList l && l.Count == 0)
 						for (int i = 0; i < int.Parse(n.Substring(f.Name.Length + 1)); i++) l.Add(Blank(c, ft.GetGenericArguments()[0], f.Name + " " + i, depth, false)); // a scene's list of rows, e.g. CostumeTapInfo: cost_object_info*58

@@ -68,6 +68,15 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AMaterialDropsInBattle ()
+	{
+		int ex = Start ("mdrop");
+		Assert.True (PlayUntil (() => Enumerable.Range (0, 20).Any (i => Play.UserData (13, i) != "0"), 30));
+		Assert.Contains ("label_Making_Drop_Cnt 0: x", GameHost.Show ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void AKillBringsTheNextMonsterAndCountsIt ()
 	{
 		int ex = Start ("kill");

@@ -113,8 +113,8 @@ public class DungeonCityQuestMailTests
 	{
 		int ex = Start ("cityfree");
 		Giv.PSD_Save (0, 0, 10, 0, true, true);
-		Play.Do ("click CityTapOpen", "wait 1", "click CityIdx 0 city_idx=1", "click btn_createList 4", "click btn_create", "wait 1",
-			"click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click btn_instant", "wait 2");
+		Play.Do ("click FiverOnOff", "click CityTapOpen", "wait 1", "click CityIdx 0 city_idx=1", "click btn_createList 4", "click btn_create", "wait 1",
+			"click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click btn_instant", "wait 2"); // fever off: it would close the city screen
 		Assert.Contains ("label_time: 00:00:5", GameHost.Show ());
 		Engine.Run (61f, 0.5f);
 		Play.Do ("click CityFreeItemGet 0 city_idx=1", "wait 1");

@@ -210,7 +210,7 @@ public class SocialCollectionsTests
 	{
 		Play.NewGame ("rank");
 		int e = Errors;
-		Play.Do (Enumerable.Repeat ("send GameManager ScreenAttack", 60).Concat (new[] { "wait 2", "click TotalRankOpen", "wait 3" }).ToArray ());
+		Play.Do (new[] { "click FiverOnOff" }.Concat (Enumerable.Repeat ("send GameManager ScreenAttack", 60)).Concat (new[] { "wait 2", "click TotalRankOpen", "wait 3" }).ToArray ());
 		string shown = GameHost.Show ();
 		Assert.Matches ("label_my_rank: [1-9]", shown);
 		Assert.Contains ("label_my_meter: " + RankTotalClass.MyRankMeter + "m", shown);
