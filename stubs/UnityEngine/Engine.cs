@@ -276,9 +276,9 @@ namespace UnityEngine
 			foreach (var f in Fields(c.GetType()))
 			{
 				Type ft = f.FieldType;
-				string set = Serialized(f) ? Resources.Listed(c.GetType().Name)?.FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
+				string set = Serialized(f) ? new[] { c.GetType().Name, c.gameObject.name }.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds (under the type's name, or the object's own)
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
-				if (set != null) { f.SetValue(c, Convert.ChangeType(set.Substring(set.IndexOf('=') + 1), ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))

@@ -24,7 +24,7 @@ public class BattleTests
 	// what the player taps to get back to the field: a card's close, the boss popups' buttons, each other popup's close button
 	static void CloseAll (bool boss = true)
 	{
-		Play.Do ("click IllustTapClose");
+		Play.Do ("click popup_illustration_GetTap(Clone)"); // the card's own button
 		if (boss && Open (Gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
 		if (boss && Open (Gm.ETC_GAMEOBJECT [5])) Play.Do ("click bossattacktime_fail");
 		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");

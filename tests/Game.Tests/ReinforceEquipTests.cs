@@ -101,6 +101,8 @@ public class ReinforceEquipTests
 		int ex = Begin ("rf4", 1, 0);
 		Play.Do ("click ADS_InReinforce 0", "wait 1");
 		Assert.Equal (5, U (0, 3));
+		Assert.Contains ("Label_result0: x5", GameHost.Show ());
+		Assert.DoesNotContain ("Label_result0: x5", Play.Do ("click popup_ads_Reward_potion(Clone)", "show")); // its own button closes it
 		Play.Do ("click ADS_InReinforce 1", "wait 1");
 		Assert.Equal (5, U (0, 4));
 		Assert.Equal (ex, Engine.ExceptionCount);

@@ -167,7 +167,7 @@ public class SocialCollectionsTests
 		int e = Errors;
 		GameManager gm = GameManager.gm;
 		for (int i = 0; i < 300 && MonsterClass.jry_mnsBosClc.Length == 0; i++) { // plays on, closing what pops up
-			Play.Do ("wait 1", "click IllustTapClose");
+			Play.Do ("wait 1", "click popup_illustration_GetTap(Clone)");
 			if (GameManager.popupLIST.Contains (gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
 			foreach (GameObject p in GameManager.popupLIST.ToArray ()) gm.POPUP_CLOSE (p);
 		}
