@@ -303,10 +303,11 @@ namespace UnityEngine
 				{
 					if (!Serialized(f) || (listed != null && listed.Contains("-" + f.Name))) continue;
 					Type ft = f.FieldType;
+					string name = listed?.FirstOrDefault(x => x.StartsWith(f.Name + "~"))?.Substring(f.Name.Length + 1) ?? f.Name; // `field~other`: on the objects of field other (e.g. a bar's timer on the bar)
 					bool hide = listed?.Contains("!" + f.Name + "*") == true; // `!field*`: its objects start inactive
 					if (Fillable(ft) && !(Object)f.GetValue(c))
 					{
-						var v = Blank(c, ft, f.Name, depth, true);
+						var v = Blank(c, ft, name, depth, true);
 						if (hide) (v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
 						if (v != null) f.SetValue(c, v);
 					}
@@ -317,7 +318,7 @@ namespace UnityEngine
 						for (int i = 0; i < a.Length; i++)
 							if (!(Object)a.GetValue(i))
 							{
-								var v = Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false);
+								var v = Blank(c, ft.GetElementType(), name + " " + i, depth, false);
 								a.SetValue(v, i);
 								if (hide) (v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
 							}

@@ -111,7 +111,7 @@ namespace UnityEngine
 			if (p.Value.events.Count > 0) root.events = p.Value.events;
 			foreach (var child in p.Value.children)
 			{
-				if (child.StartsWith("-") || child.Contains('=') || child.Contains('*')) continue;
+				if (child.StartsWith("-") || child.Contains('=') || child.Contains('*') || child.Contains('~')) continue;
 				Transform t = root.transform;
 				string[] typed = child.Split('#'); // `name#Type`: the child holds that component (found by GetComponentsInChildren)
 				foreach (var part in typed[0].Split('/', StringSplitOptions.RemoveEmptyEntries)) // `#Type` alone: on the root

@@ -19,6 +19,8 @@ public class BattleTests
 		return Engine.ExceptionCount;
 	}
 
+	static float SkillTime () { var m = System.Text.RegularExpressions.Regex.Match (GameHost.Show (), "label_uProgTimeTxt 1: ([0-9.]+)"); return m.Success ? float.Parse (m.Groups [1].Value, System.Globalization.CultureInfo.InvariantCulture) : -1; }
+
 	static bool Open (GameObject popup) { return GameManager.popupLIST.Contains (popup); }
 
 	// what the player taps to get back to the field: a card's close, the boss popups' buttons, each other popup's close button
@@ -187,6 +189,9 @@ public class BattleTests
 		Assert.Equal (KANGTA_State.ON, Gm.K_s);
 		Assert.True (Gm.timeSkillOne > 0f);
 		Assert.NotEqual ("", Gm.label_skillOne.text); // the skill's damage shown
+		float t = SkillTime ();
+		Assert.True (t > 0);
+		Assert.True (PlayUntil (() => SkillTime () < t - 2, 10)); // its cooldown bar counts down
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 }
