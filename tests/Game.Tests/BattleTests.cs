@@ -27,11 +27,9 @@ public class BattleTests
 	static void CloseAll (bool boss = true)
 	{
 		Play.Do ("click popup_illustration_GetTap(Clone)"); // the card's own button
-		if (boss && Open (Gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
-		if (boss && Open (Gm.ETC_GAMEOBJECT [5])) Play.Do ("click bossattacktime_fail");
 		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");
 		foreach (GameObject p in GameManager.popupLIST.ToArray ())
-			if (boss || (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5])) Gm.POPUP_CLOSE (p);
+			if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5]) Gm.POPUP_CLOSE (p); // the boss popups close on their own timer
 	}
 
 	// plays on (closing what pops up) until cond holds, at most the given game seconds
@@ -98,8 +96,7 @@ public class BattleTests
 		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20 && Gm.mBossAttackStart, 200));
 		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [4]), 15, false));
 		int mapLv = int.Parse (Play.UserData (0, 13));
-		Play.Do ("click bossattacktime_success");
-		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [4]); // the popup its button closes
+		Assert.True (PlayUntil (() => !Open (Gm.ETC_GAMEOBJECT [4]), 10, false)); // it closes on its own timer
 		Assert.Equal (mapLv + 1, int.Parse (Play.UserData (0, 13)));
 		Assert.True (Open (GameManager.bosskill_reward.gameObject));
 		Play.Do ("click BK_Tag.X2", "wait 1"); // a video for a x2 box
@@ -121,13 +118,13 @@ public class BattleTests
 		Gm.now_MonsterObjMng.enemy_hp = new BigInteger ("100000000000"); // a boss too strong for this sword
 		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [5]), 40, false)); // the failure popup
 		int mapLv = int.Parse (Play.UserData (0, 13));
-		Play.Do ("click bossattacktime_fail");
-		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [5]); // the popup its button closes
+		Assert.True (PlayUntil (() => !Open (Gm.ETC_GAMEOBJECT [5]), 10, false)); // it closes on its own timer
 		Assert.Equal (mapLv, int.Parse (Play.UserData (0, 13)));
 		Assert.False (Gm.mBossAttackStart || Gm.mBossUpdate);
 		Assert.NotEqual (20, Gm.now_MonsterObjMng.enemy_num); // back to the map's first monsters
 		int potions = int.Parse (Play.UserData (0, 3));
-		Play.Do ("click bossDirectChallenge"); // straight back to the boss for 3 potions
+		for (int i = 0; i < 20 && int.Parse (Play.UserData (0, 3)) == potions; i++) // straight back to the boss for 3 potions
+			Play.Do ("wait 0.2", "click bossDirectChallenge"); // (refused while the field's monster is nearly dead)
 		Assert.Equal (potions - 3, int.Parse (Play.UserData (0, 3)));
 		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20, 10));
 		Assert.Equal (ex, Engine.ExceptionCount);

@@ -168,8 +168,7 @@ public class SocialCollectionsTests
 		GameManager gm = GameManager.gm;
 		for (int i = 0; i < 300 && MonsterClass.jry_mnsBosClc.Length == 0; i++) { // plays on, closing what pops up
 			Play.Do ("wait 1", "click popup_illustration_GetTap(Clone)");
-			if (GameManager.popupLIST.Contains (gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
-			foreach (GameObject p in GameManager.popupLIST.ToArray ()) gm.POPUP_CLOSE (p);
+			foreach (GameObject p in GameManager.popupLIST.ToArray ()) if (p != gm.ETC_GAMEOBJECT [4]) gm.POPUP_CLOSE (p); // the boss-won popup closes on its own timer
 		}
 		Assert.Equal ("1", MonsterClass.jry_mnsBosClc [0].Obj ["map_num0"].Str); // the first map's first boss
 		Play.Do ("click BossCollectionOpen", "wait 1");
