@@ -167,9 +167,8 @@ public class SocialCollectionsTests
 		int e = Errors;
 		GameManager gm = GameManager.gm;
 		for (int i = 0; i < 300 && MonsterClass.jry_mnsBosClc.Length == 0; i++) { // plays on, closing what pops up
-			Play.Do ("wait 1", "click IllustTapClose");
-			if (GameManager.popupLIST.Contains (gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
-			foreach (GameObject p in GameManager.popupLIST.ToArray ()) gm.POPUP_CLOSE (p);
+			Play.Do ("wait 1", "click popup_illustration_GetTap(Clone)");
+			foreach (GameObject p in GameManager.popupLIST.ToArray ()) if (p != gm.ETC_GAMEOBJECT [4]) gm.POPUP_CLOSE (p); // the boss-won popup closes on its own timer
 		}
 		Assert.Equal ("1", MonsterClass.jry_mnsBosClc [0].Obj ["map_num0"].Str); // the first map's first boss
 		Play.Do ("click BossCollectionOpen", "wait 1");
@@ -214,7 +213,7 @@ public class SocialCollectionsTests
 	{
 		Play.NewGame ("rank");
 		int e = Errors;
-		Play.Do (Enumerable.Repeat ("send GameManager ScreenAttack", 60).Concat (new[] { "wait 2", "click TotalRankOpen", "wait 3" }).ToArray ());
+		Play.Do (new[] { "click FiverOnOff" }.Concat (Enumerable.Repeat ("send GameManager ScreenAttack", 60)).Concat (new[] { "wait 2", "click TotalRankOpen", "wait 3" }).ToArray ());
 		string shown = GameHost.Show ();
 		Assert.Matches ("label_my_rank: [1-9]", shown);
 		Assert.Contains ("label_my_meter: " + RankTotalClass.MyRankMeter + "m", shown);
