@@ -167,11 +167,12 @@ public partial class GameManager : MonoBehaviour
 			making_InDt.MinusMakingItemNumber(idx, int.Parse(mk[i]), i);
 		}
 		float percent = float.Parse(giv.GetTxtFileData("mk_percent")[idx]) + gdb.rDataReturn.RebirthMakingPlusPercent(int.Parse(giv.GetTxtFileData("mk_rt")[idx]));
-		if (UnityEngine.Random.Range(0f, 100f) < percent)
+		bool ok = UnityEngine.Random.Range(0f, 100f) < percent;
+		if (ok)
 			arr[0] = (int.Parse(arr[0]) + 1).ToString();
 		making_InDt.MakingSuccessItemIn(arr, idx);
 		making_InDt.MakingSuccessIn2();
-		MakingProgressOpen(idx);
+		MakingProgressOpen(idx, ok);
 	}
 
 	// 특수 오라 제작: csv_aurora 다음 레벨 줄의 골드, 스톤(basic/high), 날의 던전 재료 소모, upgrade_prc 확률로 획득(AuroraSpInsert)/레벨업(AuroraSpUpdate), 결과 팝업
@@ -205,13 +206,14 @@ public partial class GameManager : MonoBehaviour
 		making_popup.m_init.making_sm.MakingImteList();
 	}
 
-	private void MakingProgressOpen(int idx)
+	private void MakingProgressOpen(int idx, bool ok)
 	{
 		if (making_mng == null)
 			making_mng = PopUpCreate("popup_making_progress", swordUIBoxPopUpParent.transform).GetComponent<MakingMng>();
 		making_mng.makingNumber = idx;
-		making_mng.mResult = MakingResult.None;
+		making_mng.mResult = MakingResult.Result_SUCCESS; // 결과 나옴: OnEnable 이 결과 팝업을 연다
 		POPUP_OPEN(making_mng.gameObject);
+		making_RsltInfo.ResultData(idx, 0, ok, "old"); // 성공/실패 표시
 	}
 
 	public void MakingResultCreate()

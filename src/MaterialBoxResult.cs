@@ -26,8 +26,10 @@ public class MaterialBoxResult : MonoBehaviour
 			spr_item[i].spriteName = GameDatabase.GetInstance().gInfoValue.GetTxtFileData("mkSpr_list")[num];
 			lab_item[i].text = "x" + cnt;
 		}
-		if (paid)
-			NetworkManager.Instance.UserInfoSender();
+		if (!paid)
+			return;
+		GameDatabase.GetInstance().MakingCountRefresh(); // 제작대 재료 수량
+		NetworkManager.Instance.UserInfoSender();
 	}
 
 	bool Pay(int rating, string type)
