@@ -19,17 +19,17 @@ public class BattleTests
 		return Engine.ExceptionCount;
 	}
 
+	static float SkillTime () { var m = System.Text.RegularExpressions.Regex.Match (GameHost.Show (), "label_uProgTimeTxt 1: ([0-9.]+)"); return m.Success ? float.Parse (m.Groups [1].Value, System.Globalization.CultureInfo.InvariantCulture) : -1; }
+
 	static bool Open (GameObject popup) { return GameManager.popupLIST.Contains (popup); }
 
 	// what the player taps to get back to the field: a card's close, the boss popups' buttons, each other popup's close button
 	static void CloseAll (bool boss = true)
 	{
-		Play.Do ("click IllustTapClose");
-		if (boss && Open (Gm.ETC_GAMEOBJECT [4])) Play.Do ("click bossattacktime_success");
-		if (boss && Open (Gm.ETC_GAMEOBJECT [5])) Play.Do ("click bossattacktime_fail");
+		Play.Do ("click popup_illustration_GetTap(Clone)"); // the card's own button
 		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");
 		foreach (GameObject p in GameManager.popupLIST.ToArray ())
-			if (boss || (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5])) Gm.POPUP_CLOSE (p);
+			if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5]) Gm.POPUP_CLOSE (p); // the boss popups close on their own timer
 	}
 
 	// plays on (closing what pops up) until cond holds, at most the given game seconds
@@ -68,6 +68,15 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AMaterialDropsInBattle ()
+	{
+		int ex = Start ("mdrop");
+		Assert.True (PlayUntil (() => Enumerable.Range (0, 20).Any (i => Play.UserData (13, i) != "0"), 30));
+		Assert.Contains ("label_Making_Drop_Cnt 0: x", GameHost.Show ());
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void AKillBringsTheNextMonsterAndCountsIt ()
 	{
 		int ex = Start ("kill");
@@ -87,8 +96,7 @@ public class BattleTests
 		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20 && Gm.mBossAttackStart, 200));
 		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [4]), 15, false));
 		int mapLv = int.Parse (Play.UserData (0, 13));
-		Play.Do ("click bossattacktime_success");
-		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [4]); // the popup its button closes
+		Assert.True (PlayUntil (() => !Open (Gm.ETC_GAMEOBJECT [4]), 10, false)); // it closes on its own timer
 		Assert.Equal (mapLv + 1, int.Parse (Play.UserData (0, 13)));
 		Assert.True (Open (GameManager.bosskill_reward.gameObject));
 		Play.Do ("click BK_Tag.X2", "wait 1"); // a video for a x2 box
@@ -110,13 +118,13 @@ public class BattleTests
 		Gm.now_MonsterObjMng.enemy_hp = new BigInteger ("100000000000"); // a boss too strong for this sword
 		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [5]), 40, false)); // the failure popup
 		int mapLv = int.Parse (Play.UserData (0, 13));
-		Play.Do ("click bossattacktime_fail");
-		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [5]); // the popup its button closes
+		Assert.True (PlayUntil (() => !Open (Gm.ETC_GAMEOBJECT [5]), 10, false)); // it closes on its own timer
 		Assert.Equal (mapLv, int.Parse (Play.UserData (0, 13)));
 		Assert.False (Gm.mBossAttackStart || Gm.mBossUpdate);
 		Assert.NotEqual (20, Gm.now_MonsterObjMng.enemy_num); // back to the map's first monsters
 		int potions = int.Parse (Play.UserData (0, 3));
-		Play.Do ("click bossDirectChallenge"); // straight back to the boss for 3 potions
+		for (int i = 0; i < 20 && int.Parse (Play.UserData (0, 3)) == potions; i++) // straight back to the boss for 3 potions
+			Play.Do ("wait 0.2", "click bossDirectChallenge"); // (refused while the field's monster is nearly dead)
 		Assert.Equal (potions - 3, int.Parse (Play.UserData (0, 3)));
 		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20, 10));
 		Assert.Equal (ex, Engine.ExceptionCount);
@@ -178,6 +186,9 @@ public class BattleTests
 		Assert.Equal (KANGTA_State.ON, Gm.K_s);
 		Assert.True (Gm.timeSkillOne > 0f);
 		Assert.NotEqual ("", Gm.label_skillOne.text); // the skill's damage shown
+		float t = SkillTime ();
+		Assert.True (t > 0);
+		Assert.True (PlayUntil (() => SkillTime () < t - 2, 10)); // its cooldown bar counts down
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 }
