@@ -91,4 +91,15 @@ public partial class GameManager : MonoBehaviour
 		dungeon_SwordMng.SetInfo();
 		POPUP_OPEN(dungeon_SwordMng.gameObject);
 	}
+
+	// 스킬 동작의 끝 (스킬 클립의 마지막 이벤트): 다시 쓸 수 있다
+	public void SkillOneEnd()
+	{
+		K_s = KANGTA_State.OFF;
+	}
+
+	public void SkillTwooEnd()
+	{
+		G_s = GRIGI_State.OFF;
+	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for Unity's built-in components (blank scene): Animation, Renderer, Collider, Camera, ParticleAnimator, AudioSource keep their state; nothing is drawn or played.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -61,9 +62,29 @@ namespace UnityEngine
 			current.enabled = true;
 			current.time = 0;
 			startTime = Time.time;
-			if (gameObject != null) Engine.PlayEvents(gameObject);
+			if (gameObject != null) { Engine.PlayEvents(gameObject); ClipEvents(name); }
 			return true;
 		}
+
+		// the clip's events (prefabs.txt `<clip> @ Method[(arg)] delay`) reach the script the animation belongs to: the first up its objects with that method
+		void ClipEvents(string clip)
+		{
+			foreach (var (ev, delay) in Resources.Events(clip) ?? new List<(string, float)>())
+			{
+				string m = ev.Split('(')[0], arg = ev.Contains('(') ? ev.Split('(', ')')[1] : null;
+				MonoBehaviour c = null;
+				for (var t = transform; t != null && c == null; t = t.parent)
+					c = System.Array.Find(t.gameObject.GetComponents<MonoBehaviour>(), x => Engine.FindMethod(x.GetType(), m, arg == null ? 0 : 1) != null);
+				c?.StartCoroutine(ClipEvent(c.gameObject, m, arg, delay));
+			}
+		}
+
+		static IEnumerator ClipEvent(GameObject g, string m, string arg, float delay)
+		{
+			yield return new WaitForSeconds(delay);
+			Engine.Send(g, m, arg, arg != null);
+		}
+
 		public bool Play(string name, PlayMode mode) => Play(name);
 		public void CrossFade(string name) => Play(name);
 		public void CrossFade(string name, float fadeLength) => Play(name);

@@ -102,6 +102,7 @@ namespace UnityEngine
 		}
 
 		internal static List<string> Listed(string key) => Prefab(key)?.children;
+		internal static List<(string, float)> Events(string key) => Prefab(key)?.events;
 
 		// the children prefabs.txt lists under a prefab's path, or under a component's type name for the object that holds it in a scene
 		internal static void Children(GameObject root, string key)
