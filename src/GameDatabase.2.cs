@@ -50,6 +50,7 @@ public partial class GameDatabase
 
 	public void MapRotateFiverMonsterReset()
 	{
+		EncryptedPlayerPrefs.SetInt("FiverMonsterAppear", 0);
 		NowFiver = false;
 	}
 
@@ -107,10 +108,17 @@ public partial class GameDatabase
 			IntroNotic(41, null, false, ButtonTag.None, ButtonTag.AppQuit);
 	}
 
-	// LevelInfo 응답 보관
+	// LevelInfo 응답: 동영상 상자 확률(%)과 보스 실패 최소값
 	public void VideoBoxPercent(JSONObject obj)
 	{
 		levelInfo = obj;
+		gInfoValue.t_vbox = (float)obj["t_vbox"].Number;
+		gInfoValue.m_vbox = (float)obj["m_vbox"].Number;
+		gInfoValue.b_vbox = (float)obj["b_vbox"].Number;
+		gInfoValue.s_vbox = (float)obj["s_vbox"].Number;
+		gInfoValue.mBossfail_rBox_min = (float)obj["bossfail_rBox_min"].Number;
+		gInfoValue.mBossfail_psDrop_min = (float)obj["bossfail_psDrop_min"].Number;
+		gInfoValue.mBossfail_mlBox_min = (float)obj["bossfail_mlBox_min"].Number;
 	}
 
 	// ---- 해킹 앱 검사 ----

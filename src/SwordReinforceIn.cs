@@ -45,9 +45,17 @@ public class SwordReinforceIn : MonoBehaviour
 		spr_ston.spriteName = on ? "main3_07" : "main-copy_61";
 	}
 
+	// 피버 시간이 다 되면 끝
+	void Update()
+	{
+		if (GameDatabase.GetInstance().NowFiver && EncryptedPlayerPrefs.GetInt("FiverMonsterAppear") <= 0)
+			FiverTimeOver();
+	}
+
 	// 피버 종료: 무료 강화 끝
 	public void FiverTimeOver()
 	{
+		EncryptedPlayerPrefs.SetInt("FiverMonsterAppear", 0);
 		GameDatabase.GetInstance().NowFiver = false;
 		GameManager.gm.SwordStonePlusPercentCheck("refresh");
 		GameManager.gm.SwordPotionPlusPercentCheck("refresh");

@@ -37,6 +37,9 @@ namespace GameServer
 			["dungeon:Dungeon"] = new[] { "DungeonList", "dg_idx" },
 		};
 		static readonly string[] Ops = { "List", "Insert", "Update", "Delete", "State" };
+		// the levels' data: video box chances (%) of the field treasure, the line's treasure monster, the boss box and the sword-level box; boss-fail minimums
+		static readonly Dictionary<string, double> Level = new Dictionary<string, double> { ["t_vbox"] = 30, ["m_vbox"] = 30, ["b_vbox"] = 50, ["s_vbox"] = 50,
+			["bossfail_rBox_min"] = 50, ["bossfail_psDrop_min"] = 1, ["bossfail_mlBox_min"] = 50 };
 
 		readonly HttpListener listener = new HttpListener();
 		readonly object gate = new object();
@@ -237,7 +240,10 @@ namespace GameServer
 						p.introducer = who;
 						return R(1);
 					}
-				case "level/LevelInfo": return R(1);
+				case "level/LevelInfo":
+					a = R(1);
+					foreach (var kv in Level) a[kv.Key] = kv.Value;
+					return a;
 				case "event/EventAccess":
 					a = R(1);
 					a["eventCheck"] = new JsonArray();
