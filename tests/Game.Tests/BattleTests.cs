@@ -63,7 +63,16 @@ public class BattleTests
 		BigInteger gold = new BigInteger (Play.UserData (0, 5));
 		Assert.True (PlayUntil (() => int.Parse (Play.UserData (0, 7)) > 0, 30)); // a killed monster goes into the pocket
 		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
-		Assert.True (PlayUntil (() => ("" + Gm.pocketAttackSpr [0].spriteName).StartsWith ("monster_"), 10)); // the pet is thrown at the monster
+		Assert.True (PlayUntil (() => Hp > 0, 10));
+		Gm.now_MonsterObjMng.enemy_hp = new BigInteger ("100000000000"); // a monster too strong for this sword
+		CloseAll ();
+		int hits = 0;
+		for (int i = 0; i < 60; i++) {
+			BigInteger hp = Hp;
+			Play.Do ("wait 0.05");
+			if (hp - Hp >= Play.Db.pDataReturn.mPetDefaltDmg) hits++;
+		}
+		Assert.True (hits >= 2); // the pet is thrown at the monster once a second
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -88,15 +97,21 @@ public class BattleTests
 		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [4]), 15, false));
 		int mapLv = int.Parse (Play.UserData (0, 13));
 		Play.Do ("click bossattacktime_success");
+		UnityEngine.Random.InitState (1); // the box's roll falls below its video chance (b_vbox 50 % from the server)
 		Gm.POPUP_CLOSE (Gm.ETC_GAMEOBJECT [4]); // the popup its button closes
 		Assert.Equal (mapLv + 1, int.Parse (Play.UserData (0, 13)));
 		Assert.True (Open (GameManager.bosskill_reward.gameObject));
-		Play.Do ("click BK_Tag.X2", "wait 1"); // a video for a x2 box
+		Play.Do ("wait 1");
+		GameObject video = Engine.AllObjects ().FirstOrDefault (g => g.name == "Reward_Video" && g.activeInHierarchy);
+		Assert.NotNull (video); // a video box is offered
+		int x = (int)video.GetComponent<BossKillRewardButton> ().bk_tag + 1; // x2..x5
+		Assert.InRange (x, 2, 5);
+		Play.Do ("click Reward_Video", "wait 1");
 		Assert.True (Open (GameManager.bosskill_VidoeReward));
 		BigInteger gold = new BigInteger (Play.UserData (0, 5));
 		int potions = int.Parse (Play.UserData (0, 3));
-		Play.Do ("click BossKillVideoRewardBox 2");
-		Assert.Equal (potions + 2 * 1, int.Parse (Play.UserData (0, 3))); // boss_kill_reward_potion[0] x2
+		Play.Do ("click BossKillVideoRewardBox " + x + " getObject=popup_BossKillVideoRandomBox(Clone)");
+		Assert.Equal (potions + x * 1, int.Parse (Play.UserData (0, 3))); // boss_kill_reward_potion[0] times x
 		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
 		Assert.False (Open (GameManager.bosskill_reward.gameObject));
 		Assert.Equal (ex, Engine.ExceptionCount);
@@ -142,7 +157,9 @@ public class BattleTests
 	{
 		int ex = Start ("fever");
 		Assert.True (PlayUntil (() => Play.Db.NowFiver, 400));
+		int kills = int.Parse (Play.UserData (0, 20));
 		Play.Do ("wait 3");
+		Assert.True (int.Parse (Play.UserData (0, 20)) > kills && Play.Db.NowFiver); // the next kills don't end the fever
 		int lv = int.Parse (Play.UserData (0, 0)), potions = int.Parse (Play.UserData (0, 3));
 		Play.Do ("click Reinforce_InReinforce", "wait 3");
 		Assert.NotEqual (lv, int.Parse (Play.UserData (0, 0)));
@@ -165,19 +182,30 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void SkillOneNeedsSwordLevel10ThenStartsItsCooldown ()
+	public void SkillOneNeedsSwordLevel10HitsForItsShownDamageAndComesBackAfterItsCooldown ()
 	{
 		int ex = Start ("skill");
+		Play.Do ("click OptionAutoSkill"); // the player uses the skill himself
 		Play.Do ("send GameManager SkillOneClick");
 		Assert.Equal (KANGTA_State.OFF, Gm.K_s); // sword lv 1: refused
-		Assert.True (Gm.timeSkillOne <= 0f);
 		Play.Db.DictionarySetData ("userData0", 0, "10"); // a player whose sword reached lv 10
 		Gm.ViewInfoRefresh ();
-		Assert.True (PlayUntil (() => Hp > 0 && !Gm.MapMove, 10));
-		Play.Do ("send GameManager SkillOneClick");
-		Assert.Equal (KANGTA_State.ON, Gm.K_s);
-		Assert.True (Gm.timeSkillOne > 0f);
-		Assert.NotEqual ("", Gm.label_skillOne.text); // the skill's damage shown
+		Assert.True (PlayUntil (() => Hp > 0, 10));
+		Gm.now_MonsterObjMng.enemy_hp = new BigInteger ("100000000000"); // a monster too strong for this sword
+		Assert.True (PlayUntil (() => !Gm.MapMove, 5));
+		for (int use = 0; use < 2; use++) {
+			if (use == 1) Assert.True (PlayUntil (() => Gm.timeSkillOne <= 0f, 70)); // its cooldown over, it can be used again
+			Play.Do ("send GameManager SkillOneClick");
+			Assert.Equal (KANGTA_State.ON, Gm.K_s);
+			BigInteger hit = 0;
+			for (int i = 0; i < 30; i++) {
+				BigInteger hp = Hp;
+				Play.Do ("wait 0.05");
+				if (hp - Hp > hit) hit = hp - Hp;
+			}
+			Assert.Equal (Gm.label_skillOne.text, GameManager.ConvertMoneyToString (hit.ToString ())); // the HP falls by the skill's shown damage
+			Assert.Equal (KANGTA_State.OFF, Gm.K_s); // the skill is over
+		}
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 }
