@@ -21,7 +21,7 @@ public class BattleTests
 
 	static bool Open (GameObject popup) { return GameManager.popupLIST.Contains (popup); }
 
-	// what the player taps to get back to the field: a card's close, the boss popups' buttons, each other popup's close button
+	// what the player taps to get back to the field: a card's close, the boss popups' buttons, each other popup's own button
 	static void CloseAll (bool boss = true)
 	{
 		Play.Do ("click IllustTapClose");
@@ -29,7 +29,10 @@ public class BattleTests
 		if (boss && Open (Gm.ETC_GAMEOBJECT [5])) Play.Do ("click bossattacktime_fail");
 		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");
 		foreach (GameObject p in GameManager.popupLIST.ToArray ())
-			if (boss || (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5])) Gm.POPUP_CLOSE (p);
+			if (p == GameManager.obj_upgradeResultPop) Play.Do ("click SwordReinforceClose getObject=" + p.name);
+			else if (p == GameManager.OBJ_Notic) Play.Do ("click Button-ok");
+			else if (p.name == "popup_treasure1(Clone)") Play.Do ("click TreasureKillReward0");
+			else if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5] && p.name.EndsWith ("(Clone)")) Play.Do ("click TapCloseButton getObject=" + p.name);
 	}
 
 	// plays on (closing what pops up) until cond holds, at most the given game seconds
