@@ -276,9 +276,9 @@ namespace UnityEngine
 			foreach (var f in Fields(c.GetType()))
 			{
 				Type ft = f.FieldType;
-				string set = Serialized(f) ? Resources.Listed(c.GetType().Name)?.FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
+				string set = Serialized(f) ? new[] { c.GetType().Name, c.gameObject.name }.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds (under the type's name, or the object's own)
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
-				if (set != null) { f.SetValue(c, Convert.ChangeType(set.Substring(set.IndexOf('=') + 1), ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
@@ -303,9 +303,12 @@ namespace UnityEngine
 				{
 					if (!Serialized(f) || (listed != null && listed.Contains("-" + f.Name))) continue;
 					Type ft = f.FieldType;
+					string name = listed?.FirstOrDefault(x => x.StartsWith(f.Name + "~"))?.Substring(f.Name.Length + 1) ?? f.Name; // `field~other`: on the objects of field other (e.g. a bar's timer on the bar)
+					bool hide = listed?.Contains("!" + f.Name + "*") == true; // `!field*`: its objects start inactive
 					if (Fillable(ft) && !(Object)f.GetValue(c))
 					{
-						var v = Blank(c, ft, f.Name, depth, true);
+						var v = Blank(c, ft, name, depth, true);
+						if (hide) (v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
 						if (v != null) f.SetValue(c, v);
 					}
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
@@ -313,7 +316,12 @@ namespace UnityEngine
 						var a = (Array)f.GetValue(c);
 						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string m ? int.Parse(m.Substring(f.Name.Length + 1)) : depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); } // a scene's count, e.g. SwordHoleAddTap: lab_mk_lack*6
 						for (int i = 0; i < a.Length; i++)
-							if (!(Object)a.GetValue(i)) a.SetValue(Blank(c, ft.GetElementType(), f.Name + " " + i, depth, false), i);
+							if (!(Object)a.GetValue(i))
+							{
+								var v = Blank(c, ft.GetElementType(), name + " " + i, depth, false);
+								a.SetValue(v, i);
+								if (hide) (v as GameObject ?? (v as Component)?.gameObject)?.SetActive(false);
+							}
 					}
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Fillable(ft.GetGenericArguments()[0]) && listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string n && f.GetValue(c) is System.Collections.IList l && l.Count == 0)
 						for (int i = 0; i < int.Parse(n.Substring(f.Name.Length + 1)); i++) l.Add(Blank(c, ft.GetGenericArguments()[0], f.Name + " " + i, depth, false)); // a scene's list of rows, e.g. CostumeTapInfo: cost_object_info*58
@@ -326,8 +334,9 @@ namespace UnityEngine
 		{
 			if (t != typeof(GameObject) && t != typeof(Transform))
 			{
-				// a list row's objects are the row's own, and so are those of a type the owner holds in several fields (its buttons)
-				bool own = owner.GetType().BaseType.Name == "cUIScrollListBase" || Fields(owner.GetType()).Count(f => f.FieldType == t && Serialized(f)) > 1;
+				// a list row's objects are the row's own, and so are those of a type the owner holds in several fields, and its buttons (OnClick/OnPress)
+				bool own = owner.GetType().BaseType.Name == "cUIScrollListBase" || Fields(owner.GetType()).Count(f => f.FieldType == t && Serialized(f)) > 1
+					|| t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Any(m => m.Name == "OnClick" || m.Name == "OnPress");
 				if (reuse && !own && typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly != typeof(Engine).Assembly)
 					foreach (var g in AllObjects()) foreach (var x in g.comps) if (t.IsInstanceOfType(x) && !x.destroyed) return x; // also the manager being filled
 				if (filling.Contains(t)) return null;
