@@ -106,8 +106,9 @@ public class BattleTests
 		Assert.True (PlayUntil (() => Gm.now_MonsterObjMng.enemy_num == 20 && Gm.mBossAttackStart, 200));
 		Assert.True (PlayUntil (() => Open (Gm.ETC_GAMEOBJECT [4]), 15, false));
 		int mapLv = int.Parse (Play.UserData (0, 13));
-		UnityEngine.Random.InitState (1); // the rolls up to the box's: it falls below the box's video chance (b_vbox 50 % from the server)
-		Assert.True (PlayUntil (() => !Open (Gm.ETC_GAMEOBJECT [4]), 10, false)); // it closes on its own timer
+		for (int i = 0; i < 200 && Open (Gm.ETC_GAMEOBJECT [4]); i++) Play.Do ("wait 0.05");
+		Assert.False (Open (Gm.ETC_GAMEOBJECT [4])); // it closes on its own timer
+		UnityEngine.Random.InitState (1); // the box's roll (0.1 s later) falls below its video chance (b_vbox 50 % from the server)
 		Assert.Equal (mapLv + 1, int.Parse (Play.UserData (0, 13)));
 		Assert.True (Open (GameManager.bosskill_reward.gameObject));
 		Play.Do ("wait 1");
