@@ -77,11 +77,8 @@ public class JewelryButtonMng : MonoBehaviour
 			if (!NetworkManager.Instance.InternetReachability())
 				return;
 			int price = HoleDiaPrice();
-			if (GameDatabase.GetInstance().gInfoValue.DiamondAll() < price)
-			{
-				GameManager.gm.NotiTextPopUp(73, null, ButtonTag.DiamondBuyTapMove, false, false);
+			if (DiamondLack(price))
 				return;
-			}
 			NGUITools.SetActive(GameManager.Sword_HoleAdd.button_root, false);
 			NewJewelryDataBase.SwordHoleAdd(1, price);
 			break;
@@ -97,11 +94,8 @@ public class JewelryButtonMng : MonoBehaviour
 		case JewelryButtonTag.JewelryPurchase:
 			if (!NetworkManager.Instance.InternetReachability())
 				return;
-			if (GameDatabase.GetInstance().gInfoValue.DiamondAll() < int.Parse(GameDatabase.GetInstance().gInfoValue.JewelryBuyCount(GameManager.jryPurchaseInit.SelectLv)))
-			{
-				GameManager.gm.NotiTextPopUp(73, null, ButtonTag.DiamondBuyTapMove, false, false);
+			if (DiamondLack(int.Parse(GameDatabase.GetInstance().gInfoValue.JewelryBuyCount(GameManager.jryPurchaseInit.SelectLv))))
 				return;
-			}
 			NewJewelryDataBase.JewelryBuyFinsh();
 			break;
 
@@ -110,17 +104,23 @@ public class JewelryButtonMng : MonoBehaviour
 			if (!NetworkManager.Instance.InternetReachability())
 				return;
 			int expend = int.Parse(GameDatabase.DecodeString(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("inven_expend")[NetworkManager.Instance.jry_invenLv]));
-			if (GameDatabase.GetInstance().gInfoValue.DiamondAll() < expend)
-			{
-				GameManager.gm.NotiTextPopUp(73, null, ButtonTag.DiamondBuyTapMove, false, false);
+			if (DiamondLack(expend))
 				return;
-			}
 			NetworkManager.Instance.jry_invenLv++;
 			GameDatabase.GetInstance().gInfoValue.PSD_Counsume(0, 0, expend); // 서버 저장 (mi_sword_item_slot)
 			GameManager.gm.POPUP_CLOSE(GameManager.obj_Jewelry_Extend, 0);
 			GameManager.jryInit.JewelryListRefresh();
 			break;
 		}
+	}
+
+	// 다이아가 모자라면 안내 73 (다이아 상점으로)
+	bool DiamondLack(int price)
+	{
+		if (GameDatabase.GetInstance().gInfoValue.DiamondAll() >= price)
+			return false;
+		GameManager.gm.NotiTextPopUp(73, null, ButtonTag.DiamondBuyTapMove, false, false);
+		return true;
 	}
 
 	// SwordHoleAddTap.DiamondSlotOpen 과 같은 가격
