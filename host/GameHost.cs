@@ -80,7 +80,9 @@ public static class GameHost
 			input.GetComponent<UILabel> ().text = string.Join (" ", w.Skip (2));
 			return "";
 		case "show": return Show ();
-		case "quit": return "";
+		case "quit": // the game saves on quit (OnApplicationQuit), as in Unity
+			Application.Quit ();
+			return "";
 		}
 		return "unknown command " + w [0];
 	}

@@ -10,8 +10,9 @@ public static class Program
 		while ((line = Console.ReadLine ()) != null) {
 			string output = GameHost.Command (line);
 			if (output.Length > 0) Console.Write (output.EndsWith ("\n") ? output : output + "\n");
-			if (line.Trim () == "quit" || UnityEngine.Engine.QuitRequested) break;
+			if (UnityEngine.Engine.QuitRequested) break;
 		}
+		if (!UnityEngine.Engine.QuitRequested) GameHost.Command ("quit"); // the end of input quits as `quit` does
 		GameHost.server.Stop ();
 		return 0;
 	}

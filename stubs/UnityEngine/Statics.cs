@@ -78,6 +78,7 @@ namespace UnityEngine
 		{
 			Engine.QuitRequested = true;
 			foreach (var g in Engine.AllObjects()) if (g.activeInHierarchy) Engine.Send(g, "OnApplicationQuit", null, false);
+			PlayerPrefs.Flush(); // Unity writes PlayerPrefs on quit
 		}
 		public static string loadedLevelName => SceneManagement.SceneManager.GetActiveScene().name;
 		public static void LoadLevel(string name) => Engine.LoadScene(name, null);
