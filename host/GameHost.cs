@@ -26,12 +26,11 @@ public static class GameHost
 	// starts the server stand-in, registers the two scenes and loads "Intro"
 	public static void Start ()
 	{
-		if (server == null) {
-			int port;
-			int.TryParse (Environment.GetEnvironmentVariable ("GAME_SERVER_PORT"), out port);
-			server = GameServer.Server.Start (port);
-			Environment.SetEnvironmentVariable ("GAME_SERVER_URL", server.Url);
-		}
+		server?.Stop (); // a new launch: the server stand-in starts again on the players kept beside the saved game
+		int port;
+		int.TryParse (Environment.GetEnvironmentVariable ("GAME_SERVER_PORT"), out port);
+		server = GameServer.Server.Start (port, Path.Combine (Application.persistentDataPath, "server-players.json"));
+		Environment.SetEnvironmentVariable ("GAME_SERVER_URL", server.Url);
 		if (Environment.GetEnvironmentVariable ("GAME_AUTO_SIGNUP") == null)
 			Environment.SetEnvironmentVariable ("GAME_AUTO_SIGNUP", "1");
 		Engine.RegisterScene ("Intro", () => new GameObject ("GPGSMng").AddComponent<GPGSMng> ());

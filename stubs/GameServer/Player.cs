@@ -1,4 +1,4 @@
-// Stand-in for the game server's database rows of one player (kept in memory for the server's lifetime).
+// Stand-in for the game server's database rows of one player (kept in the server's file, read back at its start).
 using System.Collections.Generic;
 
 namespace GameServer
@@ -20,6 +20,8 @@ namespace GameServer
 		public int combo, payNum, mailIdx;
 		public string rollDate = "";
 		public long rScore = -1;
+
+		public Player() { } // read back from the server's file
 
 		public Player(string id, string name, int idx, long epoch)
 		{

@@ -50,6 +50,9 @@ namespace GameServer
 		readonly HashSet<string> usedTokens = new HashSet<string>();
 		readonly Random rnd = new Random();
 		int lastIdx;
+		// the players' rows, kept in a file (server-players.json beside the saved game) as the real server keeps them in its database
+		string file;
+		static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true, PreferredObjectCreationHandling = System.Text.Json.Serialization.JsonObjectCreationHandling.Populate };
 
 		public string Url { get; private set; }
 
@@ -63,11 +66,17 @@ namespace GameServer
 				if (!players.TryGetValue(playerId, out Player p)) return false;
 				p.mail.Add(new Dictionary<string, string> { ["r_idx"] = (++p.mailIdx).ToString(), ["r_recieve"] = "0", ["r_type"] = type, ["r_num"] = num,
 					["r_name"] = name, ["r_insert_date"] = Date(Kst()) });
+				Save();
 				return true;
 			}
 		}
 
-		public static Server Start(int port)
+		void Save()
+		{
+			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(players, Json));
+		}
+
+		public static Server Start(int port, string file = null)
 		{
 			if (port == 0)
 			{
@@ -76,7 +85,10 @@ namespace GameServer
 				port = ((IPEndPoint)probe.LocalEndpoint).Port;
 				probe.Stop();
 			}
-			var s = new Server { Url = "http://127.0.0.1:" + port + "/" };
+			var s = new Server { Url = "http://127.0.0.1:" + port + "/", file = file };
+			if (File.Exists(file))
+				foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, Player>>(File.ReadAllText(file), Json)) s.players[kv.Key] = kv.Value;
+			s.lastIdx = s.players.Count == 0 ? 0 : s.players.Values.Max(o => o.idx);
 			// GAME_SERVER_COUPONS="SERIAL=r_type|r_num;...": coupons the operators issued
 			foreach (string c in (Environment.GetEnvironmentVariable("GAME_SERVER_COUPONS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
 				if (c.Contains('=')) s.coupons[c.Substring(0, c.IndexOf('='))] = c.Substring(c.IndexOf('=') + 1);
@@ -112,7 +124,11 @@ namespace GameServer
 			using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) body = r.ReadToEnd();
 			string old = ctx.Request.Cookies["SID"]?.Value, sid = old;
 			JsonObject answer;
-			lock (gate) answer = Handle(Parse(body), ref sid);
+			lock (gate)
+			{
+				answer = Handle(Parse(body), ref sid);
+				Save();
+			}
 			if (sid != null && sid != old) ctx.Response.AppendHeader("Set-Cookie", "SID=" + sid + "; Path=/");
 			byte[] b = Encoding.UTF8.GetBytes(answer.ToJsonString());
 			ctx.Response.ContentType = "application/json; charset=utf-8";

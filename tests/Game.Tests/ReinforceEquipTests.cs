@@ -184,8 +184,10 @@ public class ReinforceEquipTests
 		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipBtn", "click equipClose_popup", "wait 1");
 		Assert.Equal (2, U (4, 4));
 		Assert.Equal (ex, Engine.ExceptionCount);
-		// the same player on a new device: the levels come from the server
-		System.Environment.SetEnvironmentVariable ("GAME_DATA_PATH", System.IO.Directory.CreateTempSubdirectory ("swordgame-tests-eq7").FullName);
+		// the same player on a new device: the levels come from the server (its players' file, which the host keeps beside the saved game, goes along)
+		string device = System.IO.Directory.CreateTempSubdirectory ("swordgame-tests-eq7").FullName;
+		System.IO.File.Copy (System.IO.Path.Combine (Application.persistentDataPath, "server-players.json"), System.IO.Path.Combine (device, "server-players.json"));
+		System.Environment.SetEnvironmentVariable ("GAME_DATA_PATH", device);
 		Play.Restart ();
 		Assert.Equal (2, U (4, 4));
 	}

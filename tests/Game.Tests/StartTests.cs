@@ -25,6 +25,27 @@ public class StartTests
 	}
 
 	[Fact]
+	public void AQuitRunIsKeptAndASecondStartIsTheSamePlayer ()
+	{
+		Play.NewGame ("again");
+		Assert.True (GameHost.server.SendMail (System.Environment.GetEnvironmentVariable ("GAME_PLAYER_ID"), "cost_1_4", "1")); // armor 5
+		Play.Db.DictionarySetData ("userData0", 44, "100");
+		Play.Do ("click FirstUserReward1", "send GameManager ItemAttackSpdUp", "click MagicFingerDiaBuy etcString=magic1hour", "wait 2",
+			"click MailTapOpen", "wait 1", "click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 1", "quit");
+		string potions = Play.UserData (0, 3);
+		System.Environment.SetEnvironmentVariable ("GAME_AUTO_SIGNUP", "0"); // a second sign-up would stop on its form
+		Play.Restart ();
+		System.Environment.SetEnvironmentVariable ("GAME_AUTO_SIGNUP", "1");
+		Assert.Equal ("Game", SceneManager.GetActiveScene ().name);
+		Assert.Equal (1, Play.Db.gInfoValue.GetQuestCount (2)); // the potion spent on the speed-up: a count only the game's own save keeps
+		Assert.Equal ("90", Play.UserData (0, 44));
+		Assert.Equal (potions, Play.UserData (0, 3));
+		Assert.True (Play.Db.gInfoValue.MagicFinger);
+		Assert.NotNull (CostumeData.ChoData (2, 5));
+		Assert.Equal (0, Engine.ExceptionCount);
+	}
+
+	[Fact]
 	public void TheIdleGameRunsAMinuteWithoutAnException ()
 	{
 		Play.NewGame ("idle");
