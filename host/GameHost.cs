@@ -21,6 +21,8 @@ public static class GameHost
 		"TreasureHit",
 		"button_special",
 		"PotionItemBuy",
+		"NExt", // the tutorial's page button
+		"TapSelfTrue", // the player sheet's tab buttons
 	};
 
 	// starts the server stand-in, registers the two scenes and loads "Intro"
@@ -65,7 +67,12 @@ public static class GameHost
 			GameObject o = FindActive (w [1]);
 			if (o == null) return "no object " + w [1];
 			int arg;
-			if (w.Length > 3 && int.TryParse (w [3], out arg)) o.SendMessage (w [2], arg); // an event delegate with its inspector argument, e.g. a tab's number
+			if (w.Length > 3 && o.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethods ().Any (x => x.Name == w [2] && x.GetParameters ().Length == 1 && x.GetParameters () [0].ParameterType == typeof (GameObject)))) {
+				// a GameObject argument by name: one of the object's own (shown or not, as its inspector holds it, e.g. a sheet's hidden tab), else an active object
+				GameObject a = o.GetComponentsInChildren<Transform> (true).Select (t => t.gameObject).FirstOrDefault (g => g.name == w [3]) ?? FindActive (w [3]);
+				if (a == null) return "no object " + w [3];
+				o.SendMessage (w [2], a);
+			} else if (w.Length > 3 && int.TryParse (w [3], out arg)) o.SendMessage (w [2], arg); // an event delegate with its inspector argument, e.g. a tab's number
 			else if (w.Length > 3) o.SendMessage (w [2], w [3]); // or a string, e.g. a product id
 			else o.SendMessage (w [2]);
 			Engine.Step (0.05f);

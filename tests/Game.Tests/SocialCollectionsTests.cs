@@ -227,11 +227,16 @@ public class SocialCollectionsTests
 		Play.NewGame ("sheet");
 		int e = Errors;
 		Assert.DoesNotContain ("dpsLabel_0", GameHost.Show ());
-		Play.Do ("click Main_PlayerDetaiLTapOpen", "wait 1");
-		string shown = GameHost.Show ();
+		string shown = Play.Do ("click Main_PlayerDetaiLTapOpen", "wait 1", "show"); // one sub-sheet a tab: the player's own first
+		Assert.Contains ("label_playerAll_info 0:", shown);
+		Assert.DoesNotContain ("dpsLabel_0", shown);
+		shown = Play.Do ("send object_playerDetailInfo TapSelfTrue \"dTap 2\"", "show");
 		Assert.Contains ("dpsLabel_0: " + AttackDps.Dps0_AllAttackDamage (), shown);
-		Assert.Contains ("damage_view1:", shown);
+		Assert.DoesNotContain ("label_playerAll_info 0:", shown);
+		Assert.Contains ("damage_view1:", Play.Do ("send object_playerDetailInfo TapSelfTrue \"dTap 1\"", "show"));
+		shown = Play.Do ("send object_playerDetailInfo TapSelfTrue \"dTap 3\"", "show");
 		Assert.Contains ("cost_ReinAbilityHp:", shown);
+		Assert.DoesNotContain ("damage_view1:", shown);
 		Assert.Equal (e, Errors);
 	}
 
@@ -297,6 +302,19 @@ public class SocialCollectionsTests
 		Play.Do ("wait 1");
 		Assert.Equal ("", Play.Do ("click tap0")); // shown, and only that one
 		Assert.Equal ("no tag or active object tap1", Play.Do ("click tap1"));
+		Assert.Equal (e, Errors);
+	}
+
+	[Fact]
+	public void TheTutorialTurnsItsPagesToTheEndAndCloses ()
+	{
+		Play.NewGame ("tutorial");
+		int e = Errors;
+		Play.Do ("click Main_OptionTapOpen", "wait 1", "click OptionTutorial", "wait 1");
+		for (int page = 1; page < 5; page++)
+			Assert.Equal ("", Play.Do ("send popup_tutorial(Clone) NExt"));
+		Assert.Equal ("", Play.Do ("send popup_tutorial(Clone) NExt", "wait 1")); // the last page's button closes it
+		Assert.Equal ("no object popup_tutorial(Clone)", Play.Do ("send popup_tutorial(Clone) NExt"));
 		Assert.Equal (e, Errors);
 	}
 
