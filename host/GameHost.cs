@@ -107,6 +107,29 @@ public static class GameHost
 		return Engine.AllObjects ().FirstOrDefault (g => g.name == name && g.activeInHierarchy);
 	}
 
+	// tags the game puts only on its own buttons, which `click <Tag>` does not make (pressed where the game shows them: the notice's `Button-ok`, a popup's button by name)
+	static readonly string[] GameOwn = {
+		// the notice's OK (NotiTextPopUp), after its opener checked the player can pay or set the price and goods on it
+		"ButtonTag.InAppExpendablesBuy 2", "ButtonTag.InAppExpendablesBuy 3", "ButtonTag.FingerPotionBuy", "ButtonTag.TimeScaleBUffDiaBuySyccess",
+		"ButtonTag.DiaUsePshs_buy", "ButtonTag.BuyMakingDesign",
+		// grants that src never shows (the first-payment popup, skill evolutions); the jewel screens carry JewelryButtonMng's, which check the price
+		"ButtonTag.InAppSuccRewardClose", "ButtonTag.Skill1Evo1", "ButtonTag.Skill1Evo2", "ButtonTag.Skill2Evo1", "ButtonTag.Skill2Evo2",
+		"ButtonTag.JewelryAddHole", "ButtonTag.JewelryAddHoleDia", "ButtonTag.JewelryPurchase",
+		// a popup's button that pays or moves on without checking its popup: boss won/lost, boss box, treasure, review, offline gold, day dungeon result, jewel combination, costume level-up
+		"ButtonTag.bossattacktime_success", "ButtonTag.bossattacktime_fail", "BK_Tag", "ButtonTag.TreasureKillReward0", "ButtonTag.TreasureKillReward1",
+		"ButtonTag.TreasureKillReward2", "ButtonTag.TreasureKillReward3", "ButtonTag.TreasureKillReward4", "ButtonTag.TreasureKillReward5",
+		"ButtonTag.ReviewOpen", "ButtonTag.ReviewClose", "ButtonTag.Review_gps_reward_close", "ButtonTag.longtimereward", "ButtonTag.DayDungeonResultClose",
+		"ButtonTag.JewelryComni", "ButtonTag.ChoCostumeLevelUpClose",
+		// a list row's button, given its tag or price by the row's own check: a done quest, a relic's level-up, an owned box on the making screen
+		"ButtonTag.Quest_Complete", "RebirthButtonTag.RebirthLevelUp", "ButtonTag.JewelryOpen", "ButtonTag.MakingTap_DiaBoxOpen",
+	};
+
+	// what a scene's inspector holds in a field, from text: a GameObject by an active object's name, an enum by its name
+	static object Value (FieldInfo f, string v)
+	{
+		return f.FieldType == typeof (GameObject) ? FindActive (v) : f.FieldType.IsEnum ? Enum.Parse (f.FieldType, v) : Convert.ChangeType (v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	// a button of the game's own kind for the tag (ButtonMng for a ButtonTag, CityButtonMng for a CityButtonTag, ...), else an active object
 	static string Click (string what, string etc, string[] fields)
 	{
@@ -116,6 +139,8 @@ public static class GameHost
 		Type tagType = game.GetTypes ().Where (t => t.IsEnum && (enumName == null ? t.Name.EndsWith ("Tag") : t.Name == enumName) && Enum.GetNames (t).Contains (value))
 			.OrderBy (t => t.Name == "ButtonTag" ? 0 : 1).FirstOrDefault ();
 		GameObject target;
+		if (tagType != null && (GameOwn.Contains (tagType.Name) || GameOwn.Contains (tagType.Name + "." + value) || GameOwn.Contains (tagType.Name + "." + value + " " + etc)))
+			return "click: " + what + " is only on the game's own button; press that one where the game shows it";
 		if (tagType != null) {
 			Type button = game.GetTypes ().FirstOrDefault (t => typeof (MonoBehaviour).IsAssignableFrom (t) && t.GetFields ().Any (f => f.FieldType == tagType));
 			if (button == null) return "no button for " + tagType.Name;
@@ -127,8 +152,7 @@ public static class GameHost
 			foreach (string kv in fields) { // what the scene's button holds besides etcNumber, e.g. etcString=com.mobs.x
 				FieldInfo f = button.GetField (kv.Substring (0, Math.Max (0, kv.IndexOf ('='))));
 				if (f == null) { UnityEngine.Object.Destroy (target); return "no field " + kv; }
-				string v = kv.Substring (kv.IndexOf ('=') + 1); // a GameObject field by an active object's name, e.g. getObject=tap_sword_upgrade_result(Clone)
-				f.SetValue (c, f.FieldType == typeof (GameObject) ? FindActive (v) : Convert.ChangeType (v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				f.SetValue (c, Value (f, kv.Substring (kv.IndexOf ('=') + 1))); // a GameObject field by an active object's name, e.g. getObject=tap_sword_upgrade_result(Clone)
 			}
 		} else {
 			target = FindActive (what) ?? (etc != null ? FindActive (what + " " + etc) : null); // "click Jry_Purch_Info 2": an array's element
@@ -137,8 +161,7 @@ public static class GameHost
 				string name = kv.Substring (0, kv.IndexOf ('=')), v = kv.Substring (kv.IndexOf ('=') + 1);
 				MonoBehaviour m = target.GetComponents<MonoBehaviour> ().FirstOrDefault (x => x.GetType ().GetField (name) != null);
 				if (m == null) return "no field " + kv;
-				FieldInfo f = m.GetType ().GetField (name);
-				f.SetValue (m, f.FieldType.IsEnum ? Enum.Parse (f.FieldType, v) : Convert.ChangeType (v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+				m.GetType ().GetField (name).SetValue (m, Value (m.GetType ().GetField (name), v));
 			}
 		}
 		bool hasClick = target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);

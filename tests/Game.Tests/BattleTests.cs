@@ -25,11 +25,11 @@ public class BattleTests
 	static void CloseAll (bool boss = true)
 	{
 		Play.Do ("click popup_illustration_GetTap(Clone)"); // the card's own button
-		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");
+		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click Reward_Defalt"); // its plain box (on half a second after it opens)
 		foreach (GameObject p in GameManager.popupLIST.ToArray ())
 			if (p == GameManager.obj_upgradeResultPop) Play.Do ("click SwordReinforceClose getObject=" + p.name);
 			else if (p == GameManager.OBJ_Notic) Play.Do ("click Button-ok");
-			else if (p.name == "popup_treasure1(Clone)") Play.Do ("click TreasureKillReward0");
+			else if (p.name == "popup_treasure1(Clone)") Play.Do ("click popup_treasure1(Clone)/Button-box-0");
 			else if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5] && p.name.EndsWith ("(Clone)")) Play.Do ("click TapCloseButton getObject=" + p.name);
 	}
 
@@ -155,7 +155,7 @@ public class BattleTests
 		Assert.True (PlayUntil (() => box ().activeSelf, 620));
 		int potions = int.Parse (Play.UserData (0, 3)), stones = int.Parse (Play.UserData (0, 4));
 		Play.Do ("send object_RandomTreasureField(Clone) TreasureHit");
-		if (GameManager.popupLIST.Count > 0) Play.Do ("click TreasureKillReward0"); // a rated box: its free reward
+		if (GameManager.popupLIST.Count > 0) Play.Do ("click popup_treasure1(Clone)/Button-box-0"); // a rated box: its free reward
 		Assert.False (box ().activeSelf);
 		Assert.True (int.Parse (Play.UserData (0, 3)) > potions);
 		Assert.True (int.Parse (Play.UserData (0, 4)) > stones);

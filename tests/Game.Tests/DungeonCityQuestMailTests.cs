@@ -56,7 +56,7 @@ public class DungeonCityQuestMailTests
 		Assert.Equal (2, Giv.DayDungeonInCount ());
 		Engine.Run (30f, 0.1f);
 		Assert.Contains ("lab_day_clear_rItem", GameHost.Show ());
-		Play.Do ("click DayDungeonResultClose", "wait 3");
+		Play.Do ("click popup_day_dungeon_reward(Clone)/Button-close", "wait 3");
 		Assert.True (DayItems () > items);
 		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
 		Assert.Equal (ex, Engine.ExceptionCount);

@@ -72,10 +72,8 @@ public class SocialCollectionsTests
 		Play.Restart ();
 		int e = Errors;
 		Assert.Contains ("Label_long_time_reward1", GameHost.Show ());
-		GameObject pop = Engine.AllObjects ().First (g => g.name == "popup_longtimereward(Clone)");
 		string gold = Play.UserData (0, 5);
-		pop.GetComponent<ButtonMng> ().bt = ButtonTag.longtimereward; // the popup's own button
-		Play.Do ("click popup_longtimereward(Clone)", "wait 1");
+		Play.Do ("click popup_longtimereward(Clone)", "wait 1"); // the popup's own button
 		Assert.NotEqual (gold, Play.UserData (0, 5));
 		Assert.Equal ("", EncryptedPlayerPrefs.GetString ("LongTimeReward"));
 		Assert.Equal (e, Errors);
