@@ -151,7 +151,7 @@ public partial class GameManager : MonoBehaviour
 	public bool ActionPauseCheck()
 	{
 		return gType == GameType.GamePause || gType == GameType.GameTypeChangeWait || MapMove || updateActionPause
-			|| illustPause || rebirthTime || now_MonsterObjMng == null;
+			|| illustPause || rebirthTime || now_MonsterObjMng == null || ETC_GAMEOBJECT[5].activeSelf; // 보스 실패 팝업 중엔 싸우지 않는다
 	}
 
 	private bool BossDungeonTimePauseCheck()

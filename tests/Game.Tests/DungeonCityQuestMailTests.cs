@@ -45,7 +45,7 @@ public class DungeonCityQuestMailTests
 	}
 
 	[Fact]
-	public void DayDungeonEntryCountsDownAndItsClearPaysMaterials ()
+	public void DayDungeonEntryCountsDownItsClearPaysMaterialsAndAQuitNothing ()
 	{
 		int ex = Start ("daydg");
 		long items = DayItems ();
@@ -58,6 +58,12 @@ public class DungeonCityQuestMailTests
 		Assert.Contains ("lab_day_clear_rItem", GameHost.Show ());
 		Play.Do ("click DayDungeonResultClose", "wait 3");
 		Assert.True (DayItems () > items);
+		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
+		items = DayItems (); // a quit with no taps: the boss-lost popup's timer ends it, nothing fights meanwhile
+		Play.Do ("click DayCurrentDungeonTap", "click DayDungeonCheckInfo_1", "click DayDungeonInFree 0", "click DayDungeonInStart", "wait 4",
+			"click DayDungeonQuitNoti", "click Button-ok");
+		Engine.Run (40f, 0.1f);
+		Assert.Equal (items, DayItems ());
 		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
