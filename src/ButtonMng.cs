@@ -1873,8 +1873,8 @@ public class ButtonMng : MonoBehaviour
                 }
                 if(etcNumber != -1)
                 {
-                    InAppData.GetInstance().MaterialBoxOpen(etcNumber, "random");
                     GameManager.gm.POPUP_CLOSE(getObject, 0);
+                    InAppData.GetInstance().MaterialBoxOpen(etcNumber, "random");
                 }
                 break;
 

@@ -141,7 +141,7 @@ public class InAppData {
 		GameObject pop = GameObject.Instantiate (GameDatabase.LoadResourcesPrefab ("popup_material_box_result")) as GameObject;
         pop.transform.parent = GameManager.swordUiBoxPnt.transform;
         GameManager.PrefabCreatePRSDefalt(pop);
-        pop.GetComponent<MaterialBoxResult> ().SetResult (_boxRating, MaterialBuyResult (_boxRating), type);
+        if (pop.GetComponent<MaterialBoxResult> ().SetResult (_boxRating, MaterialBuyResult (_boxRating), type))
 		GameManager.gm.POPUP_OPEN(pop);
 	}
 

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// 재료 상자 열기 결과: 값(다이아 또는 보유 상자)을 치르고 재료를 넣어 준다
+// 재료 상자 열기 결과: 값(다이아 또는 보유 상자)을 치르고 재료를 넣어 준다 (못 치르면 false)
 public class MaterialBoxResult : MonoBehaviour
 {
 	public UISprite[] spr_item = new UISprite[8];
 	public UILabel[] lab_item = new UILabel[8];
 
 	// rating 0~4 (C,B,A,S,SS), result[0] 재료 번호, result[1] 개수, type "random"(다이아 구매) 또는 "mat_box_<rating>"(보유 상자)
-	public void SetResult(int rating, List<int>[] result, string type)
+	public bool SetResult(int rating, List<int>[] result, string type)
 	{
 		bool paid = result != null && Pay(rating, type);
 		for (int i = 0; i < spr_item.Length; i++)
@@ -27,9 +27,14 @@ public class MaterialBoxResult : MonoBehaviour
 			lab_item[i].text = "x" + cnt;
 		}
 		if (!paid)
-			return;
+		{
+			Destroy(gameObject); // 값을 못 치르면 결과 창도 없다
+			return false;
+		}
 		GameDatabase.GetInstance().MakingCountRefresh(); // 제작대 재료 수량
+		GameManager.making_popup.mm_init.MakingListStart(); // 재료 목록 수량 (JewelryBoxOpen 과 같이)
 		NetworkManager.Instance.UserInfoSender();
+		return true;
 	}
 
 	bool Pay(int rating, string type)
