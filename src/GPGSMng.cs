@@ -141,9 +141,11 @@ public class GPGSMng : Singleton<GPGSMng>
 			dot++;
 			yield return new WaitForSeconds(0.5f);
 		}
+		float due = Time.realtimeSinceStartup;
 		while (true)
 		{
-			yield return new WaitForSecondsRealtime(1f);
+			due += 1f; // 정해진 시각마다 (기다림이 다음 프레임에 끝나도 밀리지 않게)
+			yield return new WaitForSecondsRealtime(due - Time.realtimeSinceStartup);
 			if (GameManager.gm != null)
 				GameManager.gm.Func();
 		}

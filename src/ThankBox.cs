@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 // 시간 선물 상자: 받을 시간이 되면 눌러서 받는다
@@ -22,8 +21,7 @@ public class ThankBox : MonoBehaviour
 
 	int Remain()
 	{
-		int now = (int)GPGSMng.GetInstance.uADMng.DateTimeToUnixTimestamp(DateTime.Now);
-		return giftTime - now;
+		return giftTime - (int)NetworkManager.Instance.mSvTime; // 게임이 가진 서버 시각
 	}
 
 	void Update()

@@ -81,6 +81,13 @@ public class SocialCollectionsTests
 		Assert.Equal (e, Errors);
 	}
 
+	// the time gift box's countdown in seconds
+	static int Left ()
+	{
+		var m = System.Text.RegularExpressions.Regex.Match (GameHost.Show (), @"lab_time: (\d+):(\d+):(\d+)");
+		return int.Parse (m.Groups [1].Value) * 3600 + int.Parse (m.Groups [2].Value) * 60 + int.Parse (m.Groups [3].Value);
+	}
+
 	[Fact]
 	public void TimeGiftBoxPaysWhenItsTimeHasComeAndNotBefore ()
 	{
@@ -90,8 +97,14 @@ public class SocialCollectionsTests
 		int due = NetworkManager.Instance.mi_time_gift_time;
 		Play.Do ("click " + box, "wait 2"); // before its time: the server keeps it
 		Assert.Equal (due, NetworkManager.Instance.mi_time_gift_time);
-		Engine.Run (3601f, 30f); // an hour later
-		Play.Do ("click " + box, "wait 2", "click MailTapOpen", "wait 2");
+		int left = Left ();
+		Engine.Run (600f, 0.1f);
+		Assert.InRange (Left (), left - 601, left - 599); // it counts down with the server's clock
+		Engine.Run (Left () + 2, 1f);
+		Assert.Contains ("lab_time: GET", GameHost.Show ());
+		Play.Do ("click " + box, "wait 2");
+		Assert.InRange (Left (), 3590, 3600); // the next in about an hour
+		Play.Do ("click MailTapOpen", "wait 2");
 		Assert.True (NetworkManager.Instance.mi_time_gift_time > due); // the next gift is set
 		Assert.Contains ("time gift", GameHost.Show ());
 		Assert.Equal (e, Errors);
