@@ -121,7 +121,7 @@ public class FreeFingerOnTime : MonoBehaviour
                     }
                 }
             }
-            this.m_lastTime = time + (Time.timeScale - 1f);
+            this.m_lastTime = (time - this.m_lastTime < 2.5f ? this.m_lastTime + 1f : time) + (Time.timeScale - 1f);
         }
     }
 

@@ -100,9 +100,9 @@ public class ShopTests
 		Assert.Equal (90, Get (0, 44));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
 		Assert.Contains ("delayTime: 00:59:5", GameHost.Show ()); // the finger button counts its hour down
-		Engine.Run (3000f, 1f); // a frame a second: the button's clock ticks every other frame
+		Engine.Run (3590f, 1f); // a frame a second: the button's clock keeps to its seconds
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
-		Engine.Run (4400f, 1f);
+		Engine.Run (15f, 1f); // an hour and a few seconds
 		Assert.False (Play.Db.gInfoValue.MagicFinger);
 		Assert.DoesNotContain ("delayTime", GameHost.Show ());
 		Assert.Equal (ex, Engine.ExceptionCount);
