@@ -96,7 +96,7 @@ public partial class GameDatabase
 
 	public void IntroSignFail(int num)
 	{
-		IntroNotic(num, null, false, ButtonTag.None, ButtonTag.Reinforce_InExpress); // 확인: 알림만 닫는다
+		IntroNotic(num, null, false, ButtonTag.None, ButtonTag.OptionTapClose); // 확인: 알림만 닫는다 (인트로 씬)
 	}
 
 	// 계정 정지
