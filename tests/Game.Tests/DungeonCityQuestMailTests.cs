@@ -125,7 +125,7 @@ public class DungeonCityQuestMailTests
 		Engine.Run (61f, 0.5f);
 		Play.Do ("click CityFreeItemGet 0 city_idx=1", "wait 1");
 		Assert.Equal ("1", Play.UserData (21, 4));
-		Assert.Contains ("label_time: 00:01:00", GameHost.Show ());
+		Assert.Matches ("label_time: 00:(01:00|00:59)", GameHost.Show ()); // a minute again, less the second the game has ticked since
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
