@@ -45,7 +45,7 @@ public class DungeonCityQuestMailTests
 	}
 
 	[Fact]
-	public void DayDungeonEntryCountsDownAndItsClearPaysMaterials ()
+	public void DayDungeonEntryCountsDownItsClearPaysMaterialsAndAQuitNothing ()
 	{
 		int ex = Start ("daydg");
 		long items = DayItems ();
@@ -58,6 +58,12 @@ public class DungeonCityQuestMailTests
 		Assert.Contains ("lab_day_clear_rItem", GameHost.Show ());
 		Play.Do ("click popup_day_dungeon_reward(Clone)/Button-close", "wait 3");
 		Assert.True (DayItems () > items);
+		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
+		items = DayItems (); // a quit with no taps: the boss-lost popup's timer ends it, nothing fights meanwhile
+		Play.Do ("click DayCurrentDungeonTap", "click DayDungeonCheckInfo_1", "click DayDungeonInFree 0", "click DayDungeonInStart", "wait 4",
+			"click DayDungeonQuitNoti", "click Button-ok");
+		Engine.Run (40f, 0.1f);
+		Assert.Equal (items, DayItems ());
 		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
@@ -119,7 +125,7 @@ public class DungeonCityQuestMailTests
 		Engine.Run (61f, 0.5f);
 		Play.Do ("click CityFreeItemGet 0 city_idx=1", "wait 1");
 		Assert.Equal ("1", Play.UserData (21, 4));
-		Assert.Contains ("label_time: 00:01:00", GameHost.Show ());
+		Assert.Matches ("label_time: 00:(01:00|00:59)", GameHost.Show ()); // a minute again, less the second the game has ticked since
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
