@@ -47,19 +47,6 @@ public class CityManager : MonoBehaviour
 			floor.transform.parent = transform;
 			city_state[i] = floor.AddComponent<CityState>();
 		}
-		btn_create = PopUpButton(createNotiPopUp, btn_create, "btn_create");
-		btn_upgrade = PopUpButton(buildingUpgrade, btn_upgrade, "btn_upgrade");
-		btn_destruction = PopUpButton(buildingUpgrade, btn_destruction, "btn_destruction");
-	}
-
-	// 팝업 안의 버튼 (없으면 팝업에 만든다)
-	CityButtonMng PopUpButton(GameObject popUp, CityButtonMng btn, string name)
-	{
-		if (btn != null && btn.transform.parent == popUp.transform)
-			return btn;
-		GameObject o = new GameObject(name);
-		o.transform.parent = popUp.transform;
-		return o.AddComponent<CityButtonMng>();
 	}
 
 	void OnEnable()

@@ -276,9 +276,9 @@ namespace UnityEngine
 			foreach (var f in Fields(c.GetType()))
 			{
 				Type ft = f.FieldType;
-				string set = Serialized(f) ? new[] { c.GetType().Name, c.gameObject.name }.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds (under the type's name, or the object's own)
+				string set = Serialized(f) ? new[] { c.transform.parent?.name + "/" + c.gameObject.name, c.GetType().Name, c.gameObject.name }.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds (under `parent/object`, the type's name, or the object's own)
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
-				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft == typeof(GameObject) ? Ancestor(c.transform, v) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
@@ -289,6 +289,13 @@ namespace UnityEngine
 				}
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
 			}
+		}
+
+		// a GameObject value names the object itself or one above it, e.g. a popup's close button: getObject=popup_BossDungeonIn
+		static GameObject Ancestor(Transform t, string name)
+		{
+			for (; t != null; t = t.parent) if (t.name == name) return t.gameObject;
+			return null;
 		}
 
 		static void Fill(Component c, int depth)

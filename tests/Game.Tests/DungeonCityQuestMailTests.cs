@@ -31,14 +31,23 @@ public class DungeonCityQuestMailTests
 	{
 		int ex = Start ("bossdg");
 		Assert.Contains ("Label_cnt: (0/3)", Play.Do ("click BossDungeonInKeyCheck", "show"));
-		Play.Do ("click BossDungeonIn", "wait 3", "click BossDungeonRewardClose", "wait 5");
+		Play.Do ("click popup_BossDungeonIn(Clone)/Button-close");
+		Assert.Empty (GameManager.popupLIST);
+		Play.Do ("click BossDungeonInKeyCheck", "click popup_BossDungeonIn(Clone)/Button-ok", "wait 5");
 		Assert.Equal ("2", Play.UserData (0, 37));
 		Assert.Equal (GameType.BossDungeon, GameManager.gm.gType);
 		Assert.Contains ("label_BossTreasureTime: 00:5", GameHost.Show ());
+		for (int i = 0; i < 100 && GameManager.gm.gType != GameType.GamePause; i++) { // weak monsters: the fifth map's reward popup pauses the run
+			if (GameManager.gm.now_MonsterObjMng.enemy_hp > 10) GameManager.gm.now_MonsterObjMng.enemy_hp = 10;
+			Play.Do ("send GameManager ScreenAttack", "wait 0.1");
+		}
+		Assert.Contains ("Label_deco_kipCnt", Play.Do ("wait 2", "show"));
+		Play.Do ("click popup_BossDungeonReward(Clone)/Button-close");
+		Assert.Equal (GameType.BossDungeon, GameManager.gm.gType);
 		Engine.Run (60f, 0.5f);
 		Assert.Contains ("Label_end_deco_kipCnt", GameHost.Show ());
 		int dia = Giv.DiamondAll ();
-		Play.Do ("click popup_diabox_choice(Clone)", "click BossDungeonEndClose", "wait 3");
+		Play.Do ("click popup_diabox_choice(Clone)", "click popup_BossDungeonEnd(Clone)/Button-close", "wait 3");
 		Assert.True (Giv.DiamondAll () > dia);
 		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
 		Assert.Equal (ex, Engine.ExceptionCount);
@@ -68,7 +77,7 @@ public class DungeonCityQuestMailTests
 		Start ("bossdg0");
 		Play.Db.DictionarySetData ("userData0", 37, "0"); // the day's free keys used up, none bought
 		Assert.Contains (Giv.GetTxtFileData ("etc_string") [336], Play.Do ("click BossDungeonInKeyCheck", "show"));
-		Play.Do ("click BossDungeonIn", "wait 3");
+		Play.Do ("click popup_BossDungeonIn(Clone)/Button-ok", "wait 3");
 		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
 		Assert.Equal ("0", Play.UserData (0, 37));
 	}
@@ -79,19 +88,21 @@ public class DungeonCityQuestMailTests
 		int ex = Start ("city");
 		Giv.PSD_Save (2000, 200, 100, 0, true, true);
 		int dia = Giv.DiamondAll (), potion = Giv.PotionAll ();
-		Play.Do ("click CityTapOpen", "wait 1", "click CityBuyTapFloorBuy", "click CityFloorBuy", "wait 1");
+		Play.Do ("click CityTapOpen", "wait 1", "click CityBuyTapFloorBuy", "click buyFloorPopUp/Button-close", "click CityBuyTapFloorBuy", "click buyFloorPopUp/btn_floorBuy", "wait 1");
 		Assert.Equal (dia - 50, Giv.DiamondAll ());
-		Play.Do ("click CityIdx 0 city_idx=2", "click btn_createList 4", "click btn_create", "wait 1");
+		Play.Do ("click \"city_state 2/btn_floor\"", "click btn_createList 4", "click btn_create", "wait 1");
 		Assert.Contains ("label_name: Lv1, ", GameHost.Show ());
 		Assert.Equal (potion - 1000, Giv.PotionAll ());
-		Play.Do ("click CityIdx 0 city_idx=2", "click CityInstantCreateTap", "click btn_instant", "wait 2");
-		Play.Do ("click CityIdx 0 city_idx=2", "click btn_upgrade", "wait 1");
+		Play.Do ("click \"city_state 2/btn_floor\"", "click progressPopUp/btn_instantTap", "click btn_instant", "wait 2");
+		Assert.Contains ("info_lvName: ", Play.Do ("click \"city_state 2/btn_floor\"", "click btn_detail", "show"));
+		Play.Do ("click cInfoView/Button-close", "click btn_upgrade", "wait 1");
 		Assert.Contains ("label_name: Lv2, ", GameHost.Show ());
 		Assert.Equal (potion - 3000, Giv.PotionAll ());
-		Play.Do ("click CityIdx 0 city_idx=2", "click CityInstantCreateTap", "click btn_instant", "wait 2");
-		Play.Do ("click CityIdx 0 city_idx=2", "click btn_destruction", "click CityBuildingDestruction", "wait 2");
+		Play.Do ("click \"city_state 2/btn_floor\"", "click progressPopUp/btn_instantTap", "click btn_instant", "wait 2");
+		Play.Do ("click \"city_state 2/btn_floor\"", "click btn_destruction", "click destructionPopUp/btn_destructionOk", "wait 2");
 		Assert.DoesNotContain ("label_name: Lv", GameHost.Show ());
 		Assert.Null (CityAbility.getInstance ().CityBuildingExistence (5));
+		Assert.Empty (GameManager.popupLIST);
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -100,9 +111,9 @@ public class DungeonCityQuestMailTests
 	{
 		Start ("citypoor");
 		Giv.PSD_Save (0, 0, 10, 0, true, true);
-		Play.Do ("click CityTapOpen", "wait 1", "click CityIdx 0 city_idx=1", "click btn_createList 4", "click btn_create", "wait 1");
+		Play.Do ("click CityTapOpen", "wait 1", "click \"city_state 1/btn_floor\"", "click btn_createList 4", "click btn_create", "wait 1");
 		Giv.PSD_Counsume (Giv.PotionAll (), 0, 0, 0, true);
-		Play.Do ("click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click btn_instant", "wait 2", "click CityIdx 0 city_idx=1", "click btn_upgrade", "wait 1");
+		Play.Do ("click \"city_state 1/btn_floor\"", "click progressPopUp/btn_instantTap", "click btn_instant", "wait 2", "click \"city_state 1/btn_floor\"", "click btn_upgrade", "wait 1");
 		string shown = GameHost.Show ();
 		Assert.Contains ("label_name: Lv1, ", shown);
 		Assert.Contains (Giv.GetTxtFileData ("etc_string") [103], shown);
@@ -113,11 +124,11 @@ public class DungeonCityQuestMailTests
 	{
 		int ex = Start ("cityfree");
 		Giv.PSD_Save (0, 0, 10, 0, true, true);
-		Play.Do ("click FiverOnOff", "click CityTapOpen", "wait 1", "click CityIdx 0 city_idx=1", "click btn_createList 4", "click btn_create", "wait 1",
-			"click CityIdx 0 city_idx=1", "click CityInstantCreateTap", "click btn_instant", "wait 2"); // fever off: it would close the city screen
+		Play.Do ("click FiverOnOff", "click CityTapOpen", "wait 1", "click \"city_state 1/btn_floor\"", "click btn_createList 4", "click btn_create", "wait 1",
+			"click \"city_state 1/btn_floor\"", "click progressPopUp/btn_instantTap", "click btn_instant", "wait 2"); // fever off: it would close the city screen
 		Assert.Contains ("label_time: 00:00:5", GameHost.Show ());
 		Engine.Run (61f, 0.5f);
-		Play.Do ("click CityFreeItemGet 0 city_idx=1", "wait 1");
+		Play.Do ("click \"city_state 1/btn_freeItemGet\"", "wait 1");
 		Assert.Equal ("1", Play.UserData (21, 4));
 		Assert.Contains ("label_time: 00:01:00", GameHost.Show ());
 		Assert.Equal (ex, Engine.ExceptionCount);
@@ -157,7 +168,7 @@ public class DungeonCityQuestMailTests
 		Assert.True (GameHost.server.SendMail (Environment.GetEnvironmentVariable ("GAME_PLAYER_ID"), "dia", "30"));
 		int dia = Giv.DiamondAll ();
 		Assert.Contains ("lab_senderName", Play.Do ("click MailTapOpen", "wait 1", "show"));
-		Play.Do ("click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 1");
+		Play.Do ("click bm_GetReward", "click Button-ok", "wait 1");
 		Assert.Equal (dia + 30, Giv.DiamondAll ());
 		Assert.DoesNotContain ("lab_senderName", Play.Do ("click MailTapOpen", "wait 1", "show"));
 		Assert.Equal (ex, Engine.ExceptionCount);
@@ -169,7 +180,7 @@ public class DungeonCityQuestMailTests
 		int ex = Start ("mailcost");
 		Assert.True (GameHost.server.SendMail (Environment.GetEnvironmentVariable ("GAME_PLAYER_ID"), "cost_1_4", "1")); // armor 5
 		Assert.Contains ("옷 코스튬 5x1", Play.Do ("click MailTapOpen", "wait 1", "show"));
-		Play.Do ("click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 1");
+		Play.Do ("click bm_GetReward", "click Button-ok", "wait 1");
 		Assert.Equal ("1", Play.UserData (18, 5));
 		NetworkManager.Instance.CostumeListSender (); // what the server stored
 		Play.Do ("wait 1");
@@ -188,7 +199,7 @@ public class DungeonCityQuestMailTests
 		GameHost.server.AddCoupon (serial, "s|70");
 		int stone = Giv.StonAll ();
 		Play.Do ("click CuponTapOpen", "type Label_input " + serial, "click CuponEnter 0 getObject=Label_input", "wait 1",
-			"click MailTapOpen", "wait 1", "click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 1");
+			"click MailTapOpen", "wait 1", "click bm_GetReward", "click Button-ok", "wait 1");
 		Assert.Equal (stone + 70, Giv.StonAll ());
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
