@@ -271,12 +271,24 @@ namespace UnityEngine
 			return o;
 		}
 
+		// where a component's inspector values are listed: under `parent/object` (and `grandparent/parent/object`, ...), the type's name, the object's own
+		static List<string> ValueKeys(Component c)
+		{
+			var keys = new List<string>();
+			string path = c.gameObject.name;
+			for (var t = c.transform.parent; t != null; t = t.parent) keys.Add(path = t.name + "/" + path);
+			keys.Add(c.GetType().Name);
+			keys.Add(c.gameObject.name);
+			return keys;
+		}
+
 		static void FillValues(Component c, int depth)
 		{
+			var keys = ValueKeys(c);
 			foreach (var f in Fields(c.GetType()))
 			{
 				Type ft = f.FieldType;
-				string set = Serialized(f) ? new[] { c.transform.parent?.name + "/" + c.gameObject.name, c.GetType().Name, c.gameObject.name }.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds (under `parent/object`, the type's name, or the object's own)
+				string set = Serialized(f) ? keys.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
 				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft == typeof(GameObject) ? Ancestor(c.transform, v) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
@@ -321,7 +333,7 @@ namespace UnityEngine
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Fillable(ft.GetElementType()))
 					{
 						var a = (Array)f.GetValue(c);
-						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) is string m ? int.Parse(m.Substring(f.Name.Length + 1)) : depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); } // a scene's count, e.g. SwordHoleAddTap: lab_mk_lack*6
+						if (a == null || a.Length == 0) { a = Array.CreateInstance(ft.GetElementType(), (Resources.Listed(c.gameObject.name)?.FirstOrDefault(x => x.StartsWith(f.Name + "*")) ?? listed?.FirstOrDefault(x => x.StartsWith(f.Name + "*"))) is string m ? int.Parse(m.Substring(f.Name.Length + 1)) : depth == 0 ? ArraySize : DeepArraySize); f.SetValue(c, a); } // a scene's count, e.g. SwordHoleAddTap: lab_mk_lack*6 (or under the object's own name)
 						for (int i = 0; i < a.Length; i++)
 							if (!(Object)a.GetValue(i))
 							{

@@ -80,8 +80,9 @@ public class ShopTests
 		Assert.Equal (15001, Get (0, 3));
 		Assert.Equal (1, Get (0, 15));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
-		Play.Do ("click FreeMindFinger", "wait 1");
+		Play.Do ("click Main_AdsTapOpen", "click InAppTapCash", "click \"ScrollView-Panel_InApp/aInfo 1/bmng_Finget\"", "wait 1"); // the mind finger row's free finger
 		Assert.True (Play.Db.gInfoValue.MindFinger);
+		Assert.Matches ("text_Finger 0: 4[78] : ", GameHost.Show ()); // the row counts down the two days to the next free one // the row counts down to the next free one
 		Play.Do ("click MindFingerDiaBuy etcString=mind1day");
 		Assert.Contains ("notic_text: text 73", GameHost.Show ()); // not enough diamonds
 		Set (44, 100);
@@ -100,6 +101,7 @@ public class ShopTests
 		Assert.Equal (90, Get (0, 44));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
 		Assert.Contains ("delayTime: 00:59:5", GameHost.Show ()); // the finger button counts its hour down
+		Assert.StartsWith ("no tag or active object", Play.Do ("click Main_AdsTapOpen", "click InAppTapCash", "click \"ScrollView-Panel_InApp/aInfo 0/bmng_Finget\"")); // the shop row offers no free one meanwhile
 		Engine.Run (3000f, 1f); // a frame a second: the button's clock ticks every other frame
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
 		Engine.Run (4400f, 1f);
@@ -131,14 +133,14 @@ public class ShopTests
 		Play.NewGame ("shopL5");
 		int ex = Engine.ExceptionCount;
 		Set (44, 9);
-		Play.Do ("click ADS 9");
+		Play.Do ("click Main_AdsTapOpen", "click \"ScrollView-Panel_Video/aInfo 6/bm\"");
 		Assert.Contains ("notic_text: text 73", GameHost.Show ());
 		Set (44, 30);
-		Play.Do ("click ADS 9", "click Button-ok", "wait 3");
+		Play.Do ("click \"ScrollView-Panel_Video/aInfo 6/bm\"", "click Button-ok", "wait 3");
 		Assert.Equal (20, Get (0, 44));
 		Assert.Equal (1.2f, Time.timeScale);
 		Assert.Matches ("lab_dia: 00:14:5[78]\n", GameHost.Show ()); // the 1 s tick runs on its own phase: one falling on the wait's last step may come just after it
-		Play.Do ("click ADS 8", "wait 1");
+		Play.Do ("click \"ScrollView-Panel_Video/aInfo 5/bm\"", "wait 1");
 		Assert.Contains ("notic_text: text 222", GameHost.Show ());
 		Assert.Equal (0, EncryptedPlayerPrefs.GetInt ("TIME_SCALE_VIDEO"));
 		Play.Do ("click TimeScaleBuff_Dia");
@@ -151,10 +153,10 @@ public class ShopTests
 	{
 		Play.NewGame ("shopM1");
 		int ex = Engine.ExceptionCount;
-		Play.Do ("click Main_AdsTapOpen", "click ADS 8", "wait 2");
+		Play.Do ("click Main_AdsTapOpen", "click \"ScrollView-Panel_Video/aInfo 5/bm\"", "wait 2");
 		Assert.Equal (1.1f, Time.timeScale);
 		Assert.Contains ("lab_video: 00:14:5", GameHost.Show ());
-		Play.Do ("click ADS 7", "wait 2");
+		Play.Do ("click \"ScrollView-Panel_Video/aInfo 4/bm\"", "wait 2");
 		Assert.True (Play.Db.gInfoValue.AngelFinger);
 		Assert.True (EncryptedPlayerPrefs.GetInt ("buff_angel_time") > 0);
 		Assert.Equal (ex, Engine.ExceptionCount);
