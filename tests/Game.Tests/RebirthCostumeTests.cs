@@ -212,7 +212,7 @@ public class RebirthCostumeTests
 		Play.Do ("click cost_object_info 0", "wait 1");
 		int ex = Engine.ExceptionCount;
 		string shown = Play.Do ("click TapArrowAbility", "wait 1", "show");
-		Assert.Contains ("choAbilityText 0: ", shown);
+		Assert.Matches ("choAbilityText 0: 능력 1 \\+[0-9.]+%\\([0-9.]+%\\)\n", shown); // the name, then its numbers
 		Play.Do ("click choAbilityShake_Btn 0", "wait 1"); // recast all three
 		shown = Play.Do ("click newAbilityStart costumTag=ChoAbilityNewStart", "wait 1", "show");
 		Assert.Equal ((500 - CostumeData.ChoAbilityShakePrice (0)).ToString (), Play.UserData (0, 44));
