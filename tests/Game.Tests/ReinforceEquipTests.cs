@@ -77,6 +77,10 @@ public class ReinforceEquipTests
 		string show = GameHost.Show ();
 		Assert.Contains ("label_SwordView 0: Lv2,", show);
 		Assert.Contains ("label_SwordView 4: " + Giv.SwordReinforcePrice (2) + "\n", show);
+		// past Lv130 (the last rating): each reinforce still ends, the next one goes on
+		Set (0, 0, 131); Set (0, 5, 1000000000000); Set (0, 3, 1000);
+		Play.Do (ClosePop, "click Reinforce_InPotion", "click Main_Reinforce", ClosePop, "wait 0.5", "click Main_Reinforce");
+		Assert.Equal (1000 - 2 * Giv.SwordReinforcePotionSton () [0], U (0, 3));
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
