@@ -278,7 +278,7 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				string set = Serialized(f) ? new[] { c.GetType().Name, c.gameObject.name }.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds (under the type's name, or the object's own)
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
-				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, Fillable(ft) ? Above(c, v, ft) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
@@ -289,6 +289,14 @@ namespace UnityEngine
 				}
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
 			}
+		}
+
+		// an object value names the holder's own object or one of its parents, e.g. a popup's close button: getObject=the popup (a prefab's root by the prefab's name)
+		static Object Above(Component c, string name, Type t)
+		{
+			for (var x = c.transform; x != null; x = x.parent)
+				if (x.name == name) return t == typeof(GameObject) ? x.gameObject : x.GetComponent(t);
+			return null;
 		}
 
 		static void Fill(Component c, int depth)

@@ -21,16 +21,15 @@ public class BattleTests
 
 	static bool Open (GameObject popup) { return GameManager.popupLIST.Contains (popup); }
 
-	// what the player taps to get back to the field: a card's close, the reward box's plain reward, each other popup's own button (the boss popups close on their own timer)
+	// what the player taps to get back to the field: a card's close, the reward box's plain reward, each other popup's own button (the boss popups and the treasure's close on their own timer)
 	static void CloseAll (bool boss = true)
 	{
 		Play.Do ("click popup_illustration_GetTap(Clone)"); // the card's own button
-		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click BK_Tag.Defalt");
+		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click Reward_Defalt");
 		foreach (GameObject p in GameManager.popupLIST.ToArray ())
 			if (p == GameManager.obj_upgradeResultPop) Play.Do ("click SwordReinforceClose getObject=" + p.name);
 			else if (p == GameManager.OBJ_Notic) Play.Do ("click Button-ok");
-			else if (p.name == "popup_treasure1(Clone)") Play.Do ("click TreasureKillReward0");
-			else if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5] && p.name.EndsWith ("(Clone)")) Play.Do ("click TapCloseButton getObject=" + p.name);
+			else if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5] && p != Gm.treasure_popup1 [0] && p.name.EndsWith ("(Clone)")) Play.Do ("click TapCloseButton getObject=" + p.name);
 	}
 
 	// plays on (closing what pops up) until cond holds, at most the given game seconds
@@ -49,6 +48,7 @@ public class BattleTests
 		int ex = Start ("tap");
 		BigInteger hp = Hp, gold = new BigInteger (Play.UserData (0, 5));
 		long taps = long.Parse (Play.UserData (11, 0));
+		Assert.DoesNotContain ("lab_dropCnt", GameHost.Show ()); // no drop before the first kill
 		Play.Do ("send GameManager ScreenAttack");
 		Assert.True (Hp < hp);
 		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
@@ -120,10 +120,10 @@ public class BattleTests
 		Assert.True (Open (GameManager.bosskill_VidoeReward));
 		BigInteger gold = new BigInteger (Play.UserData (0, 5));
 		int potions = int.Parse (Play.UserData (0, 3));
-		Play.Do ("click BossKillVideoRewardBox " + x + " getObject=popup_BossKillVideoRandomBox(Clone)");
+		Play.Do ("click Object_Button"); // the box's own button pays x and closes it
 		Assert.Equal (potions + x * 1, int.Parse (Play.UserData (0, 3))); // boss_kill_reward_potion[0] times x
 		Assert.True (new BigInteger (Play.UserData (0, 5)) > gold);
-		Assert.False (Open (GameManager.bosskill_reward.gameObject));
+		Assert.False (Open (GameManager.bosskill_reward.gameObject) || Open (GameManager.bosskill_VidoeReward));
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -155,10 +155,28 @@ public class BattleTests
 		Assert.True (PlayUntil (() => box ().activeSelf, 620));
 		int potions = int.Parse (Play.UserData (0, 3)), stones = int.Parse (Play.UserData (0, 4));
 		Play.Do ("send object_RandomTreasureField(Clone) TreasureHit");
-		if (GameManager.popupLIST.Count > 0) Play.Do ("click TreasureKillReward0"); // a rated box: its free reward
+		Assert.True (Open (Gm.treasure_popup1 [0])); // a rated box: the free box or a video box
+		Play.Do ("wait 5");
+		Assert.True (Open (Gm.treasure_popup1 [0]));
+		Play.Do ("wait 1.5"); // left alone, it picks the free box 5 s after its buttons light (1 s)
+		Assert.False (Open (Gm.treasure_popup1 [0]));
 		Assert.False (box ().activeSelf);
 		Assert.True (int.Parse (Play.UserData (0, 3)) > potions);
 		Assert.True (int.Parse (Play.UserData (0, 4)) > stones);
+		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void TheReviewPopupAt80mPaysAndClosesOnItsTimer ()
+	{
+		int ex = Start ("review");
+		Play.Db.DictionarySetData ("userData1", 1, "4"); // the fifth map: 80 m four kills on
+		Func<bool> review = () => GameManager.popupLIST.Any (p => p.name == "popup_review_gps_reward(Clone)");
+		Assert.True (PlayUntil (review, 120));
+		int potions = int.Parse (Play.UserData (0, 3));
+		Play.Do ("wait 6.5"); // its buttons light after 1 s, then 5 s
+		Assert.False (review ());
+		Assert.Equal (potions + 300, int.Parse (Play.UserData (0, 3)));
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 

@@ -235,6 +235,10 @@ public class ReinforceEquipTests
 		Set (0, 4, 10000); Set (0, 44, 1000);
 		Play.Do ("click Main_EquipTapOpen", "click InvenroryFamily", "click FamilyRaffle_Free", "wait 1");
 		Assert.Equal (4, FamilyCount ());
+		Random.InitState (1);
+		Play.Do ("click raffle_close", "click Main_Reinforce"); // the result closes with its own button; the sword reinforces again
+		Assert.Equal (51, U (0, 0));
+		Play.Do (ClosePop);
 		int stonePrice = FamilyClass.Raffle1_prc () [1];
 		Play.Do ("click FamilyRaffle_ps_Noti", "click FamilyRaffle1 getObject=popup_notice(Clone)", "wait 1");
 		Assert.Equal (8, FamilyCount ());
@@ -246,8 +250,13 @@ public class ReinforceEquipTests
 		Play.Do ("click EquipmentTap_aFamilyInfo_0/b_moneyUpBtn");
 		Assert.Contains (GameHost.Show ().Split ('\n'), l => l.StartsWith ("label_f_lv_name: Lv2,"));
 		Assert.True (U (0, 5) < gold);
-		Play.Do ("click FamilyFieldSetGet 0", "wait 1");
+		Play.Do ("click EquipmentTap_aFamilyInfo_0/b_FieldSetGet", "wait 1"); // the row's place button
 		Assert.Single (Family (), o => o ["f_use"].Str == "1");
+		Assert.StartsWith ("no tag or active object", Play.Do ("click b_f_field_setting")); // the detail starts closed
+		Play.Do ("click EquipmentTap_aFamilyInfo_0/b_Detail", "click b_f_field_setting", "wait 1"); // the row's detail, its own button takes the member back
+		Assert.DoesNotContain (Family (), o => o ["f_use"].Str == "1");
+		Play.Do ("click detail_close");
+		Assert.DoesNotContain ("familyDetail", GameManager.popupLIST.Select (p => p.name));
 		Set (0, 44, 0); // no diamonds: refused
 		Play.Do ("click FamilyRaffle2", "wait 1");
 		Assert.Equal (12, FamilyCount ());
@@ -268,7 +277,8 @@ public class ReinforceEquipTests
 		}
 		Assert.Equal (10000 - draws * price, U (0, 4));
 		int zero = System.Array.FindIndex (Family (), o => o ["f_idx"].Str == "0");
-		Play.Do ("click FamilyFieldSetGet " + zero, "wait 1");
+		GameObject row = Engine.AllObjects ().First (g => g.name == "b_FieldSetGet" && g.activeInHierarchy && g.GetComponent<ButtonMng> ().etcNumber == zero).transform.parent.gameObject;
+		Play.Do ("click " + row.name + "/b_FieldSetGet", "wait 1"); // member 0's row
 		Assert.Contains (GameHost.Show ().Split ('\n'), l => l.StartsWith ("label_allDamage: ") && l != "label_allDamage: 0");
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
