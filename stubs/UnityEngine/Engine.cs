@@ -290,7 +290,7 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				string set = Serialized(f) ? keys.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
-				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, ft == typeof(GameObject) ? Ancestor(c.transform, v) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, Fillable(ft) ? Above(c, v, ft) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
@@ -303,10 +303,11 @@ namespace UnityEngine
 			}
 		}
 
-		// a GameObject value names the object itself or one above it, e.g. a popup's close button: getObject=popup_BossDungeonIn
-		static GameObject Ancestor(Transform t, string name)
+		// an object value names the holder's own object or one of its parents, e.g. a popup's close button: getObject=the popup (a prefab's root by the prefab's name)
+		static Object Above(Component c, string name, Type t)
 		{
-			for (; t != null; t = t.parent) if (t.name == name) return t.gameObject;
+			for (var x = c.transform; x != null; x = x.parent)
+				if (x.name == name) return t == typeof(GameObject) ? x.gameObject : x.GetComponent(t);
 			return null;
 		}
 
