@@ -128,8 +128,8 @@ public static class GameHost
 		"ButtonTag.TreasureKillReward2", "ButtonTag.TreasureKillReward3", "ButtonTag.TreasureKillReward4", "ButtonTag.TreasureKillReward5",
 		"ButtonTag.ReviewOpen", "ButtonTag.ReviewClose", "ButtonTag.Review_gps_reward_close", "ButtonTag.longtimereward", "ButtonTag.DayDungeonResultClose",
 		"ButtonTag.JewelryComni", "ButtonTag.ChoCostumeLevelUpClose",
-		// a list row's button, given its tag or price by the row's own check: a done quest, a relic's level-up, an owned box on the making screen
-		"ButtonTag.Quest_Complete", "RebirthButtonTag.RebirthLevelUp", "ButtonTag.JewelryOpen", "ButtonTag.MakingTap_DiaBoxOpen",
+		// a list row's button, given its tag or price by the row's own check: a done quest, a relic's level-up, a consumable's product, an owned box on the making screen
+		"ButtonTag.Quest_Complete", "RebirthButtonTag.RebirthLevelUp", "ButtonTag.InAppExpendablesBuy 0", "ButtonTag.JewelryOpen", "ButtonTag.MakingTap_DiaBoxOpen",
 	};
 
 	// what a scene's inspector holds in a field, from text: a GameObject by an active object's name, an enum by its name

@@ -73,7 +73,7 @@ namespace GameServer
 
 		void Save()
 		{
-			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(players, Json));
+			if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(new { time = Epoch(), players }, Json));
 		}
 
 		public static Server Start(int port, string file = null)
@@ -86,8 +86,15 @@ namespace GameServer
 				probe.Stop();
 			}
 			var s = new Server { Url = "http://127.0.0.1:" + port + "/", file = file };
+			long time = 0;
 			if (File.Exists(file))
-				foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, Player>>(File.ReadAllText(file), Json)) s.players[kv.Key] = kv.Value;
+			{
+				JsonNode saved = JsonNode.Parse(File.ReadAllText(file));
+				foreach (var kv in saved["players"].Deserialize<Dictionary<string, Player>>(Json)) s.players[kv.Key] = kv.Value;
+				time = (long)saved["time"];
+			}
+			// the clock goes on from where the last start left it (its waits passed server time), or from now if that is later
+			started = DateTimeOffset.FromUnixTimeSeconds(Math.Max(time, DateTimeOffset.UtcNow.ToUnixTimeSeconds())).UtcDateTime.AddSeconds(-(long)UnityEngine.Time.realtimeSinceStartup);
 			s.lastIdx = s.players.Count == 0 ? 0 : s.players.Values.Max(o => o.idx);
 			// GAME_SERVER_COUPONS="SERIAL=r_type|r_num;...": coupons the operators issued
 			foreach (string c in (Environment.GetEnvironmentVariable("GAME_SERVER_COUPONS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
@@ -152,7 +159,7 @@ namespace GameServer
 		}
 
 		// the server's clock runs on the game's simulated clock from the server's start (a `wait` passes server time too)
-		static readonly DateTime started = DateTime.UtcNow;
+		static DateTime started = DateTime.UtcNow;
 		static long Epoch() => new DateTimeOffset(Now()).ToUnixTimeSeconds();
 		static DateTime Now() => started.AddSeconds((long)UnityEngine.Time.realtimeSinceStartup);
 		static DateTime Kst() => Now().AddHours(9);

@@ -44,7 +44,7 @@ public class ShopTests
 	{
 		Play.NewGame ("shopL2");
 		int ex = Engine.ExceptionCount;
-		Play.Do ("click InAppExpendTapOpen 1", "click InAppExpendablesBuy 0 etcNumber2=3 etcString=com.mobs.sword_10bombs_5", "click Button-ok", "wait 1");
+		Play.Do ("click InAppExpendTapOpen 1", "click \"popup_inapp_buy_consume_1(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"", "click Button-ok", "wait 1");
 		Assert.Equal (0, Get (21, 1)); // no diamonds: nothing bought
 		Set (44, 100);
 		Play.Do ("click Button-ok", "wait 1");
@@ -52,8 +52,10 @@ public class ShopTests
 		Assert.Equal (5, Get (21, 1));
 		Assert.Contains ("Label_name: 폭탄 x5", GameHost.Show ());
 		Set (4, 100);
-		Play.Do ("click InAppExpendablesBuy 0 etcNumber2=2 etcString=com.mobs.sword_mechanicfinger_1", "click Button-ok", "wait 1");
-		Assert.Equal (80, Get (0, 4));
+		Play.Do ("click InAppExpendTapOpen 0", "click \"popup_inapp_buy_consume_0(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"", "click Button-ok", "wait 1");
+		Assert.Equal (80, Get (0, 4)); // a boss key for stones
+		Play.Do ("click InAppExpendTapOpen 3", "click \"popup_inapp_buy_consume_3(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"", "click Button-ok", "wait 1");
+		Assert.Equal (40, Get (0, 44));
 		Assert.Equal (1, Get (21, 3));
 		Play.Do ("click InAppExpendUse 3", "wait 3");
 		Assert.Equal (0, Get (21, 3));

@@ -31,7 +31,7 @@ public class StartTests
 		Assert.True (GameHost.server.SendMail (System.Environment.GetEnvironmentVariable ("GAME_PLAYER_ID"), "cost_1_4", "1")); // armor 5
 		Play.Db.DictionarySetData ("userData0", 44, "100");
 		Play.Do ("click FirstUserReward1", "send GameManager ItemAttackSpdUp", "click MagicFingerDiaBuy etcString=magic1hour", "wait 2",
-			"click MailTapOpen", "wait 1", "click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 1", "quit");
+			"click MailTapOpen", "wait 1", "click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 600", "quit");
 		string potions = Play.UserData (0, 3);
 		System.Environment.SetEnvironmentVariable ("GAME_AUTO_SIGNUP", "0"); // a second sign-up would stop on its form
 		Play.Restart ();
@@ -41,6 +41,7 @@ public class StartTests
 		Assert.Equal ("90", Play.UserData (0, 44));
 		Assert.Equal (potions, Play.UserData (0, 3));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
+		Assert.Contains ("delayTime: 00:49:5", GameHost.Show ()); // the server's clock goes on from the last run's
 		Assert.NotNull (CostumeData.ChoData (2, 5));
 		Assert.Equal (0, Engine.ExceptionCount);
 	}
