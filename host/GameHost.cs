@@ -123,8 +123,8 @@ public static class GameHost
 		// grants that src never shows (the first-payment popup, skill evolutions); the jewel screens carry JewelryButtonMng's, which check the price
 		"ButtonTag.InAppSuccRewardClose", "ButtonTag.Skill1Evo1", "ButtonTag.Skill1Evo2", "ButtonTag.Skill2Evo1", "ButtonTag.Skill2Evo2",
 		"ButtonTag.JewelryAddHole", "ButtonTag.JewelryAddHoleDia", "ButtonTag.JewelryPurchase",
-		// a popup's button that pays or moves on without checking its popup: boss won/lost, boss box, treasure, review, offline gold, day dungeon result, jewel combination, costume level-up
-		"ButtonTag.bossattacktime_success", "ButtonTag.bossattacktime_fail", "BK_Tag", "ButtonTag.TreasureKillReward0", "ButtonTag.TreasureKillReward1",
+		// a popup's button that pays or moves on without checking its popup: boss won/lost, boss box and its video box, treasure, review, offline gold, day dungeon result, jewel combination, costume level-up
+		"ButtonTag.bossattacktime_success", "ButtonTag.bossattacktime_fail", "BK_Tag", "ButtonTag.BossKillVideoRewardBox", "ButtonTag.TreasureKillReward0", "ButtonTag.TreasureKillReward1",
 		"ButtonTag.TreasureKillReward2", "ButtonTag.TreasureKillReward3", "ButtonTag.TreasureKillReward4", "ButtonTag.TreasureKillReward5",
 		"ButtonTag.ReviewOpen", "ButtonTag.ReviewClose", "ButtonTag.Review_gps_reward_close", "ButtonTag.longtimereward", "ButtonTag.DayDungeonResultClose",
 		"ButtonTag.JewelryComni", "ButtonTag.ChoCostumeLevelUpClose",

@@ -27,7 +27,7 @@ public class BattleTests
 		Play.Do ("click popup_illustration_GetTap(Clone)"); // the card's own button
 		if (boss && Open (GameManager.bosskill_reward.gameObject)) Play.Do ("click Reward_Defalt");
 		foreach (GameObject p in GameManager.popupLIST.ToArray ())
-			if (p == GameManager.obj_upgradeResultPop) Play.Do ("click SwordReinforceClose getObject=" + p.name);
+			if (p == GameManager.obj_upgradeResultPop) Play.Do ("click tap_sword_upgrade_result(Clone)/Button-close");
 			else if (p == GameManager.OBJ_Notic) Play.Do ("click Button-ok");
 			else if (p != Gm.ETC_GAMEOBJECT [4] && p != Gm.ETC_GAMEOBJECT [5] && p != Gm.treasure_popup1 [0] && p.name.EndsWith ("(Clone)")) Play.Do ("click TapCloseButton getObject=" + p.name);
 	}
@@ -192,7 +192,7 @@ public class BattleTests
 		Play.Do ("click Reinforce_InReinforce", "wait 3");
 		Assert.NotEqual (lv, int.Parse (Play.UserData (0, 0)));
 		Assert.Equal (potions, int.Parse (Play.UserData (0, 3)));
-		Play.Do ("click SwordReinforceClose", "click FiverClose");
+		Play.Do ("click tap_sword_upgrade_result(Clone)/Button-close", "click Button-ok"); // the result's close in fever asks (notice 470) to end it
 		Assert.False (Play.Db.NowFiver);
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}

@@ -8,7 +8,7 @@ public class ReinforceEquipTests
 	static GameInfoValue Giv { get { return Play.Db.gInfoValue; } }
 	static long U (int slot, int index) { return long.Parse (Play.UserData (slot, index)); }
 	static void Set (int slot, int index, object value) { Play.Db.DictionarySetData ("userData" + slot, index, value.ToString ()); }
-	const string ClosePop = "click SwordReinforceClose getObject=tap_sword_upgrade_result(Clone)";
+	const string ClosePop = "click tap_sword_upgrade_result(Clone)/Button-close";
 
 	// a new player past the first-user gift, with the given sword level and gold
 	static int Begin (string name, int swordLv, long gold)

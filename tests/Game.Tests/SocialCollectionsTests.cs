@@ -313,6 +313,7 @@ public class SocialCollectionsTests
 		Play.Do ("wait 1");
 		Assert.Equal ("", Play.Do ("click tap0")); // shown, and only that one
 		Assert.Equal ("no tag or active object tap1", Play.Do ("click tap1"));
+		Assert.Equal ("no tag or active object tap0", Play.Do ("click popup_unlock_info(Clone)/Button-close", "click tap0")); // closed with its own button
 		Assert.Equal (e, Errors);
 	}
 
