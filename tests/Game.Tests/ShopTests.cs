@@ -84,7 +84,7 @@ public class ShopTests
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
 		Play.Do ("click Main_AdsTapOpen", "click InAppTapCash", "click \"ScrollView-Panel_InApp/aInfo 1/bmng_Finget\"", "wait 1"); // the mind finger row's free finger
 		Assert.True (Play.Db.gInfoValue.MindFinger);
-		Assert.Matches ("text_Finger 0: 4[78] : ", GameHost.Show ()); // the row counts down the two days to the next free one // the row counts down to the next free one
+		Assert.Matches ("text_Finger 0: 4[78] : ", GameHost.Show ()); // the row counts down the two days to the next free one
 		Play.Do ("click MindFingerDiaBuy etcString=mind1day");
 		Assert.Contains ("notic_text: text 73", GameHost.Show ()); // not enough diamonds
 		Set (44, 100);
