@@ -41,6 +41,8 @@ public class RebirthCostumeTests
 		Play.Do ("click JuvenRoulette", "click JuvenRouletteStartNoti", "click JuvenRouletteStart", "wait 5");
 		Assert.True (NetworkManager.Instance.DecoRouletteX > 1);
 		Assert.Equal ("90", Play.UserData (0, 44)); // roulette_price
+		Play.Do ("click popup_roulette(Clone)/Button-close", "click Button-ok"); // after a spin its close asks first (notice 155)
+		Assert.False (GameManager._roulette.gameObject.activeSelf);
 		long deco = GameDatabase.GetInstance ().gInfoValue.DecoReward ();
 		Play.Do ("click JuvenComnfirmNoti");
 		for (int t = 0; t < 3 && Play.UserData (0, 22) == "0"; t++) { // refused while the field moves to the next map
@@ -214,7 +216,7 @@ public class RebirthCostumeTests
 		string shown = Play.Do ("click TapArrowAbility", "wait 1", "show");
 		Assert.Matches ("choAbilityText 0: 능력 1 \\+[0-9.]+%\\([0-9.]+%\\)\n", shown); // the name, then its numbers
 		Play.Do ("click choAbilityShake_Btn 0", "wait 1"); // recast all three
-		shown = Play.Do ("click newAbilityStart costumTag=ChoAbilityNewStart", "wait 1", "show");
+		shown = Play.Do ("click choNewAbilityAcquisitionPopUp/newAbilityStart", "wait 1", "show");
 		Assert.Equal ((500 - CostumeData.ChoAbilityShakePrice (0)).ToString (), Play.UserData (0, 44));
 		Assert.NotEqual ("1,5|2,5|3,5", hat ["c_op1"].Str + "|" + hat ["c_op2"].Str + "|" + hat ["c_op3"].Str);
 		NetworkManager.Instance.CostumeListSender (); // what the server stored
@@ -223,6 +225,28 @@ public class RebirthCostumeTests
 		Play.Do ("click TapArrowAbility", "click choAbility_btn", "wait 1"); // its abilities in use
 		Assert.Equal ("1", CostumeData.ChoData (1, 30) ["c_use_ability"].Str);
 		Assert.Equal (ex, Engine.ExceptionCount);
+	}
+
+	[Fact]
+	public void ACostumesAbilityPopupsOpenOnlyAtItsAbilityLevels ()
+	{
+		CostumeRoom ();
+		GameManager.gm.CalculationMoneySave ("100000000000000");
+		for (int i = 0; i < 26; i++) Set (13, i, 50000);
+		Set (0, 44, 500);
+		Play.Do ("click cost_object_info 0", "wait 1", "click TapArrowAbility", "wait 1");
+		Assert.Contains ("notic_text: text 432", Play.Do ("click choAbilityShake_Btn 1", "wait 1", "show")); // Lv0: no recast
+		Assert.Equal ("no tag or active object newAbilityStart", Play.Do ("click Button-ok", "click newAbilityStart"));
+		CostumeData.ChoData (1, 30) ["c_tolerance"] = "2"; // this ancient costume's first ability comes at Lv3
+		Play.Do ("click TapArrowMaking", "wait 1");
+		for (int t = 0; t < 20 && Costume (1, 30, "c_tolerance") != "3"; t++) Play.Do ("click cbt_cb", "wait 1");
+		Assert.Equal ("no tag or active object choLvUpAbilityPopUp/Button-randomRe", Play.Do ("click choLvUpAbilityPopUp/Button-randomRe"));
+		Play.Do ("click cs_choLvUp/close", "wait 1"); // the level-up's close: the new ability on its popup
+		string op = Costume (1, 30, "c_op1");
+		Assert.NotEqual ("0,0", op);
+		Play.Do ("click choLvUpAbilityPopUp/Button-randomRe", "wait 1");
+		Assert.Equal ("450", Play.UserData (0, 44));
+		Assert.NotEqual (op, Costume (1, 30, "c_op1"));
 	}
 
 	[Fact]

@@ -167,6 +167,25 @@ public class ReinforceEquipTests
 	}
 
 	[Fact]
+	public void ASkillAtLevel100ChoosesItsEvolutionOnItsPopup ()
+	{
+		Begin ("eq8", 90, 0); // the second skill comes at sword Lv55
+		Set (0, 4, 1000000); Set (4, 4, 100); Set (4, 6, 100);
+		Play.Do ("click OptionAutoSkillChange"); // off: the evolutions no longer follow the monster (boss 1, others 2)
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipEvo_Up");
+		Assert.True (GameManager.equipInit_skill.SkillEvo_POPUP [0].activeSelf);
+		Play.Do ("click \"SkillEvo_POPUP 0/Button-evo2\"");
+		Assert.Equal ("2", Play.UserData (0, 29));
+		Assert.False (GameManager.equipInit_skill.SkillEvo_POPUP [0].activeSelf);
+		Play.Do ("click EquipmentTapSkillInfo_2/equipEvo_Up", "click \"SkillEvo_POPUP 2/Button-evo1\"");
+		Assert.Equal ("1", Play.UserData (0, 30));
+		Assert.False (GameManager.equipInit_skill.SkillEvo_POPUP [2].activeSelf);
+		string shown = GameHost.Show (); // the rows now name their evolution books (tap_text 172, 175)
+		Assert.Contains ("label_equipment 0: LV100, text 172", shown);
+		Assert.Contains ("label_equipment 0: LV100, text 175", shown);
+	}
+
+	[Fact]
 	public void AllUpPaysTheEquipmentOnceAndThePetOnlyFromWhatIsLeft ()
 	{
 		int ex = Begin ("eq6", 3, 0);
@@ -268,7 +287,7 @@ public class ReinforceEquipTests
 	[Fact]
 	public void AFamilyDrawClosesItsNoticeAndChargesOnceAndMemberZeroPlacedAloneCounts ()
 	{
-		int ex = Begin ("eq8", 50, 0);
+		int ex = Begin ("eq8", 90, 0); // the second skill comes at sword Lv55
 		Set (0, 4, 10000);
 		Play.Do ("click Main_EquipTapOpen", "click InvenroryFamily");
 		int price = FamilyClass.Raffle1_prc () [1], draws = 0;
