@@ -169,7 +169,7 @@ public class ReinforceEquipTests
 	[Fact]
 	public void ASkillAtLevel100ChoosesItsEvolutionOnItsPopup ()
 	{
-		Begin ("eq8", 90, 0); // the second skill comes at sword Lv55
+		int ex = Begin ("eq8", 90, 0); // the second skill comes at sword Lv55
 		Set (0, 4, 1000000); Set (4, 4, 100); Set (4, 6, 100);
 		Play.Do ("click OptionAutoSkillChange"); // off: the evolutions no longer follow the monster (boss 1, others 2)
 		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipEvo_Up");
@@ -183,6 +183,7 @@ public class ReinforceEquipTests
 		string shown = GameHost.Show (); // the rows now name their evolution books (tap_text 172, 175)
 		Assert.Contains ("label_equipment 0: LV100, text 172", shown);
 		Assert.Contains ("label_equipment 0: LV100, text 175", shown);
+		Assert.Equal (ex, Engine.ExceptionCount); // the skill tables reach level plus evolution
 	}
 
 	[Fact]
