@@ -21,6 +21,7 @@ public static class GameHost
 		"TreasureHit",
 		"button_special",
 		"PotionItemBuy",
+		"DiamondUseItemBuy", // the finger shop's period rows, with their product: send GameManager DiamondUseItemBuy magic1hour
 		"NExt", // the tutorial's page button
 		"TapSelfTrue", // the player sheet's tab buttons
 	};
@@ -73,7 +74,7 @@ public static class GameHost
 				if (a == null) return "no object " + w [3];
 				o.SendMessage (w [2], a);
 			} else if (w.Length > 3 && int.TryParse (w [3], out arg)) o.SendMessage (w [2], arg); // an event delegate with its inspector argument, e.g. a tab's number
-			else if (w.Length > 3) o.SendMessage (w [2], w [3]); // or a string, e.g. a product id
+			else if (w.Length > 3 && !Delegate (o, w [2], w [3])) o.SendMessage (w [2], w [3]); // or a string, e.g. a product id
 			else o.SendMessage (w [2]);
 			Engine.Step (0.05f);
 			return "";
@@ -91,6 +92,16 @@ public static class GameHost
 			return "";
 		}
 		return "unknown command " + w [0];
+	}
+
+	// an event delegate with a string and its method's further parameters at their defaults, e.g. DiamondUseItemBuy (type, rebRt = -1)
+	static bool Delegate (GameObject o, string method, string arg)
+	{
+		foreach (MonoBehaviour m in o.GetComponents<MonoBehaviour> ()) {
+			MethodInfo x = m.GetType ().GetMethods ().FirstOrDefault (y => y.Name == method && y.GetParameters ().Length > 1 && y.GetParameters () [0].ParameterType == typeof (string) && y.GetParameters ().Skip (1).All (p => p.IsOptional));
+			if (x != null) { x.Invoke (m, new object[] { arg }.Concat (x.GetParameters ().Skip (1).Select (p => p.DefaultValue)).ToArray ()); return true; }
+		}
+		return false;
 	}
 
 	// the words of a line; a word in double quotes may hold spaces: "ETC_GAMEOBJECT 4", getObject="ETC_GAMEOBJECT 4"
@@ -130,12 +141,32 @@ public static class GameHost
 		"ButtonTag.JewelryComni", "ButtonTag.ChoCostumeLevelUpClose",
 		// a list row's button, given its tag or price by the row's own check: a done quest, a relic's level-up, a consumable's product, an owned box on the making screen
 		"ButtonTag.Quest_Complete", "RebirthButtonTag.RebirthLevelUp", "ButtonTag.InAppExpendablesBuy 0", "ButtonTag.JewelryOpen", "ButtonTag.MakingTap_DiaBoxOpen",
+		"ButtonTag.FamilyFieldSetGet", "ButtonTag.FamilyDetail", "EquipButtonTag.SkillEvolutionUp", "EquipButtonTag.SkillKangTaEvoLevelUp",
+		// set by a row or a popup after its own check: the free finger row's 24 h, the period finger's notice (DiamondUseItemBuy), the high-stone row's coins, the costume's level-up and new-ability popups
+		"ButtonTag.FreeMagicFinger", "ButtonTag.FreeMindFinger", "ButtonTag.MagicFingerDiaBuy", "ButtonTag.MindFingerDiaBuy", "ButtonTag.MakingHighSton",
+		"CostumeTag.ChoAbilityLvUpRandomRe", "CostumeTag.ChoAbilityNewStart",
 	};
 
 	// what a scene's inspector holds in a field, from text: a GameObject by an active object's name, an enum by its name
 	static object Value (FieldInfo f, string v)
 	{
 		return f.FieldType == typeof (GameObject) ? FindActive (v) : f.FieldType.IsEnum ? Enum.Parse (f.FieldType, v) : Convert.ChangeType (v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture);
+	}
+
+	// what the blank scene leaves in a field its inspector doesn't set: no object (or the blank made for the field), a zero number, a None tag, an empty string
+	static bool Empty (object v, FieldInfo f, Component c)
+	{
+		GameObject g = (v as Component)?.gameObject ?? v as GameObject;
+		if (v == null || v is UnityEngine.Object o && !o || v is string s && s == "") return true;
+		return g != null ? g.name == f.Name && g.transform.parent == c.transform : (v is Enum || v.GetType ().IsPrimitive) && Convert.ToDouble (v) == 0;
+	}
+
+	// a button's tag with its number ("ButtonTag.InAppExpendablesBuy 3") where GameOwn holds its type, its tag or the two
+	static string Own (GameObject g)
+	{
+		return g.GetComponents<MonoBehaviour> ().SelectMany (m => m.GetType ().GetFields ().Where (f => f.FieldType.IsEnum && f.FieldType.Name.EndsWith ("Tag"))
+			.Select (f => (f.FieldType.Name, tag: f.FieldType.Name + "." + f.GetValue (m), n: " " + m.GetType ().GetField ("etcNumber")?.GetValue (m))))
+			.Where (x => GameOwn.Contains (x.Name) || GameOwn.Contains (x.tag) || GameOwn.Contains (x.tag + x.n)).Select (x => x.tag + x.n).FirstOrDefault ();
 	}
 
 	// a button of the game's own kind for the tag (ButtonMng for a ButtonTag, CityButtonMng for a CityButtonTag, ...), else an active object
@@ -147,8 +178,6 @@ public static class GameHost
 		Type tagType = game.GetTypes ().Where (t => t.IsEnum && (enumName == null ? t.Name.EndsWith ("Tag") : t.Name == enumName) && Enum.GetNames (t).Contains (value))
 			.OrderBy (t => t.Name == "ButtonTag" ? 0 : 1).FirstOrDefault ();
 		GameObject target;
-		if (tagType != null && (GameOwn.Contains (tagType.Name) || GameOwn.Contains (tagType.Name + "." + value) || GameOwn.Contains (tagType.Name + "." + value + " " + etc)))
-			return "click: " + what + " is only on the game's own button; press that one where the game shows it";
 		if (tagType != null) {
 			Type button = game.GetTypes ().FirstOrDefault (t => typeof (MonoBehaviour).IsAssignableFrom (t) && t.GetFields ().Any (f => f.FieldType == tagType));
 			if (button == null) return "no button for " + tagType.Name;
@@ -157,20 +186,29 @@ public static class GameHost
 			button.GetFields ().First (f => f.FieldType == tagType).SetValue (c, Enum.Parse (tagType, value));
 			FieldInfo n = button.GetField ("etcNumber");
 			if (etc != null && n != null) n.SetValue (c, int.Parse (etc));
-			foreach (string kv in fields) { // what the scene's button holds besides etcNumber, e.g. etcString=com.mobs.x
-				FieldInfo f = button.GetField (kv.Substring (0, Math.Max (0, kv.IndexOf ('='))));
-				if (f == null) { UnityEngine.Object.Destroy (target); return "no field " + kv; }
-				f.SetValue (c, Value (f, kv.Substring (kv.IndexOf ('=') + 1))); // a GameObject field by an active object's name, e.g. getObject=tap_sword_upgrade_result(Clone)
-			}
 		} else {
 			target = FindActive (what) ?? (etc != null ? FindActive (what + " " + etc) : null); // "click Jry_Purch_Info 2": an array's element
 			if (target == null) return "no tag or active object " + what;
-			foreach (string kv in fields) { // the inspector's value on a scene's button, e.g. click okBtn rebirthB=EvolutionLevelUp
-				string name = kv.Substring (0, kv.IndexOf ('=')), v = kv.Substring (kv.IndexOf ('=') + 1);
-				MonoBehaviour m = target.GetComponents<MonoBehaviour> ().FirstOrDefault (x => x.GetType ().GetField (name) != null);
-				if (m == null) return "no field " + kv;
-				m.GetType ().GetField (name).SetValue (m, Value (m.GetType ().GetField (name), v));
-			}
+		}
+		// what else the scene's button holds, e.g. etcString=com.mobs.x, getObject=popup_notice(Clone) (a GameObject by an active object's name), rebirthB=EvolutionLevelUp: only where the scene left it empty
+		string own = tagType == null ? Own (target) : null;
+		string refused = null;
+		var was = new System.Collections.Generic.List<(FieldInfo f, MonoBehaviour m, object v)> ();
+		foreach (string kv in fields) {
+			string name = kv.Substring (0, Math.Max (0, kv.IndexOf ('='))), v = kv.Substring (kv.IndexOf ('=') + 1);
+			MonoBehaviour m = target.GetComponents<MonoBehaviour> ().FirstOrDefault (x => x.GetType ().GetField (name) != null);
+			if (m == null) { refused = "no field " + kv; break; }
+			FieldInfo f = m.GetType ().GetField (name);
+			object now = Value (f, v);
+			if (!Empty (f.GetValue (m), f, m) && !Equals (f.GetValue (m), now)) { refused = "click: " + name + " is set on " + what + " by the game; a field=value fills only what the scene left empty"; break; }
+			was.Add ((f, m, f.GetValue (m)));
+			f.SetValue (m, now);
+		}
+		if (refused == null && Own (target) != null && Own (target) != own) refused = "click: " + (tagType != null ? what : Own (target)) + " is only on the game's own button; press that one where the game shows it";
+		if (refused != null) {
+			foreach (var x in was) x.f.SetValue (x.m, x.v);
+			if (tagType != null) UnityEngine.Object.DestroyImmediate (target);
+			return refused;
 		}
 		bool hasClick = target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
 		if (hasClick && target.GetComponents<MonoBehaviour> ().Any (m => m.GetType ().GetMethod ("OnPress", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))

@@ -214,7 +214,7 @@ public class RebirthCostumeTests
 		string shown = Play.Do ("click TapArrowAbility", "wait 1", "show");
 		Assert.Matches ("choAbilityText 0: 능력 1 \\+[0-9.]+%\\([0-9.]+%\\)\n", shown); // the name, then its numbers
 		Play.Do ("click choAbilityShake_Btn 0", "wait 1"); // recast all three
-		shown = Play.Do ("click newAbilityStart costumTag=ChoAbilityNewStart", "wait 1", "show");
+		shown = Play.Do ("click newAbilityStart", "wait 1", "show");
 		Assert.Equal ((500 - CostumeData.ChoAbilityShakePrice (0)).ToString (), Play.UserData (0, 44));
 		Assert.NotEqual ("1,5|2,5|3,5", hat ["c_op1"].Str + "|" + hat ["c_op2"].Str + "|" + hat ["c_op3"].Str);
 		NetworkManager.Instance.CostumeListSender (); // what the server stored

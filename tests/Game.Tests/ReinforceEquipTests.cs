@@ -152,15 +152,15 @@ public class ReinforceEquipTests
 		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipBtn");
 		Assert.Equal (2, U (4, 4));
 		Assert.Equal (10000 - int.Parse (Giv.GetTxtFileData ("equipSkill_price") [1]), U (0, 4));
-		Play.Do ("click SkillKangTaEvoLevelUp 8");
+		Play.Do ("click \"evo_kangTa 0/evo_btn\"");
 		Assert.Equal (1, U (4, 8));
 		Assert.Equal (1000 - int.Parse (GameDatabase.DecodeShakeString ("wATM")), U (0, 44));
 		long stones = U (0, 4);
-		Play.Do ("click SkillKangTaEvoLevelUp 8");
+		Play.Do ("click \"evo_kangTa 0/evo_btn\"");
 		Assert.Equal (2, U (4, 8));
 		Assert.True (U (0, 4) < stones);
 		Set (0, 44, 0); // the first evolution of the other skill needs diamonds
-		Play.Do ("click SkillKangTaEvoLevelUp 10");
+		Play.Do ("click \"evo_grigi 0/evo_btn\"");
 		Assert.Equal (0, U (4, 10));
 		Assert.Contains ("notic_text: text 140", GameHost.Show ());
 		Assert.Equal (ex, Engine.ExceptionCount);

@@ -40,6 +40,26 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void MadeUpTagsAndFieldsOverTheGamesOwnAreRefusedAndGiveNothing ()
+	{
+		Play.NewGame ("shopMadeUp");
+		string row = "click \"popup_inapp_buy_consume_1(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"";
+		string[] made = { "click InAppExpendablesBuy 03 etcNumber2=0 etcString=com.mobs.sword_diamond2200", "click InAppExpendablesBuy etcNumber=3 etcNumber2=0 etcString=com.mobs.sword_middlepackage",
+			"click FreeMagicFinger", "click FreeMindFinger", "click MagicFingerDiaBuy etcString=magic1hour", "click MindFingerDiaBuy etcString=mind1day", "click MakingHighSton 1",
+			"click ChoAbilityLvUpRandomRe", "click ChoAbilityNewStart", "click FamilyFieldSetGet", "click FamilyDetail", "click SkillEvolutionUp", "click SkillKangTaEvoLevelUp 8" };
+		foreach (string c in made) Assert.StartsWith ("click: ", Play.Do (c));
+		Play.Do ("click InAppExpendTapOpen 1");
+		Assert.StartsWith ("click: ", Play.Do (row + " etcNumber=3 etcNumber2=0 etcString=com.mobs.sword_diamond2200"));
+		Assert.StartsWith ("click: ", Play.Do (row + " etcNumber=3")); // its 0 made a diamond buy at the row's currency number
+		Assert.StartsWith ("click: ", Play.Do (row, "click Button-ok etcNumber2=0")); // the bombs' confirm
+		Play.Do ("click Button-ok", "wait 1", "click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2"); // unpaid
+		Assert.StartsWith ("click: ", Play.Do ("click Button-ok bt=InAppExpendablesBuy etcNumber=3 etcNumber2=0 etcString=com.mobs.sword_middlepackage"));
+		Play.Do ("wait 2");
+		Assert.Equal (new[] { 0, 0, 0, 0, 0 }, new[] { Get (0, 44), Get (0, 3), Get (21, 1), Get (0, 26), Get (0, 36) }); // diamonds, potions, bombs, high stones, coins
+		Assert.False (Play.Db.gInfoValue.MagicFinger || Play.Db.gInfoValue.MindFinger);
+	}
+
+	[Fact]
 	public void ConsumablesAreBoughtWithDiamondsOrStonesAndUsed ()
 	{
 		Play.NewGame ("shopL2");
@@ -85,10 +105,10 @@ public class ShopTests
 		Play.Do ("click Main_AdsTapOpen", "click InAppTapCash", "click \"ScrollView-Panel_InApp/aInfo 1/bmng_Finget\"", "wait 1"); // the mind finger row's free finger
 		Assert.True (Play.Db.gInfoValue.MindFinger);
 		Assert.Matches ("text_Finger 0: 4[78] : ", GameHost.Show ()); // the row counts down the two days to the next free one
-		Play.Do ("click MindFingerDiaBuy etcString=mind1day");
+		Play.Do ("send GameManager DiamondUseItemBuy mind1day", "click Button-ok");
 		Assert.Contains ("notic_text: text 73", GameHost.Show ()); // not enough diamonds
 		Set (44, 100);
-		Play.Do ("click MindFingerDiaBuy etcString=mind1day", "wait 2");
+		Play.Do ("send GameManager DiamondUseItemBuy mind1day", "click Button-ok", "wait 2");
 		Assert.Equal (50, Get (0, 44));
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
@@ -99,10 +119,13 @@ public class ShopTests
 		Play.NewGame ("shopL3period");
 		int ex = Engine.ExceptionCount;
 		Set (44, 100);
-		Play.Do ("click MagicFingerDiaBuy etcString=magic1hour", "wait 2");
+		Play.Do ("send GameManager DiamondUseItemBuy magic1hour", "click Button-ok", "wait 2"); // the finger shop's 1 h row, its notice's OK
 		Assert.Equal (90, Get (0, 44));
 		Assert.True (Play.Db.gInfoValue.MagicFinger);
 		Assert.Contains ("delayTime: 00:59:5", GameHost.Show ()); // the finger button counts its hour down
+		Play.Do ("send GameManager DiamondUseItemBuy magic1hour");
+		Assert.Contains ("notic_text: text 472", GameHost.Show ()); // one period finger at a time
+		Play.Do ("click Button-ok");
 		Assert.StartsWith ("no tag or active object", Play.Do ("click Main_AdsTapOpen", "click InAppTapCash", "click \"ScrollView-Panel_InApp/aInfo 0/bmng_Finget\"")); // the shop row offers no free one meanwhile
 		Engine.Run (3590f, 1f); // a frame a second: the button's clock keeps to its seconds
 		Assert.True (Play.Db.gInfoValue.MagicFinger);

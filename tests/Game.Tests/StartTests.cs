@@ -30,7 +30,7 @@ public class StartTests
 		Play.NewGame ("again");
 		Assert.True (GameHost.server.SendMail (System.Environment.GetEnvironmentVariable ("GAME_PLAYER_ID"), "cost_1_4", "1")); // armor 5
 		Play.Db.DictionarySetData ("userData0", 44, "100");
-		Play.Do ("click FirstUserReward1", "send GameManager ItemAttackSpdUp", "click MagicFingerDiaBuy etcString=magic1hour", "wait 2",
+		Play.Do ("click FirstUserReward1", "send GameManager ItemAttackSpdUp", "send GameManager DiamondUseItemBuy magic1hour", "click Button-ok", "wait 2",
 			"click MailTapOpen", "wait 1", "click MailGetRewardPopUp 0 etcNumber2=1", "click Button-ok", "wait 600", "quit");
 		string potions = Play.UserData (0, 3);
 		System.Environment.SetEnvironmentVariable ("GAME_AUTO_SIGNUP", "0"); // a second sign-up would stop on its form
@@ -62,7 +62,8 @@ public class StartTests
 	public void TheHostNamesObjectsWithASpaceAndSendsOnlyWhatTheSceneWires ()
 	{
 		Play.NewGame ("host");
-		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click SkillEvolutionUp 0");
+		Play.Db.DictionarySetData ("userData4", 4, "100"); Play.Db.DictionarySetData ("userData0", 29, "1"); // the first skill at Lv100, its evolution chosen
+		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipEvo_change");
 		Assert.Equal ("", Play.Do ("click \"SkillEvo_POPUP 0\"")); // the evolution popup is open
 		Play.Do ("click TapCloseButton \"getObject=SkillEvo_POPUP 0\"");
 		Assert.Equal ("no tag or active object SkillEvo_POPUP 0", Play.Do ("click \"SkillEvo_POPUP 0\""));
