@@ -17,7 +17,7 @@ public partial class GameManager : MonoBehaviour
 			}
 		}
 		string[] value = { sellSton.ToString(), string.Format("{0:n0}", refund) };
-		label_ReliceSellNotice.text = GameDatabase.GetInstance().StringChangeInput(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[327], value).Replace("\\n", "\n");
+		label_ReliceSellNotice.text = GameDatabase.GetInstance().StringChangeInput(GameDatabase.GetInstance().gInfoValue.GetTxtFileData("etc_string")[580], value).Replace("\\n", "\n");
 		label_ReliceSellNotice.gameObject.name = level.ToString();
 		bmng_ok.bt = ButtonTag.RelicsSell;
 		bmng_ok.etcNumber = idx;

@@ -290,7 +290,7 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				string set = Serialized(f) ? keys.SelectMany(k => Resources.Listed(k) ?? new List<string>()).FirstOrDefault(x => x.StartsWith(f.Name + "=")) : null; // a value the scene's inspector holds
 				if (set == f.Name + "=#") set = "=" + c.gameObject.name.Substring(c.gameObject.name.LastIndexOf(' ') + 1); // a row's own number, e.g. JewelryPurchaseInfo: list_idx=# ("Jry_Purch_Info 3")
-				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, Fillable(ft) ? Above(c, v, ft) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+				if (set != null) { string v = set.Substring(set.IndexOf('=') + 1); f.SetValue(c, Fillable(ft) ? Above(c, v, ft) : ft.IsArray && Fillable(ft.GetElementType()) ? Below(c, v.Split(';'), ft.GetElementType()) : ft.IsEnum ? Enum.Parse(ft, v) : Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture)); continue; }
 				if (!Serialized(f) || f.DeclaringType.Assembly == typeof(Engine).Assembly || f.GetValue(c) != null) continue;
 				if (ft == typeof(string) || Asset(ft)) f.SetValue(c, BlankValue(ft, f.Name));
 				else if (ft.IsArray && ft.GetArrayRank() == 1 && (Asset(ft.GetElementType()) || !typeof(Object).IsAssignableFrom(ft.GetElementType())))
@@ -309,6 +309,15 @@ namespace UnityEngine
 			for (var x = c.transform; x != null; x = x.parent)
 				if (x.name == name) return t == typeof(GameObject) ? x.gameObject : x.GetComponent(t);
 			return null;
+		}
+
+		// a list of objects names the holder's children, `;` between names, e.g. a popup's timer's buttons (bMngList=Button-box-0;Button-box-1)
+		static Array Below(Component c, string[] names, Type t)
+		{
+			var a = Array.CreateInstance(t, names.Length);
+			var all = InChildren(c.go, typeof(Transform), true).Select(x => x.gameObject).ToList();
+			for (int i = 0; i < names.Length; i++) a.SetValue(all.FirstOrDefault(x => x.name == names[i]) is GameObject g ? t == typeof(GameObject) ? g : g.GetComponent(t) : null, i);
+			return a;
 		}
 
 		static void Fill(Component c, int depth)

@@ -156,7 +156,12 @@ public class BattleTests
 		int potions = int.Parse (Play.UserData (0, 3)), stones = int.Parse (Play.UserData (0, 4));
 		Play.Do ("send object_RandomTreasureField(Clone) TreasureHit");
 		Assert.True (Open (Gm.treasure_popup1 [0])); // a rated box: the free box or a video box
-		Play.Do ("wait 5");
+		Func<bool, int> boxes = on => Engine.AllObjects ().Count (g => g.name.StartsWith ("Button-box-") && g.activeInHierarchy && g.GetComponent<ButtonMng> ().enabled == on);
+		Assert.Equal (0, boxes (true)); // its boxes wake after a second
+		Assert.InRange (Engine.AllObjects ().Count (g => g.name.StartsWith ("Label_treasure_m_") && g.activeInHierarchy), 1, 2); // only the shown boxes' labels
+		Play.Do ("wait 1");
+		Assert.Equal (0, boxes (false));
+		Play.Do ("wait 4");
 		Assert.True (Open (Gm.treasure_popup1 [0]));
 		Play.Do ("wait 1.5"); // left alone, it picks the free box 5 s after its buttons light (1 s)
 		Assert.False (Open (Gm.treasure_popup1 [0]));

@@ -50,6 +50,7 @@ public class DungeonCityQuestMailTests
 		Play.Do ("click popup_diabox_choice(Clone)", "click popup_BossDungeonEnd(Clone)/Button-close", "wait 3");
 		Assert.True (Giv.DiamondAll () > dia);
 		Assert.Equal (GameType.BasicGame, GameManager.gm.gType);
+		Assert.DoesNotContain ("label_BossTreasureTime", GameHost.Show ()); // it leaves with the dungeon's timer
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -109,6 +110,7 @@ public class DungeonCityQuestMailTests
 		Assert.DoesNotContain ("label_name: Lv", GameHost.Show ());
 		Assert.Null (CityAbility.getInstance ().CityBuildingExistence (5));
 		Assert.Empty (GameManager.popupLIST);
+		Assert.DoesNotMatch ("label_(buyFloorPrice|createPrice|progress|instantPrice|upgradeInfo|upgradePrice):", GameHost.Show ()); // closed with their popups
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -137,6 +139,10 @@ public class DungeonCityQuestMailTests
 		Play.Do ("click \"city_state 1/btn_freeItemGet\"", "wait 1");
 		Assert.Equal ("1", Play.UserData (21, 4));
 		Assert.Matches ("label_time: 00:(01:00|00:59)", GameHost.Show ()); // a minute again, less the second the game has ticked since
+		Play.Do ("click \"city_state 1/btn_floor\"", "click btn_detail", "click cInfoView/cButton_FreeProduced_Noti");
+		Assert.Equal ("OFF", PlayerPrefs.GetString ("cityProduc" + GameManager.CityMng.cInfoView.cCity)); // the detail view's push switch
+		Play.Do ("click cInfoView/cButton_FreeProduced_Noti");
+		Assert.Equal ("ON", PlayerPrefs.GetString ("cityProduc" + GameManager.CityMng.cInfoView.cCity));
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -145,7 +151,7 @@ public class DungeonCityQuestMailTests
 	{
 		int ex = Start ("quest");
 		int potion = Giv.PotionAll ();
-		Play.Do ("click Main_QuestTapOpen", "wait 1", "click b_mng");
+		Assert.DoesNotContain ("{0}", Play.Do ("click Main_QuestTapOpen", "wait 1", "click b_mng", "show")); // the titles
 		Assert.Equal ("0", Play.UserData (10, 0));
 		Assert.Equal (potion, Giv.PotionAll ());
 		for (int i = 0; i < 12; i++) Play.Do ("send GameManager ScreenAttack");
@@ -161,7 +167,8 @@ public class DungeonCityQuestMailTests
 		int ex = Start ("dayquest");
 		ToDayQuestClass.j_ToDayQuest [0].Obj ["q_value"] = "10";
 		int stone = Giv.StonAll ();
-		Play.Do ("click Main_QuestTapOpen", "click QuestTap_day_quest", "wait 1", "click qd_reward_btn", "wait 1", "click qd_reward_btn", "wait 1");
+		Assert.DoesNotContain ("{0}", Play.Do ("click Main_QuestTapOpen", "click QuestTap_day_quest", "wait 1", "show")); // the titles
+		Play.Do ("click qd_reward_btn", "wait 1", "click qd_reward_btn", "wait 1");
 		Assert.Equal (stone + 5, Giv.StonAll ());
 		Assert.Equal ("1", ToDayQuestClass.j_ToDayQuest [0].Obj ["q_reward"].Str);
 		Assert.Equal (ex, Engine.ExceptionCount);

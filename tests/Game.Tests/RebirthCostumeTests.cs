@@ -93,6 +93,8 @@ public class RebirthCostumeTests
 		Assert.Equal ("2", Play.UserData (3, k));
 		Assert.Equal ("480", Play.UserData (0, 1)); // rebirth_up_point[1]
 		Assert.Contains ("label_rebirth 0: Lv2, 유물 " + (k + 1), shown);
+		Assert.Matches ("label_rebirth 1: [^\n]*[0-9]\n", shown); // the owned relic's effect number
+		Assert.DoesNotContain ("{0}", shown);
 
 		Set (3, k, 0); k = 0; // relics 4 and 8 never evolve
 		Set (3, k, 10); Set (0, 44, 100); Set (0, 4, 100);
@@ -107,7 +109,9 @@ public class RebirthCostumeTests
 		GameInfoValue giv = GameDatabase.GetInstance ().gInfoValue;
 		int price = int.Parse (giv.GetTxtFileData ("rebirth_sell_ston") [10]) + int.Parse (giv.GetTxtFileData ("rebirth_cnt_sell_ston") [GameDatabase.GetInstance ().rDataReturn.mRelicsProssAllCount]);
 		long refund = GameDatabase.GetInstance ().rDataReturn.RebirthRefound (11);
-		Play.Do ("click rIb_Sell", "wait 1", "click Button-ok", "wait 1");
+		shown = Play.Do ("click rIb_Sell", "wait 1", "show");
+		Assert.Contains (string.Format ("{0} {1:n0}", price, refund), shown); // the notice's price and refund
+		Play.Do ("click Button-ok", "wait 1");
 		Assert.Equal ("0", Play.UserData (3, k));
 		Assert.Equal ((100 - price).ToString (), Play.UserData (0, 4));
 		Assert.Equal ((370 + refund).ToString (), Play.UserData (0, 1));

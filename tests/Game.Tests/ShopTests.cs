@@ -44,10 +44,10 @@ public class ShopTests
 	{
 		Play.NewGame ("shopL2");
 		int ex = Engine.ExceptionCount;
-		Play.Do ("click InAppExpendTapOpen 1", "click \"popup_inapp_buy_consume_1(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"", "click Button-ok", "wait 1");
-		Assert.Equal (0, Get (21, 1)); // no diamonds: nothing bought
+		Play.Do ("click InAppExpendTapOpen 2", "click \"popup_inapp_buy_consume_2(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"", "wait 1");
+		Assert.DoesNotContain (GameManager.OBJ_Notic, GameManager.popupLIST); // too few diamonds for its price: the row's button is off
 		Set (44, 100);
-		Play.Do ("click Button-ok", "wait 1");
+		Play.Do ("click InAppExpendTapOpen 1", "click \"popup_inapp_buy_consume_1(Clone)/m_InAppExpendBuyPrefabInfo 0/bm_gameCoinBuy\"", "click Button-ok", "wait 1");
 		Assert.Equal (60, Get (0, 44));
 		Assert.Equal (5, Get (21, 1));
 		Assert.Contains ("Label_name: 폭탄 x5", GameHost.Show ());

@@ -197,6 +197,7 @@ public class SocialCollectionsTests
 		Play.Restart ();
 		Assert.Equal ("Intro", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		Assert.Contains (GameDatabase.GetInstance ().IntroTextLoad (20), GameHost.Show ());
+		Assert.Contains ("2~8", GameDatabase.GetInstance ().IntroTextLoad (20)); // one text for too short and too long
 		Play.Do ("click Button_ok"); // the notice closes, the form takes a good nickname
 		Assert.DoesNotContain (GameDatabase.GetInstance ().IntroTextLoad (20), GameHost.Show ());
 		Play.Do ("type label_signUserNick Nick" + Guid.NewGuid ().ToString ("N").Substring (0, 4), "click btn_signUp", "wait 3");
@@ -247,6 +248,7 @@ public class SocialCollectionsTests
 		Assert.Contains ("damage_view1:", Play.Do ("send object_playerDetailInfo TapSelfTrue \"dTap 1\"", "show"));
 		shown = Play.Do ("send object_playerDetailInfo TapSelfTrue \"dTap 3\"", "show");
 		Assert.Contains ("cost_ReinAbilityHp:", shown);
+		Assert.Matches ("cost_ReinAbilityDg: .*0%", shown);
 		Assert.DoesNotContain ("damage_view1:", shown);
 		Assert.Equal (e, Errors);
 	}
@@ -322,7 +324,8 @@ public class SocialCollectionsTests
 	{
 		Play.NewGame ("tutorial");
 		int e = Errors;
-		Play.Do ("click Main_OptionTapOpen", "wait 1", "click OptionTutorial", "wait 1");
+		Play.Do ("click Main_OptionTapOpen", "wait 1", "click popup_option(Clone)/Button-tutorial", "wait 1");
+		Assert.DoesNotContain (GameManager.popupLIST, p => p.name == "popup_option(Clone)"); // the options close as the tutorial opens
 		for (int page = 1; page < 5; page++)
 			Assert.Equal ("", Play.Do ("send popup_tutorial(Clone) NExt"));
 		Assert.Equal ("", Play.Do ("send popup_tutorial(Clone) NExt", "wait 1")); // the last page's button closes it
