@@ -729,7 +729,8 @@ public class MakingInData : MonoBehaviour
     public void MakingPastComplete()
     {
         making_all_data.Clear();
-        for(int i = 0; i < GameDatabase.GetInstance().UserDicCount("userData12"); i++)
+        int makingCnt = GameDatabase.GetInstance().UserDicCount("userData12");
+        for(int i = 0; i < makingCnt; i++)
         {
             making_all_data.Add(GameDatabase.GetInstance().LoadMakingDicData(i));
         }

@@ -45,7 +45,7 @@ namespace GameServer
 		readonly object gate = new object();
 		readonly Dictionary<string, string> sessions = new Dictionary<string, string>();
 		readonly Dictionary<string, Player> players = new Dictionary<string, Player>();
-		// coupon serial → "r_type|r_num" of its mail; none are stored, so every coupon is refused
+		// coupon serial → "r_type|r_num" of its mail (AddCoupon, GAME_SERVER_COUPONS); any other serial is refused
 		readonly Dictionary<string, string> coupons = new Dictionary<string, string>();
 		readonly HashSet<string> usedTokens = new HashSet<string>();
 		readonly Random rnd = new Random();
@@ -105,9 +105,12 @@ namespace GameServer
 			return s;
 		}
 
+		// the players and the clock are saved as the server stops (a second Stop does nothing)
 		public void Stop()
 		{
+			if (!listener.IsListening) return;
 			try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
+			lock (gate) Save();
 		}
 
 		void Loop()
@@ -359,10 +362,12 @@ namespace GameServer
 			{
 				if (p == null) return R(-90);
 			}
-			else if (!(cmd == "SignUpId" && p != null))
+			else
 			{
-				if (name.Length < 2 || name.Length > 8) return R(-83);
-				if (players.Values.Any(o => o.name == name && o != p)) return R(-82);
+				// the game's answers (SignUpRecv): -82 the id exists (introText 16), -83 the nickname is taken (17), -84 check the nickname or the introducer's (18)
+				if (cmd == "SignUpId" && p != null) return R(-82);
+				if (name.Length < 2 || name.Length > 8) return R(-84);
+				if (players.Values.Any(o => o.name == name && o != p)) return R(-83);
 				if (intro != "" && !players.Values.Any(o => o.name == intro)) return R(-84);
 				if (p == null)
 				{
@@ -465,6 +470,8 @@ namespace GameServer
 			if (op == "Insert" && exists && route != "quest/today") return R(0);
 			if (!exists)
 			{
+				// an update changes only the rows the player has, but in the jewels' tables, which have no insert (the game fills them by updates)
+				if (op == "Update" && route != "nsword") return R(1);
 				t[id] = row = new Dictionary<string, string>();
 				if (route == "costume")
 					foreach (string f in new[] { "c_use_ability", "c_tolerance", "c_num" }) row[f] = "0";

@@ -63,7 +63,21 @@ namespace UnityEngine
 			while (Time.realtimeSinceStartup < end) Step(Math.Min(dt, Math.Max(end - Time.realtimeSinceStartup, 1e-4f)));
 		}
 
+		// runs frames (at most `frames`) while a coroutine waits for a WWW answer; not from inside a frame (e.g. a quit from a coroutine)
+		internal static void Settle(int frames)
+		{
+			for (int i = 0; i < frames && !stepping && coroutines.Any(c => !c.done && c.wait is WWW); i++) Step(0.05f);
+		}
+		static bool stepping;
+
 		public static void Step(float dt)
+		{
+			bool was = stepping;
+			stepping = true;
+			try { Frame(dt); } finally { stepping = was; }
+		}
+
+		static void Frame(float dt)
 		{
 			Time.Advance(dt);
 			updaters.RemoveAll(m => m.destroyed);

@@ -77,6 +77,9 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Engine.QuitRequested = true;
+			// leaving the app pauses it first: the game uploads what it has not sent (OnApplicationPause(true)), whose answers come before it quits
+			foreach (var g in Engine.AllObjects()) if (g.activeInHierarchy) Engine.Send(g, "OnApplicationPause", true, true);
+			Engine.Settle(100);
 			foreach (var g in Engine.AllObjects()) if (g.activeInHierarchy) Engine.Send(g, "OnApplicationQuit", null, false);
 			PlayerPrefs.Flush(); // Unity writes PlayerPrefs on quit
 		}
@@ -120,7 +123,7 @@ namespace UnityEngine
 	{
 		public static string deviceUniqueIdentifier => "device-" + Social.PlayerId;
 		public static string deviceModel => "blank-device";
-		public static string operatingSystem => "Android OS";
+		public static string operatingSystem => "Android OS 8.1.0 / API-27 (OPM1.171019.011/G960NKSU2BRH5)"; // as Android's Unity gives it (GetSDKLevel reads the API level)
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, C = 99, L = 108 }

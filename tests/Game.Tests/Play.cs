@@ -26,6 +26,7 @@ public static class Play
 	// starts the game again on the same player and data folder, as a new launch of the app
 	public static void Restart ()
 	{
+		GameHost.server?.Stop (); // the last run's process ends: its server stand-in stops (and saves) on the last run's clock
 		Engine.Reset ();
 		ResetStatics (typeof (GameManager).Assembly);
 		GameHost.Start ();

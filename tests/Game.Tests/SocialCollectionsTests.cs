@@ -113,14 +113,15 @@ public class SocialCollectionsTests
 	{
 		Play.NewGame ("cafe");
 		int e = Errors;
-		int potions = int.Parse (Play.UserData (0, 3));
+		int potions = int.Parse (Play.UserData (0, 3)), calls = GLink.Calls.Count;
 		Play.Do ("click CafePotion", "wait 1");
 		Assert.Contains ("x200", GameHost.Show ());
 		Assert.Equal ("1", Play.UserData (0, 24));
 		Assert.Equal (potions + 200, int.Parse (Play.UserData (0, 3)));
 		Play.Do ("click CafePotion", "wait 1");
 		Assert.Equal (potions + 200, int.Parse (Play.UserData (0, 3)));
-		Assert.Equal ("http://cafe.naver.com/examplecafe", Application.LastOpenedURL);
+		Assert.Equal (new[] { "executeProfile", "executeHome" }, GLink.Calls.Skip (calls)); // the cafe opens through its SDK (the device's API level), not its URL
+		Assert.Null (Application.LastOpenedURL);
 		Assert.Equal (e, Errors);
 	}
 

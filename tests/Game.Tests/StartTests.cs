@@ -47,6 +47,27 @@ public class StartTests
 	}
 
 	[Fact]
+	public void QuitUploadsWhatTheGameHadNotSent ()
+	{
+		Play.NewGame ("quitgold");
+		for (int i = 0; i < 100; i++) Play.Do ("send GameManager ScreenAttack");
+		Play.Do ("quit"); // at once: no autosave has run
+		long gold = long.Parse (Play.UserData (0, 5));
+		Play.Restart (); // the login takes the server's copy (and the battle goes on)
+		Assert.True (long.Parse (Play.UserData (0, 5)) >= gold);
+	}
+
+	[Fact]
+	public void ATakenNicknameIsRefusedAsTaken ()
+	{
+		Play.NewGame ("taken");
+		System.Environment.SetEnvironmentVariable ("GAME_PLAYER_ID", "taken" + System.Guid.NewGuid ().ToString ("N").Substring (0, 8)); // a new player, the same nickname
+		Play.Restart ();
+		Assert.Equal ("Intro", SceneManager.GetActiveScene ().name);
+		Assert.Contains ("Label_text: " + Play.Db.IntroTextLoad (17), GameHost.Show ());
+	}
+
+	[Fact]
 	public void TheIdleGameRunsAMinuteWithoutAnException ()
 	{
 		Play.NewGame ("idle");
