@@ -83,7 +83,7 @@ public class StartTests
 	public void TheHostNamesObjectsWithASpaceAndSendsOnlyWhatTheSceneWires ()
 	{
 		Play.NewGame ("host");
-		Play.Db.DictionarySetData ("userData4", 4, "100"); Play.Db.DictionarySetData ("userData0", 29, "1"); // the first skill at Lv100, its evolution chosen
+		Play.Db.DictionarySetData ("userData0", 0, "10"); Play.Db.DictionarySetData ("userData4", 4, "100"); Play.Db.DictionarySetData ("userData0", 29, "1"); // sword Lv10: the first skill at Lv100, its evolution chosen
 		Play.Do ("click Main_EquipTapOpen", "click InvenroryItem", "click EquipmentTapSkillInfo_1/equipEvo_change");
 		Assert.Equal ("", Play.Do ("click \"SkillEvo_POPUP 0\"")); // the evolution popup is open
 		Play.Do ("click TapCloseButton \"getObject=SkillEvo_POPUP 0\"");
