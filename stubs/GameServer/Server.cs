@@ -470,7 +470,7 @@ namespace GameServer
 			if (op == "Insert" && exists && route != "quest/today") return R(0);
 			if (!exists)
 			{
-				// an update changes only the rows the player has, but in the jewels' tables, which have no insert (the game fills them by updates)
+				// an update changes only the rows the player has, but in the sword tables (nsword: items and sword state), which have no insert (the game fills them by updates)
 				if (op == "Update" && route != "nsword") return R(1);
 				t[id] = row = new Dictionary<string, string>();
 				if (route == "costume")

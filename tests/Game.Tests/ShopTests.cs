@@ -48,14 +48,15 @@ public class ShopTests
 			"click FreeMagicFinger", "click FreeMindFinger", "click MagicFingerDiaBuy etcString=magic1hour", "click MindFingerDiaBuy etcString=mind1day", "click MakingHighSton 1",
 			"click ChoAbilityLvUpRandomRe", "click ChoAbilityNewStart", "click FamilyFieldSetGet", "click FamilyDetail", "click SkillEvolutionUp", "click SkillKangTaEvoLevelUp 8" };
 		foreach (string c in made) Assert.StartsWith ("click: ", Play.Do (c));
+		Set (44, 40); // the bombs' price: the row's button is on
 		Play.Do ("click InAppExpendTapOpen 1");
 		Assert.StartsWith ("click: ", Play.Do (row + " etcNumber=3 etcNumber2=0 etcString=com.mobs.sword_diamond2200"));
 		Assert.StartsWith ("click: ", Play.Do (row + " etcNumber=3")); // its 0 made a diamond buy at the row's currency number
-		Assert.StartsWith ("click: ", Play.Do (row, "click Button-ok etcNumber2=0")); // the bombs' confirm
-		Play.Do ("click Button-ok", "wait 1", "click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2"); // unpaid
+		Assert.StartsWith ("click: ", Play.Do (row, "click Button-ok etcNumber2=0"));
+		Play.Do ("click Button-no", "wait 1", "click InAppExpendablesBuy 10 etcString=com.mobs.sword_diamond110", "wait 2"); // unpaid
 		Assert.StartsWith ("click: ", Play.Do ("click Button-ok bt=InAppExpendablesBuy etcNumber=3 etcNumber2=0 etcString=com.mobs.sword_middlepackage"));
 		Play.Do ("wait 2");
-		Assert.Equal (new[] { 0, 0, 0, 0, 0 }, new[] { Get (0, 44), Get (0, 3), Get (21, 1), Get (0, 26), Get (0, 36) }); // diamonds, potions, bombs, high stones, coins
+		Assert.Equal (new[] { 40, 0, 0, 0, 0 }, new[] { Get (0, 44), Get (0, 3), Get (21, 1), Get (0, 26), Get (0, 36) }); // diamonds, potions, bombs, high stones, coins
 		Assert.False (Play.Db.gInfoValue.MagicFinger || Play.Db.gInfoValue.MindFinger);
 	}
 
