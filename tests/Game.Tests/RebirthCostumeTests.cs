@@ -226,7 +226,7 @@ public class RebirthCostumeTests
 		NetworkManager.Instance.CostumeListSender (); // what the server stored
 		Play.Do ("wait 1");
 		Assert.Equal (hat ["c_op1"].Str, CostumeData.ChoData (1, 30) ["c_op1"].Str);
-		Play.Do ("click TapArrowAbility", "click choAbility_btn", "wait 1"); // its abilities in use
+		Play.Do ("click choNewAbilityAcquisitionPopUp/Button-close", "click TapArrowAbility", "click choAbility_btn", "wait 1"); // its abilities in use
 		Assert.Equal ("1", CostumeData.ChoData (1, 30) ["c_use_ability"].Str);
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
@@ -251,6 +251,8 @@ public class RebirthCostumeTests
 		Play.Do ("click choLvUpAbilityPopUp/Button-randomRe", "wait 1");
 		Assert.Equal ("450", Play.UserData (0, 44));
 		Assert.NotEqual (op, Costume (1, 30, "c_op1"));
+		Play.Do ("click choLvUpAbilityPopUp/Button-close");
+		Assert.DoesNotContain (GameManager.popupLIST, p => p.name == "choLvUpAbilityPopUp");
 	}
 
 	[Fact]
