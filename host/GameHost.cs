@@ -204,7 +204,8 @@ public static class GameHost
 			was.Add ((f, m, f.GetValue (m)));
 			f.SetValue (m, now);
 		}
-		if (refused == null && Own (target) != null && Own (target) != own) refused = "click: " + (tagType != null ? what : Own (target)) + " is only on the game's own button; press that one where the game shows it";
+		string set = refused == null ? Own (target) : null;
+		if (set != null && set != own) refused = "click: " + (tagType != null ? what : set) + " is only on the game's own button; press that one where the game shows it";
 		if (refused != null) {
 			foreach (var x in was) x.f.SetValue (x.m, x.v);
 			if (tagType != null) UnityEngine.Object.DestroyImmediate (target);
