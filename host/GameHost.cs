@@ -131,10 +131,10 @@ public static class GameHost
 		// the notice's OK (NotiTextPopUp), after its opener checked the player can pay or set the price and goods on it
 		"ButtonTag.InAppExpendablesBuy 2", "ButtonTag.InAppExpendablesBuy 3", "ButtonTag.FingerPotionBuy", "ButtonTag.TimeScaleBUffDiaBuySyccess",
 		"ButtonTag.DiaUsePshs_buy", "ButtonTag.BuyMakingDesign",
-		// grants that src never shows (the first-payment popup, skill evolutions); the jewel screens carry JewelryButtonMng's, which check the price
-		"ButtonTag.InAppSuccRewardClose", "ButtonTag.Skill1Evo1", "ButtonTag.Skill1Evo2", "ButtonTag.Skill2Evo1", "ButtonTag.Skill2Evo2",
-		"ButtonTag.JewelryAddHole", "ButtonTag.JewelryAddHoleDia", "ButtonTag.JewelryPurchase",
-		// a popup's button that pays or moves on without checking its popup: boss won/lost, boss box and its video box, treasure, review, offline gold, day dungeon result, jewel combination, costume level-up
+		// a grant that src never shows (the first-payment popup); the ButtonMng forms of the jewel screens' tags, which carry JewelryButtonMng's
+		"ButtonTag.InAppSuccRewardClose", "ButtonTag.JewelryAddHole", "ButtonTag.JewelryAddHoleDia", "ButtonTag.JewelryPurchase",
+		// a popup's button that pays or moves on without checking its popup: boss won/lost, boss box and its video box, treasure, review, offline gold, day dungeon result, jewel combination, costume level-up, skill evolution
+		"ButtonTag.Skill1Evo1", "ButtonTag.Skill1Evo2", "ButtonTag.Skill2Evo1", "ButtonTag.Skill2Evo2",
 		"ButtonTag.bossattacktime_success", "ButtonTag.bossattacktime_fail", "BK_Tag", "ButtonTag.BossKillVideoRewardBox", "ButtonTag.TreasureKillReward0", "ButtonTag.TreasureKillReward1",
 		"ButtonTag.TreasureKillReward2", "ButtonTag.TreasureKillReward3", "ButtonTag.TreasureKillReward4", "ButtonTag.TreasureKillReward5",
 		"ButtonTag.ReviewOpen", "ButtonTag.ReviewClose", "ButtonTag.Review_gps_reward_close", "ButtonTag.longtimereward", "ButtonTag.DayDungeonResultClose",
@@ -142,9 +142,11 @@ public static class GameHost
 		// a list row's button, given its tag or price by the row's own check: a done quest, a relic's level-up, a consumable's product, an owned box on the making screen
 		"ButtonTag.Quest_Complete", "RebirthButtonTag.RebirthLevelUp", "ButtonTag.InAppExpendablesBuy 0", "ButtonTag.JewelryOpen", "ButtonTag.MakingTap_DiaBoxOpen",
 		"ButtonTag.FamilyFieldSetGet", "ButtonTag.FamilyDetail", "EquipButtonTag.SkillEvolutionUp", "EquipButtonTag.SkillKangTaEvoLevelUp",
-		// set by a row or a popup after its own check: the free finger row's 24 h, the period finger's notice (DiamondUseItemBuy), the high-stone row's coins, the costume's level-up and new-ability popups
+		// set by a row or a popup after its own check: the free finger row's 24 h, the period finger's notice (DiamondUseItemBuy), the high-stone row's coins, the costume's level-up and new-ability popups,
+		// a done day quest, the socket's materials, the jewel offers' free hour, the rebirth popup's roulette
 		"ButtonTag.FreeMagicFinger", "ButtonTag.FreeMindFinger", "ButtonTag.MagicFingerDiaBuy", "ButtonTag.MindFingerDiaBuy", "ButtonTag.MakingHighSton",
-		"CostumeTag.ChoAbilityLvUpRandomRe", "CostumeTag.ChoAbilityNewStart",
+		"CostumeTag.ChoAbilityLvUpRandomRe", "CostumeTag.ChoAbilityNewStart", "ButtonTag.DayQuestReward", "JewelryButtonTag.JewelryAddHole",
+		"JewelryButtonTag.JewelryFreeRefresh", "ButtonTag.JuvenRoulette",
 	};
 
 	// what a scene's inspector holds in a field, from text: a GameObject by an active object's name, an enum by its name
@@ -165,7 +167,7 @@ public static class GameHost
 	static string Own (GameObject g)
 	{
 		return g.GetComponents<MonoBehaviour> ().SelectMany (m => m.GetType ().GetFields ().Where (f => f.FieldType.IsEnum && f.FieldType.Name.EndsWith ("Tag"))
-			.Select (f => (f.FieldType.Name, tag: f.FieldType.Name + "." + f.GetValue (m), n: " " + m.GetType ().GetField ("etcNumber")?.GetValue (m))))
+			.Select (f => (f.FieldType.Name, tag: f.FieldType.Name + "." + f.GetValue (m), n: m.GetType ().GetField ("etcNumber") is FieldInfo e ? " " + e.GetValue (m) : "")))
 			.Where (x => GameOwn.Contains (x.Name) || GameOwn.Contains (x.tag) || GameOwn.Contains (x.tag + x.n)).Select (x => x.tag + x.n).FirstOrDefault ();
 	}
 
@@ -193,7 +195,7 @@ public static class GameHost
 		// what else the scene's button holds, e.g. etcString=com.mobs.x, getObject=popup_notice(Clone) (a GameObject by an active object's name), rebirthB=EvolutionLevelUp: only where the scene left it empty
 		string own = tagType == null ? Own (target) : null;
 		string refused = null;
-		var was = new System.Collections.Generic.List<(FieldInfo f, MonoBehaviour m, object v)> ();
+		var was = new System.Collections.Generic.List<(FieldInfo f, MonoBehaviour m, object v, object now)> ();
 		foreach (string kv in fields) {
 			string name = kv.Substring (0, Math.Max (0, kv.IndexOf ('='))), v = kv.Substring (kv.IndexOf ('=') + 1);
 			MonoBehaviour m = target.GetComponents<MonoBehaviour> ().FirstOrDefault (x => x.GetType ().GetField (name) != null);
@@ -201,11 +203,11 @@ public static class GameHost
 			FieldInfo f = m.GetType ().GetField (name);
 			object now = Value (f, v);
 			if (!Empty (f.GetValue (m), f, m) && !Equals (f.GetValue (m), now)) { refused = "click: " + name + " is set on " + what + " by the game; a field=value fills only what the scene left empty"; break; }
-			was.Add ((f, m, f.GetValue (m)));
+			was.Add ((f, m, f.GetValue (m), now));
 			f.SetValue (m, now);
 		}
 		string set = refused == null ? Own (target) : null;
-		if (set != null && set != own) refused = "click: " + (tagType != null ? what : set) + " is only on the game's own button; press that one where the game shows it";
+		if (set != null && set != own) refused = "click: " + set + " is only on the game's own button; press that one where the game shows it";
 		if (refused != null) {
 			foreach (var x in was) x.f.SetValue (x.m, x.v);
 			if (tagType != null) UnityEngine.Object.DestroyImmediate (target);
@@ -218,6 +220,7 @@ public static class GameHost
 		target.SendMessage (hasClick ? "OnClick" : "OnPress");
 		Engine.Step (0.05f);
 		if (scene != SceneManager.GetActiveScene ().name) Engine.Step (0.05f); // a scene it loads runs its Start before the first frame shows
+		foreach (var x in was) if (Equals (x.f.GetValue (x.m), x.now)) x.f.SetValue (x.m, x.v); // a fill holds for its press only
 		if (tagType != null) UnityEngine.Object.Destroy (target);
 		return "";
 	}

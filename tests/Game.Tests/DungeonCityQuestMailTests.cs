@@ -169,6 +169,7 @@ public class DungeonCityQuestMailTests
 		int stone = Giv.StonAll ();
 		Assert.DoesNotContain ("{0}", Play.Do ("click Main_QuestTapOpen", "click QuestTap_day_quest", "wait 1", "show")); // the titles
 		Play.Do ("click qd_reward_btn", "wait 1", "click qd_reward_btn", "wait 1");
+		Assert.StartsWith ("click: ", Play.Do ("click DayQuestReward 0"));
 		Assert.Equal (stone + 5, Giv.StonAll ());
 		Assert.Equal ("1", ToDayQuestClass.j_ToDayQuest [0].Obj ["q_reward"].Str);
 		Assert.Equal (ex, Engine.ExceptionCount);

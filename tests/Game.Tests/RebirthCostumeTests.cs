@@ -35,10 +35,11 @@ public class RebirthCostumeTests
 		Set (0, 0, 20); // rebirth needs sword Lv 30 - 10
 		Set (0, 44, 100);
 		int ex = Engine.ExceptionCount;
+		Assert.StartsWith ("click: ", Play.Do ("click JuvenRoulette")); // only on the rebirth popup
 		string shown = Play.Do ("click RecoveryConfirmPopUp", "wait 1", "show");
 		long relics = GameDatabase.GetInstance ().gInfoValue.JuvenAllRewardRelics ();
 		Assert.Contains ("Label_rbt_pnt0: text 151" + relics, shown);
-		Play.Do ("click JuvenRoulette", "click JuvenRouletteStartNoti", "click JuvenRouletteStart", "wait 5");
+		Play.Do ("click \"popup_Recovery_confirm(Clone)/Button-Roulette\"", "click JuvenRouletteStartNoti", "click JuvenRouletteStart", "wait 5");
 		Assert.True (NetworkManager.Instance.DecoRouletteX > 1);
 		Assert.Equal ("90", Play.UserData (0, 44)); // roulette_price
 		Play.Do ("click popup_roulette(Clone)/Button-close", "click Button-ok"); // after a spin its close asks first (notice 155)
@@ -102,7 +103,7 @@ public class RebirthCostumeTests
 		Set (3, k, 10); Set (0, 44, 100); Set (0, 4, 100);
 		GameManager.equipInit_relic.RebirthPopOnRefresh ();
 		Play.Do ("wait 1", "click rIb", "wait 1"); // Lv 10: the evolution notice
-		shown = Play.Do ("click okBtn rebirthB=EvolutionLevelUp", "wait 1", "show");
+		shown = Play.Do ("click okBtn", "wait 1", "show");
 		Assert.Equal ("11", Play.UserData (3, k));
 		Assert.Equal ("370", Play.UserData (0, 1)); // rebirth_up_point[10]
 		Assert.Equal ("45", Play.UserData (0, 44)); // val_relice_upDia[10]
@@ -131,9 +132,11 @@ public class RebirthCostumeTests
 		Play.Do ("click rIb", "wait 1"); // level up costs 20 points
 		Assert.Equal ("1", Play.UserData (3, k));
 		Set (3, k, 0); k = 0; // relics 4 and 8 never evolve
-		Set (3, k, 10); Set (0, 1, 1000); Set (0, 44, 0);
+		Set (3, k, 10); Set (0, 44, 0);
 		GameManager.equipInit_relic.RebirthPopOnRefresh ();
-		Play.Do ("wait 1", "click rIb", "wait 1", "click okBtn rebirthB=EvolutionLevelUp", "wait 1"); // no diamonds
+		Assert.StartsWith ("no tag or active object", Play.Do ("wait 1", "click rIb", "wait 1", "click okBtn")); // too few points: no notice
+		Set (0, 1, 1000);
+		Play.Do ("click rIb", "wait 1", "click okBtn", "wait 1"); // no diamonds
 		Assert.Equal ("10", Play.UserData (3, k));
 		Assert.Equal ("1000", Play.UserData (0, 1));
 		Set (0, 1, 0);

@@ -48,8 +48,11 @@ public class ShopTests
 			"click FreeMagicFinger", "click FreeMindFinger", "click MagicFingerDiaBuy etcString=magic1hour", "click MindFingerDiaBuy etcString=mind1day", "click MakingHighSton 1",
 			"click ChoAbilityLvUpRandomRe", "click ChoAbilityNewStart", "click FamilyFieldSetGet", "click FamilyDetail", "click SkillEvolutionUp", "click SkillKangTaEvoLevelUp 8" };
 		foreach (string c in made) Assert.StartsWith ("click: ", Play.Do (c));
+		Assert.StartsWith ("click: ButtonTag.TreasureKillReward0 0 is only", Play.Do ("click None bt=TreasureKillReward0"));
+		Assert.StartsWith ("click: BK_Tag.X5 is only", Play.Do ("click BK_Tag.X5"));
+		Play.Do ("click InAppExpendTapOpen 1", row + " etcNumber=3"); // the row is off (no diamonds): the fill holds for that press only
 		Set (44, 40); // the bombs' price: the row's button is on
-		Play.Do ("click InAppExpendTapOpen 1");
+		Object.FindObjectOfType<ConsumeBuyList> ().SetData (); // as a buy refreshes it
 		Assert.StartsWith ("click: ", Play.Do (row + " etcNumber=3 etcNumber2=0 etcString=com.mobs.sword_diamond2200"));
 		Assert.StartsWith ("click: ", Play.Do (row + " etcNumber=3")); // its 0 made a diamond buy at the row's currency number
 		Assert.StartsWith ("click: ", Play.Do (row, "click Button-ok etcNumber2=0"));
