@@ -90,7 +90,7 @@ public class StartTests
 		Assert.Equal ("no tag or active object SkillEvo_POPUP 0", Play.Do ("click \"SkillEvo_POPUP 0\""));
 		string dia = Play.UserData (0, 44);
 		Assert.Equal ("send: FirstDiamond200 is not wired by the scene", Play.Do ("send GameManager FirstDiamond200"));
-		Assert.Equal ("click: InAppSuccRewardClose is only on the game's own button; press that one where the game shows it", Play.Do ("click InAppSuccRewardClose 0"));
+		Assert.Equal ("click: ButtonTag.InAppSuccRewardClose 0 is only on the game's own button; press that one where the game shows it", Play.Do ("click InAppSuccRewardClose 0"));
 		Assert.Equal (dia, Play.UserData (0, 44));
 		Play.Do ("click ADS 9", "click Button-ok getObject=popup_notice(Clone)"); // an object's GameObject field by an active object's name
 		Assert.DoesNotContain (GameManager.OBJ_Notic, GameManager.popupLIST);
