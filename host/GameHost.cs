@@ -201,9 +201,9 @@ public static class GameHost
 			MonoBehaviour m = target.GetComponents<MonoBehaviour> ().FirstOrDefault (x => x.GetType ().GetField (name) != null);
 			if (m == null) { refused = "no field " + kv; break; }
 			FieldInfo f = m.GetType ().GetField (name);
-			object now = Value (f, v);
-			if (!Empty (f.GetValue (m), f, m) && !Equals (f.GetValue (m), now)) { refused = "click: " + name + " is set on " + what + " by the game; a field=value fills only what the scene left empty"; break; }
-			was.Add ((f, m, f.GetValue (m), now));
+			object old = f.GetValue (m), now = Value (f, v);
+			if (!Empty (old, f, m) && !Equals (old, now)) { refused = "click: " + name + " is set on " + what + " by the game; a field=value fills only what the scene left empty"; break; }
+			was.Add ((f, m, old, now));
 			f.SetValue (m, now);
 		}
 		string set = refused == null ? Own (target) : null;
