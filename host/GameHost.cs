@@ -74,7 +74,7 @@ public static class GameHost
 				if (a == null) return "no object " + w [3];
 				o.SendMessage (w [2], a);
 			} else if (w.Length > 3 && int.TryParse (w [3], out arg)) o.SendMessage (w [2], arg); // an event delegate with its inspector argument, e.g. a tab's number
-			else if (w.Length > 3 && !Delegate (o, w [2], w [3])) o.SendMessage (w [2], w [3]); // or a string, e.g. a product id
+			else if (w.Length > 3) { if (!Delegate (o, w [2], w [3])) o.SendMessage (w [2], w [3]); } // or a string, e.g. a product id
 			else o.SendMessage (w [2]);
 			Engine.Step (0.05f);
 			return "";
