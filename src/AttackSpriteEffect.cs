@@ -87,6 +87,17 @@ public class AttackSpriteEffect : MonoBehaviour {
                 }
             }
         }
+        for (int i = 0; i < tp.Length; i++)
+        {
+            if (tp[i] != null)
+            {
+                tp[i].style = UIT_style_tp;
+                tp[i].ResetToBeginning();
+                tp[i].from = vector3_tp[0];
+                tp[i].to = vector3_tp[1];
+                tp[i].enabled = true;
+            }
+        }
     }
 
     private void EndblaFalse()
