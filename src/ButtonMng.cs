@@ -773,7 +773,7 @@ public class ButtonMng : MonoBehaviour
                 }
                 if(mSelectNum != -1)
                 {
-                    if(cUseIdx < GameManager.gm.making_InDt.op.oora_ppty_apply.Count)
+                    if(cUseIdx >= 0 && cUseIdx < GameManager.gm.making_InDt.op.oora_ppty_apply.Count)
                     {
                         GameManager.gm.making_InDt.op.oora_ppty_apply[cUseIdx].mAtnCnt = 10;
                     }
