@@ -729,9 +729,9 @@ public class CostumeButtonTap : MonoBehaviour
             stepCheck.Add(5);  // 특별
             stepCheck.Add(10);
         }
-        else if( CoRating <= 6 )
+        else if( CoRating <= 7 )
         {
-            stepCheck.Add(3); // 고대.
+            stepCheck.Add(3); // 고대, 전설.
             stepCheck.Add(6);
             stepCheck.Add(10);
         }
