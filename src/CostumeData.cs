@@ -273,8 +273,7 @@ public static class CostumeData
 				}
 			}
 		}
-		cOutRtn = null;
-		return null;
+		return cOutRtn;
 	}
 
 	//해당 n_op 어빌리티를제외한 나머지는 이전 값 보존, 해당 n_op 값만 새로운값 들어가는 식의 수동 변경은 하나 있는 옵션을 다른값으로 변경시킬때 사용된다.
@@ -503,7 +502,7 @@ public static class CostumeData
 			{
 				dValue[0] = (long)dValue[0] + (long)((long)vChk[0] * ChoCostumeNoWearAbiPercent(CostType,i));
 			}
-			if(chkCnt_abi[CostType] != -1 && chkCnt[CostType] != i)
+			if(chkCnt_abi[CostType] != -1 && chkCnt_abi[CostType] != i)
 			{
 				dValue[1] = (float)dValue[1] + (float)vChk[1] * ChoCostumeNoWearAbiPercent(CostType,i);
 			}
