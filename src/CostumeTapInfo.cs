@@ -268,7 +268,7 @@ public class CostumeTapInfo : MonoBehaviour
 		}
 
 		bool hatDatas = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData17", 36)) == 1 ? true : false;
-		if(!hatDatas)
+		if(!hatDatas && this.nowSelectTap == (int)CostumeSelectTapType.Head)
 		{
 			for(int h = 0; h < this.getCostOX.Count; h++)
 			{

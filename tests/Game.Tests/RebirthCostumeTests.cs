@@ -166,6 +166,7 @@ public class RebirthCostumeTests
 		shown = Play.Do ("click CostumeSelectTap 1", "wait 1", "show"); // the armor tab
 		Assert.Equal (1, GameManager.gm.mCostumeTapInfo.nowSelectTap);
 		Assert.Contains ("costAllAbility: text 41 : [FFAE00FF]0/", shown);
+		Assert.Contains (Object.FindObjectsOfType<CostumeListInfo> (), r => r.number == 36); // the rows shown: the armor's battle costume 36, without head 36
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
