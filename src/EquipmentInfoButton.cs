@@ -73,6 +73,8 @@ public class EquipmentInfoButton : MonoBehaviour
 
             if (((ScottGarland.BigInteger)minusMoney) > myMoney || nowEquipLevel >= 100)
             {
+                cort = false;
+                EquipSenderStartBoolead();
                 yield break;
             }
 
@@ -341,6 +343,7 @@ public class EquipmentInfoButton : MonoBehaviour
 
                 if (stop)
                 {
+                    cort = false;
                     inputCnt = 0;
                     nextSecond = 0.1f;
                     oPress = false;

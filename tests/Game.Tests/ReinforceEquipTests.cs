@@ -141,6 +141,9 @@ public class ReinforceEquipTests
 		Play.Do ("click EquipmentInfo_3/equipBtn");
 		Assert.Equal (0, U (4, 1));
 		Assert.True (U (0, 5) >= 10);
+		Set (0, 5, 100000000000); // the refused press leaves the button working
+		Play.Do ("click EquipmentInfo_3/equipBtn");
+		Assert.Equal (1, U (4, 1));
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
@@ -272,6 +275,10 @@ public class ReinforceEquipTests
 		Play.Do ("click EquipmentTap_aFamilyInfo_0/b_moneyUpBtn");
 		Assert.Contains (GameHost.Show ().Split ('\n'), l => l.StartsWith ("label_f_lv_name: Lv2,"));
 		Assert.True (U (0, 5) < gold);
+		foreach (var o in Family ()) o ["f_level"] = "99";
+		Set (0, 5, "1000000000000000000000000");
+		Play.Do ("click EquipmentTap_aFamilyInfo_0/b_moneyUpBtn", "click EquipmentTap_aFamilyInfo_0/b_moneyUpBtn"); // level 100 stops a held press, not the next one
+		Assert.Contains (GameHost.Show ().Split ('\n'), l => l.StartsWith ("label_f_lv_name: Lv101,"));
 		Play.Do ("click EquipmentTap_aFamilyInfo_0/b_FieldSetGet", "wait 1"); // the row's place button
 		Assert.Single (Family (), o => o ["f_use"].Str == "1");
 		Assert.StartsWith ("no tag or active object", Play.Do ("click b_f_field_setting")); // the detail starts closed
