@@ -522,7 +522,7 @@ public class EquipmentTapSkillInfo : cUIScrollListBase{
 		//특정 스킬 보유
 		if(sGet){
 		
-			if(NumberOfLevel >= 100 && (idxx== 4 || idxx == 6)){//돈xx 진화
+			if(NumberOfLevel >= 100 && (NumberOfLevel > 100 || sNameSwitch) && (idxx== 4 || idxx == 6)){//돈xx 진화
 				NGUITools.SetActive(equipEvo_change.gameObject , true);
 			}else if(idxx == 5 || idxx == 7){//유리눈 망치
 				NGUITools.SetActive(equipEvo_change.gameObject , false);
