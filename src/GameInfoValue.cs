@@ -1177,8 +1177,8 @@ public class GameInfoValue
 
     public void BossDungeonSetRewardKip(long deco, long reli)
     {
-        long decoTemp = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 38));
-        long reliTemp = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 39));
+        long decoTemp = long.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 38));
+        long reliTemp = long.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 39));
 
         GameDatabase.GetInstance().DictionarySetData("userData0", 38, (decoTemp + deco).ToString());
         GameDatabase.GetInstance().DictionarySetData("userData0", 39, (reliTemp + reli).ToString());
