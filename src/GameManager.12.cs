@@ -909,7 +909,7 @@ public partial class GameManager : MonoBehaviour
 			break;
 		}
 		}
-		return a;
+		return a + b2;
 	}
 
 	public void SkillOneClick()
