@@ -256,7 +256,8 @@ public partial class GameManager : MonoBehaviour
 
     public void RebirthRandomExtract()
     {
-        RelicResultPopUpCreate();
+        if (rebirthsuccessPopup == null)
+            RelicResultPopUpCreate();
 
         temp_rebirth.Clear();
         tempKey.Clear();
@@ -774,7 +775,7 @@ public partial class GameManager : MonoBehaviour
         {
             bool mapFlag = false;
 
-            for (int i = 0; i < popup_Tap_LIST.Count; i++)
+            for (int i = popup_Tap_LIST.Count - 1; i >= 0; i--)
             {
                 NGUITools.SetActive(popup_Tap_LIST[i], false);
                 switch (popup_Tap_LIST[i].name)
