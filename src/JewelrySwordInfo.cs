@@ -145,9 +145,9 @@ public class JewelrySwordInfo : cUIScrollListBase {
             int sword_ratingNum = GameDatabase.GetInstance().SwordRating(sword_Idx);
             GameManager.StringBuilderRemove();
             string holePrice = GameManager.sb.Append("holeadd_pCnt_slot").Append(sword_ratingNum).ToString();
-            long hole_price = int.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData(holePrice)[jrySlotOpen - 1]);
+            long hole_price = long.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData(holePrice)[jrySlotOpen - 1]);
 
-            long nowDF = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 3));
+            long nowDF = long.Parse(GameDatabase.GetInstance().DictionaryGetData("userData0", 3));
 
             if (nowDF < hole_price)
             {
