@@ -47,7 +47,7 @@ public partial class LoadingResources
         if (textData == null)
         {
             LoadCharacterAssetBundleResources(resourcesTypeValue);
-            textData = AssetBundleResources[0].Load(fileName, typeof(TextAsset)) as TextAsset;
+            if (Cc.ch_AssetBundle != null) textData = Cc.ch_AssetBundle.Load(fileName, typeof(TextAsset)) as TextAsset;
         }
         if (textData == null) return "";
         return ((TextAsset)textData).text;
@@ -66,7 +66,7 @@ public partial class LoadingResources
         if( obj == null )
         {
             LoadCharacterAssetBundleResources(resourcesTypeValue);
-            obj = AssetBundleResources[0].Load(fileName, typeof(T)) as T;
+            if (Cc.ch_AssetBundle != null) obj = Cc.ch_AssetBundle.Load(fileName, typeof(T)) as T;
         }
         if (obj == null) return null;
         return obj;
