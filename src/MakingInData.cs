@@ -439,7 +439,7 @@ public class MakingInData : MonoBehaviour
     public void OoraSlotMaxChange(int selSlot)
     {
         int ooraNum = GameManager.gm.making_InDt.NowSlotOoraNum[selSlot] - 1;
-        if(ooraNum < GameManager.gm.making_InDt.op.oora_ppty_apply.Count)
+        if(ooraNum >= 0 && ooraNum < GameManager.gm.making_InDt.op.oora_ppty_apply.Count)
         {
             GameManager.gm.making_InDt.op.oora_ppty_apply[ooraNum].mAtnCnt = 10;
         }
@@ -674,7 +674,7 @@ public class MakingInData : MonoBehaviour
             int nowNum = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData13", itemNum));
             int afterNum = 0;
             afterNum = nowNum - consumCnt;
-            if (afterNum > 0)
+            if (afterNum >= 0)
             {
                 NetworkManager.Instance.FieldItemUpdateSender(itemNum, afterNum);
             }
