@@ -14,8 +14,8 @@ public static class MonsterClass {
 		for(int i = 0; i < jry_mnsBosClc.Length; i++){
 			int bcKey = int.Parse(jry_mnsBosClc[i].Obj["map_idx"].Str);
 			if( bcKey == mp_rot ){
-				int mKey = int.Parse(jry_mnsBosClc[i].Obj["map_num"].Str);
-				if( mKey == mp_num ){
+				int mKey = int.Parse(jry_mnsBosClc[i].Obj["map_num"+mp_num].Str);
+				if( mKey == 1 ){
 					return true;
 				}
 			}
