@@ -69,7 +69,7 @@ public partial class NetworkManager : MonoBehaviour {
                     {
                         if (_now_daynum == int.Parse(_daynum_list[k]))
                         {
-                            dgLevelInt = int.Parse(_daynum_list[k]);
+                            dgLevelInt = i;
                             _b = true;
                             break;
                         }
@@ -227,6 +227,11 @@ public partial class NetworkManager : MonoBehaviour {
         {
             RankListSender();
             GameManager.gm.NotiTextPopUp(545, null, ButtonTag.PopUpCloseNoAction, false, false);
+            GameManager.gm.LoadingClose();
+        }
+        else
+        {
+            RankListSender();
             GameManager.gm.LoadingClose();
         }
     }
