@@ -35,7 +35,14 @@ public partial class NetworkManager : MonoBehaviour
         q_isreward = isreward;
         q_qLevel = qLevel;
 
-        NetworkBase QuestlustSender = NetworkBase.create(QuestInsertRecv, this);
+        NetworkBase QuestlustSender = NetworkBase.create(new TReceiveJson(o =>
+        {
+            q_qIdx = qIdx;
+            q_qVal = qVal;
+            q_isreward = isreward;
+            q_qLevel = qLevel;
+            QuestInsertRecv(o);
+        }), this);
         JSONObject form = new JSONObject();
         form.Add("CMDG", "quest");
         form.Add("CMD", "QuestInsert");
