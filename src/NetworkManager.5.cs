@@ -280,7 +280,7 @@ public partial class NetworkManager : MonoBehaviour
 
                         if (j_i_idx == key)
                         {
-                            GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[key].Obj["i_cnt"] = value;
+                            GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[j].Obj["i_cnt"] = value;
                         }
                     }
                 }
