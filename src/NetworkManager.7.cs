@@ -406,13 +406,13 @@ public partial class NetworkManager : MonoBehaviour
     public void NewJewelrySwordUpdateRecv(JSONObject obj)
     {
         int result = (int)obj["result"].Number;
+        new_jrySwordInsert--;
+        if(new_jrySwordInsert <= 0)
+        {
+            CostumeListSender();
+        }
         if (result == 1)
         {
-            new_jrySwordInsert--;
-            if(new_jrySwordInsert <= 0)
-            {
-                CostumeListSender();
-            }
             // 완료 된 경우 데이터 불러오기.   
         }
     }
@@ -753,6 +753,10 @@ public partial class NetworkManager : MonoBehaviour
             RecvCnt(MethodInfo.GetCurrentMethod().Name);
 
         }
+        else
+        {
+            RecvCnt(MethodInfo.GetCurrentMethod().Name);
+        }
     }
     #endregion
     #region "Illust"
@@ -832,6 +836,10 @@ public partial class NetworkManager : MonoBehaviour
                     }
                 }
             }
+            RecvCnt(MethodInfo.GetCurrentMethod().Name);
+        }
+        else
+        {
             RecvCnt(MethodInfo.GetCurrentMethod().Name);
         }
     }
@@ -917,6 +925,10 @@ public partial class NetworkManager : MonoBehaviour
                 int userData21 = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData21", i));
                 ConsumeItemUpdateSender(i, userData21);
             }
+            RecvCnt(MethodInfo.GetCurrentMethod().Name);
+        }
+        else
+        {
             RecvCnt(MethodInfo.GetCurrentMethod().Name);
         }
     }
