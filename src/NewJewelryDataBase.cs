@@ -599,19 +599,19 @@ public static class NewJewelryDataBase
                                     int i_idx = (int)GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[d2].Obj["i_idx"].Number;
                                     if (i_idx == gems)
                                     {
-                                        long s_i_cnt = long.Parse(GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[i_idx].Obj["i_cnt"].Str);
+                                        long s_i_cnt = long.Parse(GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[d2].Obj["i_cnt"].Str);
                                         long c_i_cnt = tItem_slotCnt[d1];
                                         long p_i_cnt = s_i_cnt - c_i_cnt;
 
                                         if (p_i_cnt < 0)
                                         {
                                             p_i_cnt = 0;
-                                            GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[i_idx].Obj["i_cnt"] = "0";
+                                            GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[d2].Obj["i_cnt"] = "0";
 
                                         }
                                         else
                                         {
-                                            GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[i_idx].Obj["i_cnt"] = p_i_cnt.ToString();
+                                            GameDatabase.GetInstance().gInfoValue.DayDungeonItem["DayDungeonItem"].Obj["Item"].Array[d2].Obj["i_cnt"] = p_i_cnt.ToString();
                                         }
 
                                         //보석 가루 삭제!
