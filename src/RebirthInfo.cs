@@ -204,6 +204,7 @@ public class RebirthInfo : cUIScrollListBase
         }
         else { //미보유 스킬
             rIb_Sell.rebirthB = RebirthButtonTag.None;
+            rIb.rebirthB = RebirthButtonTag.None;
 
             label_rebirth[0].text = rTitle;
             sprite_maxbg[0].spriteName = "POP-up-copy_34";
