@@ -10,12 +10,19 @@ public class Roulette : MonoBehaviour
 	public UILabel lab_result;
 	public int[] rouletteX = new int[] { 2, 3, 4, 5, 7, 10 };
 	public float spinTime = 3f;
+	int spinResult;
 
 	void OnEnable()
 	{
 		if (NetworkManager.Instance.DecoRouletteX <= 1)
 			rouletteStartCnt = 0;
 		ResultText();
+	}
+
+	void OnDisable()
+	{
+		if (spinning)
+			FinishSpin();
 	}
 
 	public void SetRoulette()
@@ -36,14 +43,20 @@ public class Roulette : MonoBehaviour
 	IEnumerator Spin(int result)
 	{
 		spinning = true;
-		float step = 360f / rouletteX.Length;
+		spinResult = result;
 		for (float t = 0f; t < spinTime; t += 0.05f)
 		{
 			wheel.localEulerAngles = new Vector3(0f, 0f, (t * 720f) % 360f);
 			yield return new WaitForSeconds(0.05f);
 		}
-		wheel.localEulerAngles = new Vector3(0f, 0f, -step * result);
-		NetworkManager.Instance.DecoRouletteX = rouletteX[result];
+		FinishSpin();
+	}
+
+	void FinishSpin()
+	{
+		float step = 360f / rouletteX.Length;
+		wheel.localEulerAngles = new Vector3(0f, 0f, -step * spinResult);
+		NetworkManager.Instance.DecoRouletteX = rouletteX[spinResult];
 		rouletteStartCnt++;
 		spinning = false;
 		ResultText();
