@@ -394,7 +394,7 @@ public class StoryToonData {
 	//스토리툰 색션별로 전에 봤던 스토리툰 색션을 반환한다.
 	public int StoryBackMeter(int meter){
 		switch(meter){
-		case 200 : return 500;
+		case 200 : return -1;
 		case 500 : return 200;
 		case 1000 : return 500;
 		case 2500 : return 1000;
