@@ -226,6 +226,11 @@ public class SwordHoleAddTap : MonoBehaviour
 					}				
 				}
 
+				if(mkCnt111[i] < mk_cnt)
+				{
+					popOk = false;
+				}
+
 				mkcnt = i + 1;
 			}
 			else if(mkcnt!=i)
