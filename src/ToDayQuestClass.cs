@@ -65,6 +65,7 @@ public static class ToDayQuestClass {
 		//일일 퀘스트 다 불러옴..
 		//////////////////////////////////////////////////////////////////////
 		j_ToDayQuest.Clear ();
+		max_dqUpdateSender = new bool[7];
 		bool days_change_check = false;
 		if (setType == "set") {
 
