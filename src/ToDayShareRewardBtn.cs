@@ -48,6 +48,13 @@ public class ToDayShareRewardBtn : MonoBehaviour {
             VoidDelegate.shrRwd -= this.OBjectHide;
     }
 
+    void OnDestroy(){
+        if(this.tap_type == "main"){
+            VoidDelegate.shr_main_On -= MainShareOn;
+            VoidDelegate.shr_main_Off -= MainShareOff;
+        }
+    }
+
     public void OBjectHide(){
         NGUITools.SetActive(this.gameObject, false);
     }
