@@ -32,7 +32,7 @@ public class aFamilyAttackMng : MonoBehaviour
 		if (f_atk_f_spd <= 0 || atk_damage <= 0)
 			return;
 
-		atk_time += Time.deltaTime * Time.timeScale;
+		atk_time += Time.deltaTime;
 		if (atk_time < f_atk_f_spd)
 			return;
 		atk_time = 0;
