@@ -918,6 +918,10 @@ public static class aFamilyDatabase
                 }
 
             }
+            else
+            {
+                value = 0;
+            }
 
 
         }
@@ -966,6 +970,10 @@ public static class aFamilyDatabase
                     value = value * roundCount;
                 }
 
+            }
+            else
+            {
+                value = 0;
             }
 
 
@@ -1059,6 +1067,10 @@ public static class aFamilyDatabase
                 }
 
             }
+            else
+            {
+                value_idx14 = 0;
+            }
 
 
         }
@@ -1106,6 +1118,10 @@ public static class aFamilyDatabase
                     value_idx_24 = value1 * roundCount;
                 }
 
+            }
+            else
+            {
+                value_idx_24 = 0;
             }
 
         }
