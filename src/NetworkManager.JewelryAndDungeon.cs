@@ -750,13 +750,8 @@ public partial class NetworkManager : MonoBehaviour
                 }
             }
 
-            RecvCnt(MethodInfo.GetCurrentMethod().Name);
-
         }
-        else
-        {
-            RecvCnt(MethodInfo.GetCurrentMethod().Name);
-        }
+        RecvCnt(MethodInfo.GetCurrentMethod().Name);
     }
     #endregion
     #region "Illust"
@@ -836,12 +831,8 @@ public partial class NetworkManager : MonoBehaviour
                     }
                 }
             }
-            RecvCnt(MethodInfo.GetCurrentMethod().Name);
         }
-        else
-        {
-            RecvCnt(MethodInfo.GetCurrentMethod().Name);
-        }
+        RecvCnt(MethodInfo.GetCurrentMethod().Name);
     }
     #endregion
 
@@ -925,12 +916,8 @@ public partial class NetworkManager : MonoBehaviour
                 int userData21 = int.Parse(GameDatabase.GetInstance().DictionaryGetData("userData21", i));
                 ConsumeItemUpdateSender(i, userData21);
             }
-            RecvCnt(MethodInfo.GetCurrentMethod().Name);
         }
-        else
-        {
-            RecvCnt(MethodInfo.GetCurrentMethod().Name);
-        }
+        RecvCnt(MethodInfo.GetCurrentMethod().Name);
     }
     #endregion
 
