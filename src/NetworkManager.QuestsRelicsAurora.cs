@@ -30,11 +30,6 @@ public partial class NetworkManager : MonoBehaviour
 
     public void QuestInsertSender(int qIdx, string qVal, int isreward, int qLevel)
     {
-        q_qIdx = qIdx;
-        q_qVal = qVal;
-        q_isreward = isreward;
-        q_qLevel = qLevel;
-
         NetworkBase QuestlustSender = NetworkBase.create(new TReceiveJson(o =>
         {
             q_qIdx = qIdx;
