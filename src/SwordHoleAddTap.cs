@@ -216,11 +216,6 @@ public class SwordHoleAddTap : MonoBehaviour
 						{
 							long item_cnt = long.Parse(bag_item["DayDungeonItem"].Obj["Item"].Array[a].Obj["i_cnt"].Str);
 							mkCnt111[i] = item_cnt;
-							
-							if(item_cnt < mk_cnt && popOk)
-							{
-								popOk = false;
-							}
 							break;
 						}
 					}				
