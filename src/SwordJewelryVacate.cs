@@ -156,7 +156,7 @@ public class SwordJewelryVacate : MonoBehaviour
 		int jryLv = GameManager.jryInit.SelectLv;
 
 		GameManager.StringBuilderRemove();
-		spr_sel_jry_icon.spriteName = GameManager.sb.Append("jewelry_").Append(jryIdx).Append("_").Append(jryLv).ToString();
+		spr_sel_jry_icon.spriteName = GameManager.sb.Append("jewelry_").Append(jryIdx).Append("_").Append(jryLv - 1).ToString();
 		spr_sel_jry_icon.MakePixelPerfect();
 
 		SelectVacate(-1, -1, -1);
