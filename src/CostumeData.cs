@@ -453,6 +453,7 @@ public static class CostumeData
 		int rating =( int.Parse(GameDatabase.GetInstance().gInfoValue.GetTxtFileData(costumeRating[CostType])[CostIdx]) )- 1;
 		switch(rating)
 		{
+		case 0:
 		case 1:
 			return 0.0155f;
 		case 2:

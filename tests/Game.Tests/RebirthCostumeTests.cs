@@ -209,6 +209,7 @@ public class RebirthCostumeTests
 		Assert.Contains ("level: LEVEL 2", shown);
 		Assert.Contains ("costName: Lv2, 머리 코스튬 30", shown);
 		Assert.Matches ("aft_hp: HP \\+[1-9]", shown);
+		Assert.Equal (0.0155f, CostumeData.ChoCostumeNoWearAbiPercent (0, 0)); // a grown costume beside the best adds a share by its rating: the lowest, the least
 		Assert.Equal (ex, Engine.ExceptionCount);
 	}
 
