@@ -207,9 +207,9 @@ public class EquipmentTapFamilyInfo : cUIScrollListBase
         }
         else
         {
-            long nowLevel = 0;
+            BigInteger nowLevel = FamilyClass.mUpPrice(nLevel);
 
-            equipBtn.EquipmentNumber(idx, "null", nowLevel, "null");
+            equipBtn.EquipmentNumber(idx, "null", 0, "null");
 
 
 
